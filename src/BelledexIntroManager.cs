@@ -15,7 +15,7 @@ public class BelledexIntroManager : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		
+		InitFunc();
 	}
 
 	public void InitFunc(){

@@ -120,8 +120,7 @@ public class DebugLoginBonusStatusSheetManager : MonoBehaviour
 			UpdateStampNumTextFunc (curSheetNum, stampNum);
 		});
 
-		int	curSheetNum	= _dataManager.GetDailyBonusSheetNumFunc ();
-		UpdateStampNumTextFunc (curSheetNum);
+		UpdateStampNumTextFunc (_dataManager.GetDailyBonusSheetNumFunc ());
 	}
 
 	private void UpdateStampNumTextFunc (int sheetNum, int stampNum = -1)

@@ -312,6 +312,7 @@ public class GenNurieBlock : MonoBehaviour
 
     public void GenNurieBlockFunc()
     {
+        StartCoroutine(Step1bFunc());
     }
 
 
@@ -1031,7 +1032,7 @@ public class GenNurieBlock : MonoBehaviour
 
         StartCoroutine(DelayMethod(1f, () =>
         {
-            _saveNurieData.SaveDotToPngFunc(_dotRootGO, _blockPartsClassArr);
+            StartCoroutine(_saveNurieData.SaveDotToPngFunc(_dotRootGO, _blockPartsClassArr));
         }));
 
         Debug.LogWarning("ExportTextFileFunc end : " + System.DateTime.Now);

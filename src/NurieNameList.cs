@@ -137,7 +137,7 @@ public class NurieNameList : MonoBehaviour
     /// ぬりぃ名前リスト取得
     /// </summary>
     /// <returns></returns>
-    public string[] GetNurieNameListFunc(bool isSpecial)
+    public string[] GetNurieNameListFunc(bool isSpecial = false)
     {
         if(isSpecial)
             return StatusManager.LanguageStr == SystemLanguage.Japanese.ToString() ? _nurieSpecialNameJPArr : _nurieSpecialNameENArr;

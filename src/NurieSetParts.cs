@@ -49,6 +49,8 @@ public class NurieSetParts : MonoBehaviour
 
     private GameObject _blockPartsWakuRoot;
 
+    private Dictionary<string, string> _aroundDotPosDic;
+
     // Use this for initialization
     void Start()
     {
@@ -256,15 +258,182 @@ public class NurieSetParts : MonoBehaviour
         action();
     }
 
+    // 枠：images/nurie{N}_waku.png を塗り絵の真ん中に置く（当たり判定なし）
     private IEnumerator GenSetWakuFunc(string name)
     {
-        yield return true;
+        //線のドットは塗り絵ごとに読み直す
+        _aroundDotPosDic = null;
+
+        string wakuName = "nurie" + _nurieNum + "_" + name;
+
+        WWW www = new WWW("file://" + _folderPathStr + "/" + wakuName + ".png");
+        while (!www.isDone)
+        {
+            yield return null;
+        }
+        if (www.error != null)
+        {
+            Debug.LogError("GenSetWakuFunc www.error : " + www.error);
+            yield break;
+        }
+        Texture2D tex = www.texture;
+
+        float scaleVal = _blockPartsWakuRoot.transform.localScale.x;
+        GameObject wakuGO = GenPartsGOFunc(wakuName, _partsRootGo, _unoMaterial, tex);
+        wakuGO.transform.localPosition = new Vector3(0f, 0f, -2300f);
+        wakuGO.transform.localScale = new Vector3(tex.width * scaleVal, tex.height * scaleVal, 1f);
     }
 
+    // パーツ１つ：blockPartsN は images/blockPartsN.png（ジェネレーターのパーツ画像）、
+    // lineblockPartsN は nurieAroundBlockPartsDotPos の周りのドットから線の画像を作る。
+    // posV2 は nurieBlockPartsPosData の左下（_targetScreenW の画像のピクセル）
     private IEnumerator SetPartsFunc(string name, Vector2 posV2)
     {
+        bool isLine = name.IndexOf("line") != -1;
+        Texture2D tex = null;
 
-        yield return true;
+        if (isLine)
+        {
+            if (_aroundDotPosDic == null)
+            {
+                yield return StartCoroutine(GenReadAroundDotPosFileFunc());
+            }
+            string dotPosStr;
+            if (_aroundDotPosDic.TryGetValue(name, out dotPosStr))
+            {
+                tex = GenLineTextureFunc(dotPosStr, posV2);
+            }
+        }
+        else
+        {
+            WWW www = new WWW("file://" + _folderPathStr + "/" + name + ".png");
+            while (!www.isDone)
+            {
+                yield return null;
+            }
+            if (www.error == null)
+            {
+                tex = www.texture;
+            }
+        }
+
+        if (!tex)
+        {
+            Debug.LogError("SetPartsFunc no image : " + name);
+            tex = new Texture2D(1, 1);
+            tex.SetPixel(0, 0, Color.clear);
+            tex.Apply();
+        }
+
+        // 線は blockPartsWakuRoot（0.5倍）の下、パーツは同じ大きさになるように
+        float scaleVal = isLine ? 1f : _blockPartsWakuRoot.transform.localScale.x;
+        float w = tex.width * scaleVal;
+        float h = tex.height * scaleVal;
+        float x = (posV2.x + tex.width * 0.5f - _targetScreenW * 0.5f) * scaleVal;
+        float y = (posV2.y + tex.height * 0.5f - _targetScreenW * 0.5f) * scaleVal;
+
+        if (isLine)
+        {
+            GameObject lineGO = GenPartsGOFunc(name, _blockPartsWakuRoot, _unoMaterial, tex);
+            lineGO.transform.localPosition = new Vector3(x, y, 0f);
+            lineGO.transform.localScale = new Vector3(w, h, 1f);
+            yield break;
+        }
+
+        GameObject partsGO = GenPartsGOFunc(name, _partsRootGo, _blockPartsMaterial, tex);
+        partsGO.tag = "NurieParts";
+        partsGO.AddComponent<MeshCollider>();
+
+        // 番号が大きいほど手前、小さいパーツはさらに手前（アセットバンドルと同じ）
+        int blockNum = Convert.ToInt32(name.Replace("blockParts", string.Empty));
+        float z = 4000f - blockNum * 10;
+        if (w * h < 480f)
+        {
+            z -= 300;
+        }
+        partsGO.transform.localPosition = new Vector3(x, y, z);
+        partsGO.transform.localScale = new Vector3(w, h, 1f);
+
+        GameBlockPartsWH gameWH = partsGO.AddComponent<GameBlockPartsWH>();
+        gameWH.SetBlockWHFunc(partsGO);
+    }
+
+    // 板ポリのパーツを作る。マテリアルはパーツごとに複製（色を塗るため）
+    private GameObject GenPartsGOFunc(string name, GameObject parentGO, Material baseMaterial, Texture2D tex)
+    {
+        GameObject go = new GameObject(name);
+        go.transform.SetParent(parentGO.transform);
+        go.AddComponent<MeshFilter>();
+        Renderer renderer = go.AddComponent<MeshRenderer>();
+
+        Material material = baseMaterial ? new Material(baseMaterial) : new Material(Shader.Find("UNOShader/_Library/UNLIT/UNOShaderUNLIT Transparent Decal "));
+        material.SetTexture("_DecalTex", tex);
+        material.SetColor("_DecalColor", Color.white);
+        material.SetFloat("_Transparency", 1);
+        renderer.sharedMaterial = material;
+        return go;
+    }
+
+    // nurieAroundBlockPartsDotPos{N}.txt : "lineblockPartsN:x,y/x,y/.../" が１行に１パーツ
+    private IEnumerator GenReadAroundDotPosFileFunc()
+    {
+        _aroundDotPosDic = new Dictionary<string, string>();
+
+        WWW www = new WWW("file://" + _folderPathStr + "/" + _aroundBlockPartstPosFilePathStr + ".txt?" + DateTime.Now.Millisecond + UnityEngine.Random.Range(0,100));
+        while (!www.isDone)
+        {
+            yield return null;
+        }
+        if (www.error != null)
+        {
+            Debug.LogError("www.error : " + www.error);
+            yield break;
+        }
+
+        string[] lineArr = www.text.Split(new char[1] { '\n' });
+        for (int i = 0; i < lineArr.Length; i++)
+        {
+            string[] nameStr = lineArr[i].Trim().Split(new char[1] { ':' });
+            if (nameStr.Length < 2)
+            {
+                continue;
+            }
+            _aroundDotPosDic[nameStr[0]] = nameStr[1];
+        }
+    }
+
+    // 周りのドットを黒で打った線の画像（大きさはドットの範囲）
+    private Texture2D GenLineTextureFunc(string dotPosStr, Vector2 posV2)
+    {
+        string[] dotStrArr = dotPosStr.Split(new char[1] { '/' }, StringSplitOptions.RemoveEmptyEntries);
+        int[] dotXArr = new int[dotStrArr.Length];
+        int[] dotYArr = new int[dotStrArr.Length];
+        int maxX = (int)posV2.x;
+        int maxY = (int)posV2.y;
+        for (int i = 0; i < dotStrArr.Length; i++)
+        {
+            string[] xyStr = dotStrArr[i].Split(new char[1] { ',' });
+            dotXArr[i] = Convert.ToInt32(xyStr[0]);
+            dotYArr[i] = Convert.ToInt32(xyStr[1]);
+            maxX = Math.Max(maxX, dotXArr[i]);
+            maxY = Math.Max(maxY, dotYArr[i]);
+        }
+
+        int w = maxX - (int)posV2.x + 1;
+        int h = maxY - (int)posV2.y + 1;
+        Texture2D tex = new Texture2D(w, h);
+        Color[] clearArr = new Color[w * h];
+        for (int i = 0; i < clearArr.Length; i++)
+        {
+            clearArr[i] = Color.clear;
+        }
+        tex.SetPixels(clearArr);
+        for (int i = 0; i < dotStrArr.Length; i++)
+        {
+            tex.SetPixel(dotXArr[i] - (int)posV2.x, dotYArr[i] - (int)posV2.y, Color.black);
+        }
+        tex.Apply();
+        return tex;
     }
 
     public void DestroyNuriePartsFunc()

@@ -187,7 +187,7 @@ public class PremiumGalleryManager : MonoBehaviour
         if (dialogUnLockPremiumGallerySuccessGO) {
             //Display of UI that owns completion text after unlocking
             dialogUnLockPremiumGallerySuccessGO.SetActive(true);
-        } else if (StatusManager.NowScene == "StageSelect"){
+        } else if (StatusManager.NowScene == "SelectStage"){
             GameObject premiumGalleryRootGO = GameObject.Find("bgCanvas/DialogRoot/PremiumGalleryRoot");
 
             dialogUnLockPremiumGallerySuccessGO = Instantiate(_dialogUnLockPremiumGallerySuccess);

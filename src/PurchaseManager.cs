@@ -245,7 +245,7 @@ public class PurchaseManager : MonoBehaviour
         if (result.IsSucceeded)
         {
             PremiumGalleryManager premiumGalleryManager = GetComponent<PremiumGalleryManager>();
-            premiumGalleryManager.RestoreFunc();
+            premiumGalleryManager.StartCoroutine(premiumGalleryManager.RestoreFunc());
 
             if (UM_InAppPurchaseManager.Client.IsProductPurchased(_selectPurchaseID))
             {

@@ -63,6 +63,8 @@ public class StatusManager : MonoBehaviour
 	public static bool IsCaldevanGallery = false;
 	public static bool IsBelledexGallery = false;
 
+	public enum IsReleaseState { CLEAR = 1 }	//1が解放済
+
 
 	string _serverURL = "http://203.0.113.10/game/unity/nurie/";
 	string _serverTimeUrl;

@@ -1,0 +1,43 @@
+// Stand-in for the NCMB (NIFTY Cloud mBaaS) Unity SDK's NCMBException: an error with the server's code (e.g. E409001, E401002).
+using System;
+
+namespace NCMB
+{
+    public class NCMBException : Exception
+    {
+        private string _errorCode = "";
+        private string _errorMessage = "";
+
+        public NCMBException()
+        {
+        }
+
+        public NCMBException(string message)
+        {
+            _errorMessage = message;
+        }
+
+        internal NCMBException(string errorCode, string message)
+        {
+            _errorCode = errorCode;
+            _errorMessage = message;
+        }
+
+        public string ErrorCode
+        {
+            get { return _errorCode; }
+            set { _errorCode = value; }
+        }
+
+        public string ErrorMessage
+        {
+            get { return _errorMessage; }
+            set { _errorMessage = value; }
+        }
+
+        public override string Message
+        {
+            get { return _errorMessage; }
+        }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for Unity's UnityEngine.SystemInfo, DeviceType and UnityEngine.Rendering.GraphicsDeviceType: facts of a headless device.
+using System;
+using System.Runtime.InteropServices;
+using UnityEngine.Rendering;
+
+namespace UnityEngine.Rendering
+{
+    public enum GraphicsDeviceType
+    {
+        Direct3D11 = 2,
+        Null = 4,
+        OpenGLES2 = 8,
+        OpenGLES3 = 11,
+        Metal = 16,
+        OpenGLCore = 17,
+        Direct3D12 = 18,
+        Vulkan = 21,
+    }
+}
+
+namespace UnityEngine
+{
+    public enum DeviceType
+    {
+        Unknown = 0,
+        Handheld = 1,
+        Console = 2,
+        Desktop = 3,
+    }
+
+    public static class SystemInfo
+    {
+        public static string deviceModel { get { return "Nurie host"; } }
+        public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+        public static string graphicsDeviceName { get { return "Null Device"; } }
+        public static GraphicsDeviceType graphicsDeviceType { get { return GraphicsDeviceType.Null; } }
+        public static string graphicsDeviceVendor { get { return "None"; } }
+        public static string graphicsDeviceVersion { get { return "NULL 1.0 [1.0]"; } }
+        public static int graphicsMemorySize { get { return 0; } }
+        public static int graphicsShaderLevel { get { return 0; } }
+        public static int maxTextureSize { get { return 8192; } }
+        public static string operatingSystem { get { return RuntimeInformation.OSDescription; } }
+        public static bool usesReversedZBuffer { get { return false; } }
+
+        /// <summary>Memory available to the process, in megabytes.</summary>
+        public static int systemMemorySize
+        {
+            get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); }
+        }
+    }
+}
