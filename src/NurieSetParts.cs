@@ -258,7 +258,7 @@ public class NurieSetParts : MonoBehaviour
         action();
     }
 
-    // 枠：images/nurie{N}_waku.png を塗り絵の真ん中に置く（当たり判定なし）
+    // 枠：images/nurie{N}_waku.png を置く（当たり判定なし）
     private IEnumerator GenSetWakuFunc(string name)
     {
         //線のドットは塗り絵ごとに読み直す
@@ -280,7 +280,10 @@ public class NurieSetParts : MonoBehaviour
 
         float scaleVal = _blockPartsWakuRoot.transform.localScale.x;
         GameObject wakuGO = GenPartsGOFunc(wakuName, _partsRootGo, _unoMaterial, tex);
-        wakuGO.transform.localPosition = new Vector3(0f, 0f, -2300f);
+        // 左下が (0,0) の画像として置く（_targetScreenW の画像なら真ん中）
+        float x = (tex.width * 0.5f - _targetScreenW * 0.5f) * scaleVal;
+        float y = (tex.height * 0.5f - _targetScreenW * 0.5f) * scaleVal;
+        wakuGO.transform.localPosition = new Vector3(x, y, -2300f);
         wakuGO.transform.localScale = new Vector3(tex.width * scaleVal, tex.height * scaleVal, 1f);
     }
 

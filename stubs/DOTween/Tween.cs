@@ -49,7 +49,7 @@ namespace DG.Tweening
         internal virtual bool TargetIsGone()
         {
             UnityEngine.Object o = target as UnityEngine.Object;
-            return target != null && o == null;
+            return (object)o != null && o == null;
         }
 
         internal float FullDuration
@@ -115,11 +115,6 @@ namespace DG.Tweening
             elapsed = 0f;
             loopsDone = 0;
             isComplete = false;
-        }
-
-        internal bool Started
-        {
-            get { return started; }
         }
 
         private void Finish()

@@ -8,15 +8,6 @@ namespace NCMB
         private string _errorCode = "";
         private string _errorMessage = "";
 
-        public NCMBException()
-        {
-        }
-
-        public NCMBException(string message)
-        {
-            _errorMessage = message;
-        }
-
         internal NCMBException(string errorCode, string message)
         {
             _errorCode = errorCode;

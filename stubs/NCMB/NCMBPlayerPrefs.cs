@@ -24,6 +24,6 @@ public static class NCMBPlayerPrefs
             user[pair.Key] = pair.Value;
         }
         Pending.Clear();
-        user.SaveAsync();
+        user.SaveAsync(null);
     }
 }

@@ -115,11 +115,6 @@ namespace NCMB
             Finish("SaveAsync " + UserName, error, callback);
         }
 
-        public void SaveAsync()
-        {
-            SaveAsync(null);
-        }
-
         public void FetchAsync(NCMBCallback callback)
         {
             NCMBException error = null;

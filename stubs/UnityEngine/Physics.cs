@@ -76,7 +76,7 @@ namespace UnityEngine
             {
                 return false;
             }
-            Vector3 scale = WorldScale(c.transform);
+            Vector3 scale = c.transform.lossyScale;
             Vector3 centre = c.transform.position + Vector3.Scale(c.LocalCenter, scale);
             Vector3 size = Vector3.Scale(c.LocalSize, scale);
             float t = (centre.z - ray.origin.z) / dir.z;
@@ -96,17 +96,6 @@ namespace UnityEngine
             // A negative scale mirrors the texture, as on a flipped quad.
             hit.m_UV = new Vector2(0.5f + dx / size.x, 0.5f + dy / size.y);
             return true;
-        }
-
-        /// <summary>The product of the local scales up the parent chain (no rotation).</summary>
-        internal static Vector3 WorldScale(Transform t)
-        {
-            Vector3 s = Vector3.one;
-            for (Transform cur = t; cur != null; cur = cur.parent)
-            {
-                s = Vector3.Scale(s, cur.localScale);
-            }
-            return s;
         }
     }
 }

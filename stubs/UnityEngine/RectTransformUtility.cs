@@ -21,10 +21,7 @@ namespace UnityEngine
             Vector3 world = cam == null
                 ? new Vector3(screenPoint.x, screenPoint.y, origin.z)
                 : cam.ScreenToWorldPoint(new Vector3(screenPoint.x, screenPoint.y, origin.z - cam.transform.position.z));
-            Vector3 scale = Physics.WorldScale(rect);
-            localPoint = new Vector2(
-                scale.x != 0f ? (world.x - origin.x) / scale.x : 0f,
-                scale.y != 0f ? (world.y - origin.y) / scale.y : 0f);
+            localPoint = rect.ToLocal(world);
             return true;
         }
     }

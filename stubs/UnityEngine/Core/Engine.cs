@@ -56,6 +56,7 @@ namespace UnityEngine
             SceneManager.Reset();
             Time.Reset();
             Errors.Clear();
+            ServiceStandIn.ResetAll();
         }
 
         internal static void Run(float seconds)
@@ -114,7 +115,6 @@ namespace UnityEngine
             }
             foreach (Transform root in roots.ToArray())
             {
-                System.Console.Error.WriteLine("LOADDBG root " + root.name + " keep=" + root.gameObject.keepOnLoad + " destroyed=" + root.gameObject.destroyed);
                 if (!root.gameObject.keepOnLoad)
                 {
                     DestroyNow(root.gameObject);
@@ -477,10 +477,10 @@ namespace UnityEngine
             if (!more)
             {
                 co.done = true;
-                // A coroutine waiting on this one goes on at once, as in Unity.
+                // A coroutine waiting on this one goes on at once, as in Unity (not in the frame it yielded: no endless chains).
                 foreach (Coroutine waiter in coroutines.ToArray())
                 {
-                    if (ReferenceEquals(waiter.wait, co) && !waiter.done && OwnerRuns(waiter))
+                    if (ReferenceEquals(waiter.wait, co) && !waiter.done && waiter.steppedFrame < Time.frameCount && OwnerRuns(waiter))
                     {
                         Advance(waiter);
                     }

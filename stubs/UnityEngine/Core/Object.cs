@@ -114,11 +114,17 @@ namespace UnityEngine
             {
                 go = ((Component)target).gameObject;
             }
-            if (IsAlive(go))
+            if (!IsAlive(go))
             {
-                System.Console.Error.WriteLine("DDOLDBG " + go.name + " root=" + go.transform.root.name);
-                go.transform.root.gameObject.keepOnLoad = true;
+                return;
             }
+            // As Unity: only a root is kept; for a child it warns and does nothing.
+            if ((object)go.transform.parent != null)
+            {
+                Debug.LogWarning("DontDestroyOnLoad only works for root GameObjects or components on root GameObjects.");
+                return;
+            }
+            go.keepOnLoad = true;
         }
 
         // Active objects only (and their components, enabled or not), as Unity.
