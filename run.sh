@@ -1,0 +1,12 @@
+#!/usr/bin/env bash
+# Starts the stand-in game server in the background, then the host (commands on stdin). Args go to the host.
+set -euo pipefail
+cd "$(dirname "$0")"
+export NURIE_SERVER="${NURIE_SERVER:-http://127.0.0.1:8765}"
+dotnet build stubs/GameServer -nologo -v q >/dev/null
+dotnet build host -nologo -v q >/dev/null
+mkdir -p .nurie
+dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll >.nurie/server.log 2>&1 &
+server=$!
+trap 'kill $server 2>/dev/null' EXIT
+dotnet host/bin/Debug/net10.0/Host.dll "$@"
