@@ -93,7 +93,11 @@ namespace NurieHost
             if (button != null)
             {
                 _out.WriteLine("click " + PathOf(go.transform));
-                button.onClick.Invoke();
+                if (!button.Press())
+                {
+                    _out.WriteLine("not interactable: " + path);
+                    return false;
+                }
                 return true;
             }
             NurieDrawAreaCheck area = go.components.OfType<NurieDrawAreaCheck>().FirstOrDefault();
