@@ -3,9 +3,10 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 export NURIE_SERVER="${NURIE_SERVER:-http://127.0.0.1:8765}"
-dotnet build stubs/GameServer -nologo -v q >/dev/null
-dotnet build host -nologo -v q >/dev/null
 mkdir -p .nurie
+# Build output goes to .nurie/build.log; shown when a build fails.
+dotnet build stubs/GameServer -nologo -v q >.nurie/build.log || { cat .nurie/build.log; exit 1; }
+dotnet build host -nologo -v q >.nurie/build.log || { cat .nurie/build.log; exit 1; }
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll >.nurie/server.log 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT

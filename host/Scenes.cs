@@ -111,12 +111,14 @@ namespace NurieHost
             AdMovie(canvas);
             Kit.Add<VersionCheckManager>(Kit.Go("VersionCheckManager"));
             Kit.Add<NiftyNCMBManager>(Kit.Go("NiftyNCMBManager"));
+            TitleSettingsAndAccount(canvas, settingRoot, dialogSetting);
 
             // Billing: PurchaseManager (kept under ManagerRootGO) with the premium gallery part, the remove-ads button.
             var premiumRoot = Kit.Ui("PremiumGalleryRoot", dialogRoot);
             var purchaseGo = Kit.Go("PurchaseManager");
             var purchase = Kit.Add<PurchaseManager>(purchaseGo);
-            Kit.Add<PremiumGalleryManager>(purchaseGo);
+            var premiumGallery = Kit.Add<PremiumGalleryManager>(purchaseGo);
+            PurchaseDialogs(purchase, premiumGallery);
             var noAds = Kit.Ui("DialogNoAdsExplain", premiumRoot, false);
             var noAdsDialog = Kit.Add<DialogNoAdsExplain>(noAds);
             Kit.Set(noAdsDialog, "_purchaseManager", purchase);
@@ -129,6 +131,7 @@ namespace NurieHost
 
             // The daily bonus sheet button (DailyBonusManager shows the sheet).
             Kit.Add<BtnDspDailyBonusSheet>(Kit.Button("btnDailyBonus", canvas).gameObject);
+            DailyBonusSheetPrefab();
 
             if (WithDebugRoot)
             {
@@ -186,6 +189,20 @@ namespace NurieHost
             {
                 Kit.ButtonWith(t, t.Name, root);
             }
+
+            // Inspector values: the account tools' NCMB manager, the login dialog, the frame rate, the big-data target.
+            var ncmb = GameObject.Find("NiftyNCMBManager").GetComponent<NiftyNCMBManager>();
+            foreach (Type t in new[] { typeof(DebugBtnPushNotification), typeof(DebugBtnRecoveryData), typeof(DebugBtnSaveDataForServer), typeof(DebugLogout) })
+            {
+                Kit.Set(root.transform.Find(t.Name).GetComponent(t), "_niftyNcmbManager", ncmb);
+            }
+            Transform login = canvas.transform.Find("TitleSettingRoot/DialogLogin");
+            if (login != null)
+            {
+                Kit.Set(root.transform.Find("DebugBtnDspDialogLogin").GetComponent<DebugBtnDspDialogLogin>(), "_dialogDspLogin", login.gameObject);
+            }
+            Kit.Set(root.transform.Find("DebugBtnSetFPS").GetComponent<DebugBtnSetFPS>(), "_targetFPS", 60);
+            Kit.Set(root.transform.Find("DebugWriteBigDataPlayerPrefas").GetComponent<DebugWriteBigDataPlayerPrefas>(), "_isPlayerprefas", true);
         }
 
         // ------------------------------------------------------------------ Tutorial

@@ -72,6 +72,8 @@ namespace NurieHost
             var hintRoot = Kit.Ui("hintDspRoot", tool);
             var hintText = Kit.Text("hintCntText", hintRoot);
             var btnHintBack = Kit.Button("btnHintBack", hintRoot).gameObject;
+            // NurieHintCntManager's own back button (it also hides the outlines), apart from BtnHintBack's.
+            var btnHintModeBack = Kit.Button("btnHintModeBack", hintRoot);
             var gameBgGray = Kit.Ui("gameBgGray", tool);
             var dialogRemainWhite = Kit.Ui("dialogRemainWhite", tool);
             var whiteRoot = Kit.Ui("whiteCheckDspRoot", tool);
@@ -81,7 +83,8 @@ namespace NurieHost
             // Game clear panel.
             var clearRoot = Kit.Ui("gameClearRoot", tool);
             var btnOK = Kit.Button("btnOK", clearRoot);
-            var btnShare = Kit.Button("btnShare", clearRoot);
+            // The share call tells Twitter from Instagram by the button's name ("Twitter" / "Insta").
+            var btnShare = Kit.Button("btnShareTwitter", clearRoot);
             var btnInsta = Kit.Button("btnInsta", clearRoot);
             var btnCameraRoll = Kit.Button("btnCameraRoll", clearRoot);
             var txtClear1 = Kit.Image("txtGameClear1", clearRoot);
@@ -94,6 +97,9 @@ namespace NurieHost
             // Browse mode (after a clear).
             var browseRoot = Kit.Ui("browseModeRoot", tool);
             var browse = Kit.Add<BrowseModeManager>(browseRoot);
+            Kit.Set(browse, "_btnCamRoll", Kit.Button("btnCameraRoll", browseRoot));
+            Kit.Set(browse, "_btnShare", Kit.Button("btnShareTwitter", browseRoot));
+            Kit.Set(browse, "_btnInsta", Kit.Button("btnInsta", browseRoot));
 
             // Dialogs.
             var dialogs = Kit.Ui("DialogRoot", tool);
@@ -103,7 +109,7 @@ namespace NurieHost
             Kit.Button("btnClose", dialogError, () => dialogError.SetActive(false));
             var dialogReset = Kit.Ui("DialogResetInStageClear", dialogs);
             Kit.Text("clearTimeText", dialogReset);
-            Kit.Add<BtnNurieReset>(Kit.Button("btnNurieReset", dialogReset).gameObject);
+            var btnResetInClear = Kit.Add<BtnNurieReset>(Kit.Button("btnNurieReset", dialogReset).gameObject);
             Kit.Add<BtnBrowse>(Kit.Button("btnBrowse", dialogReset).gameObject);
             Kit.Add<BtnCloseClearResetDialog>(Kit.Button("btnClose", dialogReset).gameObject);
             var dialogImageGen = Kit.Ui("DialogNurieClearImageGen", dialogs, false);
@@ -114,6 +120,7 @@ namespace NurieHost
             var dialogSetting = Kit.Ui("DialogSetting", dialogs);
             Kit.Image("btnClose", dialogSetting).gameObject.AddComponent<BtnDialogClose>();
             Kit.Add<BtnNurieColorReset>(Kit.Button("btnNurieColorReset", dialogSetting).gameObject);
+            var btnResetInSetting = Kit.Add<BtnNurieReset>(Kit.Button("btnNurieReset", dialogSetting).gameObject);
             var dialogPinch = Kit.Ui("DialogPinch", dialogs, false);
             var pinchClose = Kit.Button("btnClose", dialogPinch);
             Kit.Set(Kit.Add<BtnCloseDialogPinch>(pinchClose.gameObject), "_button", pinchClose);
@@ -134,6 +141,7 @@ namespace NurieHost
             Kit.Set(dialogManager, "_dialogResetDialogInStageClear", dialogReset);
             Kit.Set(dialogManager, "_dialogNurieClearImageGenFunc", dialogImageGen);
             Kit.Set(dialogManager, "_dialogSetting", dialogSetting);
+            Kit.Set(toolRoot.transform.Find("btnSetting").GetComponent<BtnSetting>(), "_dialogManager", dialogManager);
 
             // NurieManager and its siblings, in this order (NurieManager.Start must run first).
             var go = Kit.Go("NurieManager");
@@ -160,7 +168,7 @@ namespace NurieHost
             Kit.Set(nm, "_bottomBtnRoot", bottom);
             Kit.Set(nm, "_nurieNum", 1);
 
-            Kit.Set(setParts, "_isLoadAssetBundle", true);
+            Kit.Set(setParts, "_isLoadAssetBundle", !GameFromGenData);
             Kit.Set(setParts, "_isLoadPrefab", false);
             Kit.Set(setParts, "IsReWritePrefab", false);
             Kit.Set(setParts, "_partsRootGo", partsRoot);
@@ -180,8 +188,9 @@ namespace NurieHost
             Kit.Set(hint, "_gameBgGray", gameBgGray);
             Kit.Set(hint, "_dialogRemainWhite", dialogRemainWhite);
             Kit.Set(hint, "_hintCntText", hintText);
-            Kit.Set(hint, "_whiteBlockCntText", whiteText);
-            Kit.Set(hint, "_btnBack", btnHintBack.GetComponent<Button>());
+            // The unpainted count the white check and the hint write (NurieWhiteCheckManager's panel is never shown).
+            Kit.Set(hint, "_whiteBlockCntText", Kit.Text("whiteBlockCntText", toolRoot));
+            Kit.Set(hint, "_btnBack", btnHintModeBack);
 
             Kit.Set(colors, "_nurieManager", nm);
 
@@ -217,6 +226,8 @@ namespace NurieHost
             Kit.Set(white, "_btnWhiteCheckBack", btnWhiteBack);
 
             Kit.Set(browse, "_gameClearManager", clear);
+            Kit.Set(btnResetInClear, "_nurieManager", nm);
+            Kit.Set(btnResetInSetting, "_nurieManager", nm);
 
             // The colour edit mode panel.
             var cem = Kit.Add<ColorEditModeManager>(colorEditRoot);
@@ -234,6 +245,13 @@ namespace NurieHost
                 editButtons[i] = b;
             }
             Kit.Set(cem, "_btnEditColorGOArr", editButtons);
+            Kit.Set(cem, "_btnResetColor", Kit.Button("btnResetColor", colorEditRoot));
+            Kit.Set(cem, "_btnCancelColor", Kit.Button("btnCancelColor", colorEditRoot));
+            Kit.Set(cem, "_btnDecideColor", Kit.Button("btnDecideColor", colorEditRoot));
+            Kit.Set(cem, "_btnChangeBgColor", Kit.Button("btnChangeBgColor", colorEditRoot));
+            var picker = Kit.Ui("ColorPicker", colorEditRoot).AddComponent<AdvancedColorPicker.ColorPicker>();
+            Kit.Set(cem, "_targetColorPickerComp", picker);
+            Kit.Set(Kit.Add<ColorEditHSVBar>(Kit.Image("hsvBar", picker.gameObject).gameObject), "_colorPicker", picker);
             Kit.Set(toolManager, "_colorEditModeManager", cem);
 
             // Tool buttons.
@@ -253,6 +271,30 @@ namespace NurieHost
             Kit.Set(alpha, "myCam", nurieCam);
             Kit.Set(alpha, "toolCam", toolCam);
             Kit.Set(alpha, "_hintCntManager", hint);
+
+            // Accounts' cloud save (GameClearManager saves the clear through it when it is in the scene).
+            Kit.Add<NiftyNCMBManager>(Kit.Go("NiftyNCMBManager"));
+            FileBrokenDialogPrefab();
+        }
+
+        /// <summary>Resources "Dialog/CanvasDialogNurieStatusFileBroken": the corrupt-save dialog NurieManager instantiates.</summary>
+        static void FileBrokenDialogPrefab()
+        {
+            GameObject prefab = Resources.Load<GameObject>("Dialog/CanvasDialogNurieStatusFileBroken");
+            if (!prefab.placeholder)
+            {
+                return;
+            }
+            prefab.placeholder = false;
+            var canvas = prefab.AddComponent<Canvas>();
+            prefab.AddComponent<CanvasScaler>();
+            var animeRoot = Kit.Child(prefab, "animeRoot");
+            Kit.Text("Text", animeRoot);
+            var dialog = prefab.AddComponent<DialogNurieStatusFileBroken>();
+            Kit.Set(dialog, "_canvas", canvas);
+            Kit.Set(dialog, "_btnYes", Kit.Button("btnYes", animeRoot));
+            Kit.Set(dialog, "_btnNo", Kit.Button("btnNo", animeRoot));
+            Kit.Set(dialog, "_animeRootGo", animeRoot);
         }
     }
 }

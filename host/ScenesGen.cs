@@ -9,8 +9,17 @@ namespace NurieHost
         /// <summary>The stage number the generator works on (GenNurie.NurieNum and the sequence text).</summary>
         public static int GenNurieNum = 1;
 
+        /// <summary>When true the Game scene builds its picture from the generator's data (NurieSetParts._isLoadAssetBundle false),
+        /// as the editor's NurieManager with that box unticked.</summary>
+        public static bool GameFromGenData;
+
         static void BuildGenNurie()
         {
+            // As in the editor: a square game view (GenNurie reads nurie{N}_waku{W}x{W} and scans W x W pixels) and
+            // the project folder (Application.dataPath's parent) as working directory (GenNurie makes "Assets/Prefabs/...").
+            Screen.SetSize(Screen.width, Screen.width);
+            System.IO.Directory.SetCurrentDirectory(System.IO.Path.GetDirectoryName(Application.dataPath));
+
             var camGo = MainCamera();
             camGo.transform.position = new Vector3(0, 0, -100);
             var cam = camGo.GetComponent<Camera>();
@@ -77,13 +86,6 @@ namespace NurieHost
             Kit.Set(savePng, "_btnRoot", btnRoot);
 
             Kit.Button("btnCheckMinDot", btnRoot, () => minDot.CheckDotMinFunc());
-        }
-
-        /// <summary>Starts the block generator's pipeline (GenNurieBlock.Step1bFunc), which no code in the game reaches.</summary>
-        public static void StartBlockGenerator()
-        {
-            var go = GameObject.Find("GenNurieManager");
-            go.GetComponent<GenNurieBlock>().StartCoroutine("Step1bFunc");
         }
     }
 }

@@ -1,4 +1,5 @@
 // The SelectStage scene set-up: the gallery (stage cards and page buttons), its dialogs and managers.
+using System;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -61,8 +62,21 @@ namespace NurieHost
 
             AdMovie(canvas);
 
+            // Particle roots: the clear / colour-edit stars and the ad-movie reward stars (ParticleManager toggles their children).
             var particleGo = Kit.Go("ParticleManager");
             var particles = Kit.Add<ParticleManager>(particleGo);
+            Kit.Set(particles, "GameClearParticleRoot", ParticleRoot("GameClearParticleRoot", particleGo, "StarsBlue", "StarsYellow"));
+            Kit.Set(particles, "ShowAdMovieParticleRoot", ParticleRoot("ShowAdMovieParticleRoot", particleGo, "StarsInk"));
+
+            // The push opt-in prompt (shown after the clear-time dialog).
+            var usePush = Kit.Ui("DialogUsePush", dialogRoot, false);
+            var dup = Kit.Add<DialogUsePush>(usePush);
+            Kit.Set(dup, "_btnYes", Kit.Button("btnYes", usePush));
+            Kit.Set(dup, "_btnNo", Kit.Button("btnNo", usePush));
+            Kit.Set(Kit.Add<DialogUsePushManager>(Kit.Go("DialogUsePushManager")), "_dialogUsePushGO", usePush);
+
+            // Accounts / cloud save (colour-edit unlock, premium ink unlock and the push prompt reach it here).
+            Kit.Add<NiftyNCMBManager>(Kit.Go("NiftyNCMBManager"));
 
             var managerGo = Kit.Go("StageSelectManager");
             var m = Kit.Add<StageSelectManager>(managerGo);
@@ -78,11 +92,7 @@ namespace NurieHost
             Kit.Set(m, "_particleManager", particles);
             Kit.Set(m, "_dialogStageClearTime", dct);
             Kit.Set(m, "_dialogNetworkErrorGO", networkError);
-            foreach (string d in new[] { "_dialogShortageInkNumGO", "_dialogUnlcokColorEditGO", "_dialogUnlcokColorEditEndGO",
-                "_dialogUnlcokColorEditAnnounceGO", "_dialogUnLockPremiumGallery", "_dialogAdMovieNurie" })
-            {
-                Kit.Set(m, d, Kit.Ui(d.TrimStart('_').Replace("GO", ""), dialogRoot, false));
-            }
+            SelectStageDialogs(m, dialogRoot);
 
             for (int level = 0; level < NormalGalleryPages; level++)
             {
@@ -93,6 +103,154 @@ namespace NurieHost
             GalleryButton(galleryContent, "btnGallery4000", 0, m);
 
             var back = SceneButton("btnBack", canvas, SelectStage, Title);
+            CollaborationDialogPrefabs();
+        }
+
+        /// <summary>The gallery's dialogs: ink shortage, colour-edit unlock (ask, end, announce), ad-movie unlock, premium unlock.</summary>
+        static void SelectStageDialogs(StageSelectManager m, GameObject dialogRoot)
+        {
+            var shortage = Kit.Ui("dialogShortageInkNum", dialogRoot, false);
+            Kit.Set(Kit.Add<DialogShortageInkNum>(shortage), "_btnClose", Kit.Button("btnClose", shortage));
+            Kit.Set(m, "_dialogShortageInkNumGO", shortage);
+
+            var colorEdit = Kit.Ui("dialogUnlcokColorEdit", dialogRoot, false);
+            var duce = Kit.Add<DialogUnlockColorEdit>(colorEdit);
+            Kit.Set(duce, "_stageSelectManager", m);
+            Kit.Set(duce, "_btnYes", Kit.Button("btnYes", colorEdit));
+            Kit.Set(duce, "_btnNo", Kit.Button("btnNo", colorEdit));
+            Kit.Set(m, "_dialogUnlcokColorEditGO", colorEdit);
+
+            var colorEditEnd = Kit.Ui("dialogUnlcokColorEditEnd", dialogRoot, false);
+            var end = Kit.Add<DialogUnLockColorEditEnd>(colorEditEnd);
+            Kit.Set(end, "_btnResetStart", Kit.Button("btnResetStart", colorEditEnd));
+            Kit.Set(end, "_btnClose", Kit.Button("btnClose", colorEditEnd));
+            Kit.Set(m, "_dialogUnlcokColorEditEndGO", colorEditEnd);
+
+            var announce = Kit.Ui("dialogUnlcokColorEditAnnounce", dialogRoot, false);
+            Kit.Set(Kit.Add<DialogUnlcokColorEditAnnounce>(announce), "_btnClose", Kit.Button("btnClose", announce));
+            Kit.Set(m, "_dialogUnlcokColorEditAnnounceGO", announce);
+
+            var adMovie = Kit.Ui("dialogAdMovieNurie", dialogRoot, false);
+            var dsam = Kit.Add<DialogShowAdMovieNurie>(adMovie);
+            Kit.Set(dsam, "_btnYes", Kit.Button("btnYes", adMovie));
+            Kit.Set(dsam, "_btnNo", Kit.Button("btnNo", adMovie));
+            Kit.Set(dsam, "_animeRootGO", Kit.Ui("root", adMovie));
+            Kit.Set(m, "_dialogAdMovieNurie", adMovie);
+
+            // Premium gallery: the unlock dialog (purchase or ink), the ink confirmation, the shortage, success, no-ads.
+            var premiumRoot = Kit.Ui("PremiumGalleryRoot", dialogRoot);
+            var unlock = Kit.Ui("DialogUnLockPremiumGallery", premiumRoot, false);
+            var unlockRoot = Kit.Ui("root", unlock);
+            var dup = Kit.Add<DialogUnLockPremiumGallery>(unlock);
+            var btnPurchase = Kit.Button("btnPurchase", unlockRoot);
+            Kit.Text("Text", btnPurchase.gameObject);
+            Kit.Set(dup, "_btnPurchase", btnPurchase.gameObject);
+            var btnUseInk = Kit.Button("btnUseInk", unlockRoot);
+            Kit.Set(dup, "_btnUseInk", btnUseInk);
+            Kit.Set(dup, "_textBtnUseInk", Kit.Text("TextInkNum", btnUseInk.gameObject));
+            Kit.Set(dup, "_btnClose", Kit.Button("btnClose", unlockRoot));
+            Kit.Set(dup, "_btnRestore", Kit.Button("btnRestore", unlockRoot));
+            Kit.Set(dup, "_imgBG", Kit.Image("imgBG", unlockRoot));
+            Kit.Set(dup, "_textExplain", Kit.Text("textExplain", unlockRoot));
+            Kit.Set(m, "_dialogUnLockPremiumGallery", unlock);
+
+            var success = Kit.Ui("DialogUnLockPremiumGallerySuccess", premiumRoot, false);
+            var dups = Kit.Add<DialogUnLockPremiumGallerySuccess>(success);
+            Kit.Set(dups, "_textGalleryName", Kit.Text("textGalleryName", success));
+            Kit.Set(dups, "_btnClose", Kit.Button("btnClose", success));
+
+            var confirm = Kit.Ui("DialogUseInkConfirmation", premiumRoot, false);
+            var duic = Kit.Add<DialogUseInkConfirmation>(confirm);
+            Kit.Set(duic, "_btnYes", Kit.Button("btnYes", confirm));
+            Kit.Set(duic, "_btnNo", Kit.Button("btnNo", confirm));
+            Kit.Set(duic, "_btnLogin", Kit.Button("btnLogin", confirm));
+            Kit.Set(duic, "_imgBG", Kit.Image("imgBG", confirm));
+            Kit.Set(duic, "_textGalleryName", Kit.Text("textGalleryName", confirm));
+            Kit.Set(duic, "_textHasInkVal", Kit.Text("textHasInkVal", confirm));
+            Kit.Set(duic, "_textLoginExplain", Kit.Text("textLoginExplain", confirm));
+            Kit.Set(duic, "_textInkValExplain", Kit.Text("textInkValExplain", confirm));
+            Kit.Set(duic, "_dialogUnLockPremiumGallerySuccess", success);
+            Kit.Set(duic, "_dialogLogin", Kit.Ui("DialogLogin", premiumRoot, false));
+            Kit.Set(dup, "_dialogUseInkConfirmation", confirm);
+
+            var noAds = Kit.Ui("DialogNoAdsExplain", premiumRoot, false);
+            var dnae = Kit.Add<DialogNoAdsExplain>(noAds);
+            Kit.Set(dnae, "_btnYes", Kit.Button("btnYes", noAds));
+            Kit.Set(dnae, "_btnNo", Kit.Button("btnNo", noAds));
+
+            var shortageInk = Kit.Ui("DialogShortageInk", premiumRoot, false);
+            var shortageRoot = Kit.Ui("root", shortageInk);
+            Kit.Text("Text2", shortageRoot);
+            var dsi = Kit.Add<DialogShortageInk>(shortageInk);
+            Kit.Set(dsi, "_btnNoAds", Kit.Button("btnNoAds", shortageRoot));
+            Kit.Set(dsi, "_btnBack", Kit.Button("btnBack", shortageRoot));
+            Kit.Set(dsi, "_dialogUnLockPremiumGallery", unlock);
+            Kit.Set(dsi, "_dialogNoAdsExplain", noAds);
+            Kit.Set(dsi, "_imgBG", Kit.Image("imgBG", shortageRoot));
+            Kit.Set(dup, "_dialogShortageInk", shortageInk);
+        }
+
+        /// <summary>The billing dialogs PurchaseManager and PremiumGalleryManager hold (children of the kept PurchaseManager).</summary>
+        static void PurchaseDialogs(PurchaseManager purchase, PremiumGalleryManager premiumGallery)
+        {
+            GameObject go = purchase.gameObject;
+            var complete = Kit.Ui("DialogPurchaseComplete", go);
+            Kit.Text("Text", complete);
+            Kit.Button("btnClose", complete, () => complete.SetActive(false));
+            Kit.Set(purchase, "_dialogPurchaseCompleteGO", complete);
+            Kit.Set(purchase, "_dialogPurchaseFailedGO", Kit.Ui("DialogPurchaseAdFailed", go));
+            var restored = Kit.Ui("DialogRestoreComplete", go);
+            Kit.Text("Text", restored);
+            Kit.Button("btnClose", restored, () => restored.SetActive(false));
+            Kit.Set(purchase, "_dialogRestoreCompleteGO", restored);
+            Kit.Set(purchase, "_dialogPurchasedGO", Kit.Ui("DialogPurchased", go));
+
+            var failed = Kit.Ui("DialogPurchaseFailed", go);
+            Kit.Text("Text", failed);
+            Kit.Button("btnClose", failed, () => failed.SetActive(false));
+            Kit.Set(premiumGallery, "_dialogPurchaseFailed", failed);
+            var success = Kit.Ui("DialogUnLockPremiumGallerySuccess", go);
+            var dups = Kit.Add<DialogUnLockPremiumGallerySuccess>(success);
+            Kit.Set(dups, "_textGalleryName", Kit.Text("textGalleryName", success));
+            Kit.Set(dups, "_btnClose", Kit.Button("btnClose", success));
+            Kit.Set(premiumGallery, "_dialogUnLockPremiumGallerySuccess", success);
+        }
+
+        /// <summary>The content of a Resources prefab the code instantiates, filled once into the loaded (cached) prefab asset:
+        /// the child named `made` is made by `fill`.</summary>
+        static void PrefabContent(string path, string made, Action<GameObject> fill)
+        {
+            var prefab = Resources.Load<GameObject>(path);
+            for (int i = 0; i < prefab.transform.childCount; i++)
+            {
+                if (prefab.transform.GetChild(i).name == made)
+                {
+                    return;
+                }
+            }
+            fill(prefab);
+        }
+
+        /// <summary>The daily bonus sheet prefab (dailyBonus/dailyBonusSheet): its close button and its rewarded-video button.</summary>
+        static void DailyBonusSheetPrefab()
+        {
+            PrefabContent("dailyBonus/dailyBonusSheet", "btnDailyAdMovie", sheet =>
+            {
+                Kit.Button("btnClose", sheet);
+                var btn = Kit.Button("btnDailyAdMovie", sheet).gameObject;
+                Kit.Set(Kit.Add<DailyBonusBtnAdMovie>(btn), "_dailyBonusGO", sheet);
+            });
+        }
+
+        /// <summary>A particle root with its particle children (inactive until shown).</summary>
+        static GameObject ParticleRoot(string name, GameObject parent, params string[] children)
+        {
+            var root = Kit.Go(name, parent);
+            foreach (string c in children)
+            {
+                Kit.Go(c, root).AddComponent<ParticleSystem>();
+            }
+            return root;
         }
 
         static void GalleryButton(GameObject parent, string name, int level, StageSelectManager m)

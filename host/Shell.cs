@@ -80,7 +80,7 @@ namespace NurieHost
             return true;
         }
 
-        /// <summary>click PATH: the Button's onClick at that object, or its wired pointer handler.</summary>
+        /// <summary>click PATH: the Button's onClick at that object, a Toggle's flip, or its wired pointer handler.</summary>
         public bool Click(string path)
         {
             GameObject go = GameObject.Find(path);
@@ -94,6 +94,17 @@ namespace NurieHost
             {
                 _out.WriteLine("click " + PathOf(go.transform));
                 if (!button.Press())
+                {
+                    _out.WriteLine("not interactable: " + path);
+                    return false;
+                }
+                return true;
+            }
+            Toggle toggle = go.components.OfType<Toggle>().FirstOrDefault();
+            if (toggle != null)
+            {
+                _out.WriteLine("toggle " + PathOf(go.transform));
+                if (!toggle.Press())
                 {
                     _out.WriteLine("not interactable: " + path);
                     return false;

@@ -541,10 +541,7 @@ public class AdMovieManager : MonoBehaviour
         {
             _canAdMovieCnt = 0;
         }
-        if (_canAdMovieCnt <= 0)
-        {
-            _dataManager.SetCntNumFunc("CanAdMovieCnt", _canAdMovieCnt);
-        }
+        _dataManager.SetCntNumFunc("CanAdMovieCnt", _canAdMovieCnt);
 
         _btnAdMovie.SetBtnImageFunc(_canAdMovieCnt);
 

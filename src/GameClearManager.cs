@@ -296,6 +296,9 @@ public class GameClearManager : MonoBehaviour
 		if(!_dataManager) {
 			_dataManager = GameObject.Find("DataManager").GetComponent<DataManager>();
 		}
+		if(!_allAnalyticsManager) {
+			_allAnalyticsManager = GameObject.Find("AllAnalyticsManager").GetComponent<AllAnalyticsManager>();
+		}
 
 		if (_nurieManager.GetBrowseMode())
 		{

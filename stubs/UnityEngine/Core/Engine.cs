@@ -334,6 +334,11 @@ namespace UnityEngine
                     if (!mb.started && Runs(mb))
                     {
                         mb.started = true;
+                        // As in Unity, a behaviour destroyed before its first frame (e.g. in Awake) gets no Start.
+                        if (pendingDestroy.Contains(mb) || pendingDestroy.Contains(mb.gameObject))
+                        {
+                            continue;
+                        }
                         Send(mb, "Start");
                     }
                 }

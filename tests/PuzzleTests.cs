@@ -1,0 +1,460 @@
+// Issue 9 (part): colour choice, play time, hint mode, unpainted check, zoom reset, settings reset, colour edit,
+// the clear's saved data and cloud save, share/camera roll, browse mode, clear-image rebuild, corrupt save, pinch overlay.
+using System;
+using System.IO;
+using System.Linq;
+using NurieHost;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("server")]
+    public class PuzzleTests : GameTest
+    {
+        /// <summary>Screen positions of stage 1's parts 1..4 (part 1 touches 2 and 3; 4 touches 2 and 3).</summary>
+        static readonly Vector2[] Parts = { new Vector2(375, 900), new Vector2(200, 667), new Vector2(550, 667), new Vector2(375, 433) };
+
+        static DataManager Data => Find<DataManager>("ManagerRootGO/DataManager");
+
+        static NurieManager Nurie => Find<NurieManager>("NurieManager");
+
+        /// <summary>Opens the Title, then the gallery and stage 1's card (or another of its buttons), as a player does.</summary>
+        void Play(string card = "stage1/stageImg", Action onTitle = null)
+        {
+            Load(Scenes.Title);
+            onTitle?.Invoke();
+            Assert.True(Shell.Click("btnStart"));
+            Engine.Run(1f);
+            Assert.True(Shell.Click(card));
+            Engine.Run(2f);
+            Assert.Equal(Scenes.Game, ActiveScene);
+        }
+
+        void Paint(int part, int colour)
+        {
+            Assert.True(Shell.Click("btnColor" + colour));
+            Shell.Tap(Parts[part - 1].x, Parts[part - 1].y);
+            Engine.Run(0.2f);
+        }
+
+        /// <summary>The right colouring of stage 1; the clear screen's buttons come 2 s later.</summary>
+        void Clear()
+        {
+            Paint(1, 0);
+            Paint(2, 1);
+            Paint(3, 2);
+            Paint(4, 0);
+            Assert.True(Nurie.IsGameClear);
+            Engine.Run(3f);
+        }
+
+        static Color PartColour(int part)
+        {
+            return GameObject.Find("nuriePartsRoot/blockParts" + part).GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor");
+        }
+
+        static readonly Color Blue = new Color(0f, 0f, 1f, 1f);
+
+        static Color[] Palette => Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc();
+
+        static bool Active(string path) => GameObject.Find(path) != null;
+
+        static string TrackedEvents => string.Join("\n", AppsFlyer.Log);
+
+        [Fact]
+        public void PaletteButtonMovesTheSelectionFrameAndPaintsWithItsColour()
+        {
+            Play();
+            Assert.True(Active("btnColor0/selectBox"));
+            Assert.False(Active("btnChangeColorMode"));
+
+            Paint(1, 2);
+
+            Assert.True(Active("btnColor2/selectBox") && Active("btnColor2/selectPen"));
+            Assert.False(Active("btnColor0/selectBox"));
+            Assert.Equal(Palette[2], PartColour(1));
+            Assert.Equal(new[] { 2, -1, -1, -1 }, Data.ReadColorNumArrFunc(1, 4, Color.white, false));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void PlayTimeIsSavedEveryFiveSecondsAndGoesOnAfterARestart()
+        {
+            Play();
+            Assert.Equal(0f, Data.GetStagePlayTimeFunc(1));
+            Engine.Run(3.5f);
+            float saved = Data.GetStagePlayTimeFunc(1);
+            Assert.InRange(saved, 5f, 6f);
+
+            Restart();
+            Play();
+            Engine.Run(3.5f);
+            Assert.InRange(Data.GetStagePlayTimeFunc(1), saved + 5f, saved + 6f);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void HintModeBlocksPaintingAndBothItsBackButtonsLeaveIt()
+        {
+            Play();
+            Paint(1, 0);
+
+            Assert.True(Shell.Click("btnHint"));
+            Engine.Run(0.2f);
+            Assert.True(Active("hintDspRoot"));
+            Assert.False(Active("nuriePartsRoot/blockParts1"));
+            Shell.Tap(Parts[1].x, Parts[1].y);
+            Assert.Equal(Color.white, PartColour(2));
+            Assert.Contains("trackRichEvent btn_hint", TrackedEvents);
+
+            Assert.True(Shell.Click("hintDspRoot/btnHintModeBack"));
+            Engine.Run(0.2f);
+            Assert.False(Active("hintDspRoot"));
+            Assert.True(Active("nuriePartsRoot/blockParts1"));
+            Assert.False(Enumerable.Range(1, 4).Any(i => Active("blockPartsWakuRoot/lineblockParts" + i)));
+
+            Assert.True(Shell.Click("btnHint"));
+            Assert.True(Shell.Click("hintDspRoot/btnHintBack"));
+            Engine.Run(0.2f);
+            Assert.False(Active("hintDspRoot"));
+            Assert.True(Active("nuriePartsRoot/blockParts1"));
+            Paint(2, 1);
+            Assert.Equal(Palette[1], PartColour(2));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void UnpaintedCheckCountsAndBlinksTheOutlinesOfWhiteParts()
+        {
+            Play();
+            Paint(1, 0);
+
+            Assert.True(Shell.Click("btnWhiteCheck"));
+            Assert.Equal("塗り残しがZ3箇所あります", Find<Text>("ToolCanvas/root/whiteBlockCntText").text);
+            Assert.Equal(new[] { false, true, true, true }, Enumerable.Range(1, 4).Select(i => Active("blockPartsWakuRoot/lineblockParts" + i)).ToArray());
+            Engine.Run(0.55f);
+            Assert.False(Active("blockPartsWakuRoot/lineblockParts2"));
+            Engine.Run(0.55f);
+            Assert.True(Active("blockPartsWakuRoot/lineblockParts2"));
+            Assert.False(Active("blockPartsWakuRoot/lineblockParts1"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ResetZoomPutsTheCameraBack()
+        {
+            Play();
+            Camera cam = Find<Camera>("nurieCamera");
+            Vector3 pos = cam.transform.localPosition;
+            float size = cam.orthographicSize;
+            // Where a pinch and a pan left the camera.
+            cam.orthographicSize = size / 2;
+            cam.transform.localPosition = pos + new Vector3(0.3f, -0.2f, 0);
+
+            Assert.True(Shell.Click("btnResetScaleAndPos"));
+
+            Assert.Equal(size, cam.orthographicSize);
+            Assert.Equal(pos, cam.transform.localPosition);
+            Assert.Contains("trackRichEvent reset_game {nurie_num=1", TrackedEvents);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void SettingsResetWhitensThePictureAndClearsItsSavedState()
+        {
+            Play();
+            Paint(1, 1);
+            Paint(2, 2);
+            Engine.Run(5f);
+            Assert.True(Data.GetStagePlayTimeFunc(1) > 0);
+
+            Assert.True(Shell.Click("btnSetting"));
+            Assert.True(Active("DialogSetting"));
+            Assert.False(NurieManager.IsCanTouchBlockParts);
+            Assert.True(Shell.Click("DialogSetting/btnNurieReset"));
+            Engine.Run(0.2f);
+
+            Assert.False(Active("DialogSetting"));
+            Assert.Equal(Color.white, PartColour(1));
+            Assert.Equal(Color.white, PartColour(2));
+            Assert.Equal(new[] { -1, -1, -1, -1 }, Data.ReadColorNumArrFunc(1, 4, Color.white, false));
+            Assert.Equal(0, Data.GetIsStageClearFunc(1));
+            Assert.True(Data.GetStagePlayTimeFunc(1) < 1f);
+            Assert.True(File.Exists(Path.Combine(DataDir, "nurieProgressColor1.es")));
+            Assert.Equal(4, GameObject.Find("Scroll View/Viewport/Content").transform.childCount);
+            Assert.Contains("trackRichEvent reset_game", TrackedEvents);
+            Paint(1, 2);
+            Assert.Equal(Palette[2], PartColour(1));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void SettingsDialogStopsThePlayTimeUntilItIsClosed()
+        {
+            Play();
+            Assert.True(Shell.Click("btnSetting"));
+            Engine.Run(6f);
+            Assert.Equal(0f, Data.GetStagePlayTimeFunc(1));
+
+            Assert.True(Shell.Click("DialogSetting/btnClose"));
+            Assert.True(NurieManager.IsCanTouchBlockParts);
+            Engine.Run(3.5f);
+            Assert.InRange(Data.GetStagePlayTimeFunc(1), 5f, 6f);
+            AssertNoErrors();
+        }
+
+        /// <summary>Moves the colour picker to a colour and lets go (the edit mode commits on release).</summary>
+        static void PickColour(Color c)
+        {
+            Find<AdvancedColorPicker.ColorPicker>("colorEditRoot/ColorPicker").CurrentColor = c;
+            Shell.Tap(100, 200);
+        }
+
+        void PlayWithColourEditUnlocked()
+        {
+            Play(onTitle: () => Data.SetUnLockColorEditNurieNum(1, 1));
+        }
+
+        [Fact]
+        public void ColourEditChangesAColourAndTheBackgroundAndDecideSavesThem()
+        {
+            PlayWithColourEditUnlocked();
+            Paint(2, 1);
+            Color red = new Color(1f, 0f, 0f, 1f);
+
+            Assert.True(Shell.Click("btnChangeColorMode"));
+            Assert.True(Find<ToolManager>("NurieManager").IsColorEditMode);
+            Assert.True(Shell.Click("colorEditRoot/btnEditColor1"));
+            Assert.True(Active("btnEditColor1/selectBox"));
+            PickColour(red);
+            Assert.Equal(red, Find<Image>("btnEditColor1/front").color);
+            Assert.Equal(red, PartColour(2));
+            Assert.Equal(Color.white, PartColour(1));
+
+            Assert.True(Shell.Click("colorEditRoot/btnChangeBgColor"));
+            Color grey = new Color(180 / 255f, 180 / 255f, 180 / 255f);
+            Assert.Equal(1, Data.GetBGColorNumFunc(1));
+            Assert.Equal(grey, PartColour(1));
+
+            Assert.True(Shell.Click("colorEditRoot/btnDecideColor"));
+            Assert.False(Find<ToolManager>("NurieManager").IsColorEditMode);
+            Assert.True(Data.GetIsEditColorFunc(1));
+            Assert.Equal(red, Data.GetColorEditModeColorStr(1, 1));
+            Assert.Equal(red, Find<Image>("btnColor1/front").color);
+            Assert.Contains("trackRichEvent btn_colorEdit", TrackedEvents);
+
+            Restart();
+            PlayWithColourEditUnlocked();
+            Assert.Equal(red, Palette[1]);
+            Assert.Equal(red, PartColour(2));
+            Assert.Equal(grey, PartColour(1));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ColourEditCancelRestoresTheColoursAndResetGivesTheOriginals()
+        {
+            PlayWithColourEditUnlocked();
+            Paint(1, 0);
+            Color original = Palette[0];
+
+            Assert.True(Shell.Click("btnChangeColorMode"));
+            PickColour(Blue);
+            Assert.Equal(Blue, PartColour(1));
+            Assert.True(Shell.Click("colorEditRoot/btnCancelColor"));
+            Assert.False(Find<ToolManager>("NurieManager").IsColorEditMode);
+            Assert.Equal(original, Palette[0]);
+            Assert.Equal(original, PartColour(1));
+            Assert.False(Data.GetIsEditColorFunc(1));
+
+            Assert.True(Shell.Click("btnChangeColorMode"));
+            PickColour(Blue);
+            Assert.True(Shell.Click("colorEditRoot/btnResetColor"));
+            Assert.True(Find<ToolManager>("NurieManager").IsColorEditMode);
+            Assert.Equal(original, Palette[0]);
+            Assert.Equal(original, PartColour(1));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ClearSavesTheResultLocallyAndOnTheLoggedInAccount()
+        {
+            Play(onTitle: () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player01", "secret01", null));
+            Engine.Run(4f);
+            Clear();
+
+            Assert.Equal(1, Data.GetIsStageClearFunc(1));
+            Assert.Equal("0,1,2,0", Data.GetStageClearBlockPartsColorFunc(1));
+            float time = Data.GetStageClearTimeFunc(1);
+            Assert.InRange(time, 4f, 10f);
+            Assert.Equal(time, Data.GetStageClearBestTimeFunc(1));
+            Assert.Equal(1, Data.GetIsPlayClearEffectFunc(1));
+            Assert.Contains("trackRichEvent gameclear", TrackedEvents);
+
+            string server = File.ReadAllText(Path.Combine(DataDir, "ncmb.json"));
+            Assert.Contains("nurieClearData", server);
+            Assert.Contains("\"clearColorNumStr\": \"0,1,2,0\"", server);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ClearScreenSharesToTwitterAndInstagramAndSavesToTheCameraRoll()
+        {
+            Play();
+            Clear();
+            string name = Find<NurieNameList>("NurieManager").GetNurieNameFunc(1);
+
+            Assert.True(Shell.Click("gameClearRoot/btnShareTwitter"));
+            Engine.Run(1f);
+            string tweet = Assert.Single(TwitterKit.Unity.Twitter.Composed);
+            Assert.StartsWith(name + "\n0分0", tweet);
+            Assert.Contains("秒でクリア！", tweet);
+            Assert.Contains("#塗り絵パズル", tweet);
+            Assert.True(File.Exists(Path.Combine(DataDir, "nurieClearImg1.png")));
+
+            Engine.Run(2f);
+            Assert.True(Shell.Click("gameClearRoot/btnInsta"));
+            Engine.Run(1f);
+            Assert.StartsWith("InstagramShare " + name + "\n0分0", Assert.Single(UM_ShareUtility.Log));
+
+            Engine.Run(2f);
+            Assert.True(Shell.Click("gameClearRoot/btnCameraRoll"));
+            Engine.Run(1f);
+            Assert.Single(UM_Camera.Log);
+            Assert.Contains("画像を保存しました。", Assert.Single(MNPopup.Log));
+            Assert.Equal(3, AppsFlyer.Log.Count(l => l.StartsWith("trackRichEvent share")));
+            Assert.Equal(Scenes.Game, ActiveScene);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ClearedPictureOpensItsDialogAndBrowseModeShowsItWithoutPainting()
+        {
+            Play();
+            Clear();
+            Assert.True(Shell.Click("gameClearRoot/btnOK"));
+            Engine.Run(1f);
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+
+            Assert.True(Shell.Click("stage1/stageImg"));
+            Engine.Run(2f);
+            Assert.True(Active("DialogResetInStageClear"));
+            Assert.True(Shell.Click("DialogResetInStageClear/btnBrowse"));
+            Engine.Run(0.2f);
+            Assert.False(Active("DialogResetInStageClear"));
+            Assert.True(Active("browseModeRoot"));
+            Assert.False(Active("colorPutRoot"));
+            Shell.Tap(Parts[0].x, Parts[0].y);
+            Assert.Equal(Palette[0], PartColour(1));
+            Assert.Contains("trackRichEvent btn_browse_mode", TrackedEvents);
+
+            Assert.True(Shell.Click("browseModeRoot/btnShareTwitter"));
+            Engine.Run(1f);
+            Assert.Contains(Find<NurieNameList>("NurieManager").GetNurieNameFunc(1), Assert.Single(TwitterKit.Unity.Twitter.Composed));
+
+            Assert.True(Shell.Click("ToolCanvas/root/btnBack"));
+            Engine.Run(1f);
+            Assert.True(Shell.Click("stage1/stageImg"));
+            Engine.Run(2f);
+            Assert.True(Shell.Click("DialogResetInStageClear/btnClose"));
+            Assert.True(Active("browseModeRoot"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ClearedPictureCanBeStartedAgainFromItsDialog()
+        {
+            Play();
+            Clear();
+            Assert.True(Shell.Click("gameClearRoot/btnOK"));
+            Engine.Run(1f);
+            Assert.True(Shell.Click("stage1/stageImg"));
+            Engine.Run(2f);
+            Assert.Equal(Palette[2], PartColour(3));
+
+            Assert.True(Shell.Click("DialogResetInStageClear/btnNurieReset"));
+            Engine.Run(0.2f);
+            Assert.False(Active("DialogResetInStageClear"));
+            Assert.Equal(0, Data.GetIsStageClearFunc(1));
+            Assert.Equal(Color.white, PartColour(3));
+            Paint(3, 1);
+            Assert.Equal(Palette[1], PartColour(3));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ClearImageLostOnANewDeviceIsRebuiltFromTheAccount()
+        {
+            Play(onTitle: () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player02", "secret02", null));
+            Clear();
+
+            // A new device: only the account (and its session) is left.
+            Restart();
+            foreach (string f in Directory.GetFiles(DataDir, "*", SearchOption.AllDirectories).Where(f => Path.GetFileName(f) != "ncmb.json"))
+            {
+                File.Delete(f);
+            }
+            Load(Scenes.Title);
+            var ncmb = Find<NiftyNCMBManager>("NiftyNCMBManager");
+            ncmb.StartCoroutine(ncmb.RecoveryDataFromServerFunc(null));
+            Engine.Run(1f);
+            Assert.True(Data.GetCanRecoveryNurieClearImageGenFunc(1));
+
+            Assert.True(Shell.Click("btnStart"));
+            Engine.Run(1f);
+            Assert.True(Shell.Click("stage1/btnRecoveryClearImage"));
+            Engine.Run(2f);
+            Assert.True(Active("DialogNurieClearImageGen"));
+            Assert.Equal(Palette[1], PartColour(2));
+
+            Assert.True(Shell.Click("DialogNurieClearImageGen/btnYes"));
+            Engine.Run(1f);
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+            Assert.True(File.Exists(Path.Combine(DataDir, "nurieClearImg1.png")));
+            Assert.False(Data.GetCanRecoveryNurieClearImageGenFunc(1));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void BrokenSaveFileOffersToDeleteTheStageData()
+        {
+            Play();
+            Paint(1, 1);
+            string progress = Path.Combine(DataDir, "nurie/nurie1/nurieProgressColorNum1.es");
+            Assert.True(File.Exists(progress));
+            Assert.True(Shell.Click("ToolCanvas/root/btnBack"));
+            Engine.Run(1f);
+            File.WriteAllText(Path.Combine(DataDir, "nurie/nurie1/StagePlayTime_1.es"), "\0broken");
+
+            Assert.True(Shell.Click("stage1/stageImg"));
+            Engine.Run(2f);
+            Assert.True(Active("CanvasDialogNurieStatusFileBroken(Clone)"));
+            Assert.False(Active("nuriePartsRoot/blockParts1"));
+
+            Assert.True(Shell.Click("CanvasDialogNurieStatusFileBroken(Clone)/animeRoot/btnYes"));
+            Engine.Run(1f);
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+            Assert.False(File.Exists(progress));
+            Assert.False(File.Exists(Path.Combine(DataDir, "nurie/nurie1/StagePlayTime_1.es")));
+            Assert.Contains("trackRichEvent es2_file_broken_play_game", TrackedEvents);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void PinchExplanationClosedOnceStaysClosed()
+        {
+            Play();
+            Assert.True(Active("DialogPinch"));
+            Assert.True(Shell.Click("DialogPinch/btnClose"));
+            Assert.False(Active("DialogPinch"));
+            Assert.Equal(1, Data.GetIsDspEndPinchExplainFunc());
+
+            Restart();
+            Play();
+            Assert.False(Active("DialogPinch"));
+            AssertNoErrors();
+        }
+    }
+}

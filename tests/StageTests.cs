@@ -1,0 +1,231 @@
+// Issue 4: a stage played to the end through the host's typed commands (click a colour button, tap a part).
+using System.IO;
+using System.Linq;
+using NurieHost;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Tests
+{
+    [Collection("server")]
+    public class StageTests : GameTest
+    {
+        const string Colors = "ToolCanvas/colorEditModeRoot/colorPutRoot/Scroll View/Viewport/Content/";
+        const string Parts = "nurieRoot/nuriePartsRoot/";
+
+        /// <summary>Screen positions of stage 1's parts 1..4 (neighbours: 1-2, 1-3, 2-3, 2-4, 3-4).</summary>
+        static readonly string[] Stage1 = { "375 900", "200 667", "550 667", "375 433" };
+
+        readonly StringWriter output = new StringWriter();
+
+        /// <summary>A typed command as the user enters it; fails when the host could not carry it out.</summary>
+        void Do(string line)
+        {
+            int from = output.GetStringBuilder().Length;
+            new Shell(output).Execute(line);
+            string said = output.ToString().Substring(from);
+            Assert.False(said.Contains("no active object") || said.Contains("nothing to click") || said.Contains("not interactable")
+                || said.Contains("bad arguments"), line + ": " + said);
+        }
+
+        /// <summary>Title, Start, then a tap on the stage's card in the gallery.</summary>
+        void OpenStage(int n)
+        {
+            Load(Scenes.Title);
+            Do("click btnStart");
+            Do("click stage" + n + "/stageImg");
+            Do("wait 2");
+        }
+
+        void Paint(params int[] colors)
+        {
+            for (int i = 0; i < colors.Length; i++)
+            {
+                Do("click btnColor" + colors[i]);
+                Do("tap " + Stage1[i]);
+            }
+        }
+
+        static int[] Painted()
+        {
+            return Find<NuriePutColorManager>("NurieManager").GetBlockPartsColorNumArrFunc();
+        }
+
+        int[] Saved(int n)
+        {
+            Assert.True(File.Exists(Path.Combine(DataDir, "nurie/nurie" + n + "/nurieProgressColorNum" + n + ".es")));
+            return Find<DataManager>("DataManager").ReadColorNumArrFunc(n, 0, Color.white, false);
+        }
+
+        [Fact]
+        public void ACardOpensTheStageWithItsColourButtonsAndParts()
+        {
+            OpenStage(2);
+
+            Assert.Equal(Scenes.Game, ActiveScene);
+            Assert.Equal(2, Find<NurieManager>("NurieManager").NurieNum);
+            Assert.Contains(WWW.RequestLog, u => u.EndsWith("/release/Android/nurie/nurie2/nuriego2.assetBundle"));
+            Assert.True(NurieManager.IsCanTouchBlockParts);
+            for (int i = 0; i < 4; i++)
+            {
+                Assert.NotNull(Find<Button>(Colors + "btnColor" + i));
+            }
+            for (int k = 1; k <= 5; k++)
+            {
+                Assert.NotNull(Find<GameBlockPartsInfo>(Parts + "blockParts" + k));
+            }
+            Assert.Null(GameObject.Find(Parts + "blockParts6"));
+            Assert.Null(GameObject.Find("ToolCanvas/nowLoading"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void PaintingSavesProgressAndARestartBringsItBack()
+        {
+            OpenStage(1);
+            Paint(1, 2);
+            Assert.Equal(new[] { 1, 2, -1, -1 }, Saved(1));
+
+            Restart();
+            OpenStage(1);
+
+            Assert.Equal(new[] { 1, 2, -1, -1 }, Painted());
+            Color blue = Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc()[2];
+            Assert.Equal(blue, GameObject.Find(Parts + "blockParts2").GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void UndoTakesBackTheLastPaint()
+        {
+            OpenStage(1);
+            Paint(1, 2);
+
+            Do("click btnUndo");
+
+            Assert.Equal(new[] { 1, -1, -1, -1 }, Painted());
+            Assert.Equal(new[] { 1, -1, -1, -1 }, Saved(1));
+
+            // Undo goes no further back than the stage as it was opened.
+            Do("click btnUndo");
+            Do("click btnUndo");
+            Assert.Equal(new[] { -1, -1, -1, -1 }, Saved(1));
+            Assert.Equal(Color.white, GameObject.Find(Parts + "blockParts1").GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void NeighboursOfOneColourDoNotClearAndTheHintShowsJustThem()
+        {
+            OpenStage(1);
+            Paint(0, 0, 1, 2);
+
+            Assert.False(Find<NurieManager>("NurieManager").IsGameClear);
+            Assert.Null(GameObject.Find("ToolCanvas/gameClearRoot"));
+            Assert.Equal(0, Find<DataManager>("DataManager").GetIsStageClearFunc(1));
+
+            Do("click btnHint");
+
+            string[] shown = Enumerable.Range(1, 4).Where(k => GameObject.Find(Parts + "blockParts" + k) != null).Select(k => "blockParts" + k).ToArray();
+            Assert.Equal(new[] { "blockParts1", "blockParts2" }, shown);
+            Assert.Matches(@"\D2\D", Find<Text>("ToolCanvas/hintDspRoot/hintCntText").text);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ARightColouringClearsAndOkSavesThePictureAndReturnsToTheGallery()
+        {
+            OpenStage(1);
+            Do("wait 3");
+            Paint(0, 1, 2, 0);
+
+            Assert.True(Find<NurieManager>("NurieManager").IsGameClear);
+            Assert.NotNull(GameObject.Find("ToolCanvas/gameClearRoot"));
+            var data = Find<DataManager>("DataManager");
+            Assert.Equal(1, data.GetIsStageClearFunc(1));
+            float time = data.GetStageClearTimeFunc(1);
+            Assert.True(time >= 3, "clear time " + time);
+            Assert.Equal(time, data.GetStageClearBestTimeFunc(1));
+
+            Do("wait 3");
+            Do("click btnOK");
+            Do("wait 2");
+
+            byte[] png = File.ReadAllBytes(Path.Combine(DataDir, "nurieClearImg1.png"));
+            Assert.Equal(new byte[] { 0, 0, 4, 0, 0, 0, 4, 0 }, png.Skip(16).Take(8).ToArray()); // 1024 x 1024
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+            Assert.NotNull(GameObject.Find("stage1/stageBG2"));
+            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("stage1/bestTimeText").text);
+            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("DialogStageClearTime/txtClearTime").text);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void TheVersionCheckAndServerTimeAreAnsweredByTheServer()
+        {
+            Load(Scenes.Title);
+            Do("click btnStart");
+            Do("wait 6");
+
+            string[] asked = WWW.RequestLog.ToArray();
+            Assert.Contains(asked, u => u.Contains("/game/unity/nurie/version_android.json?"));
+            Assert.True(asked.Count(u => u.Contains("/time.php")) >= 2, string.Join("\n", asked));
+            Assert.Null(GameObject.Find("DialogVerUp"));
+            // The gallery's ad movie clock was set from the server's time (seconds since 1970, read as Japan time).
+            System.DateTime served = Find<DataManager>("DataManager").GetCheckDateTimeFunc("CanAdMovieCnt");
+            System.DateTime japan = System.DateTime.UtcNow.AddHours(9);
+            Assert.InRange(served, japan.AddMinutes(-5), japan.AddMinutes(5));
+            Assert.Equal("2", Find<Text>("btnAdMovie/cntText").text);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void AStageTheServerLacksShowsTheErrorDialogWhoseButtonReturnsToTheGallery()
+        {
+            OpenStage(3);
+
+            Assert.Equal(Scenes.Game, ActiveScene);
+            Assert.NotNull(GameObject.Find("ToolCanvas/DialogRoot/DialogError"));
+            Assert.Null(GameObject.Find("DialogError/btnClose"));
+            Assert.Contains(WWW.RequestLog, u => u.Contains("/nurie3/nuriego3.assetBundle"));
+            Assert.Contains(WWW.RequestLog, u => u.Contains("/nurie3/nurieContactBlockText3.assetBundle?"));
+
+            Do("click DialogError/btnYes");
+            Do("wait 1");
+
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+            Assert.NotNull(GameObject.Find("stage3/stageImg"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ASlowerReplayAfterResetKeepsTheBestTime()
+        {
+            OpenStage(1);
+            Paint(0, 1, 2, 0);
+            float best = Find<DataManager>("DataManager").GetStageClearBestTimeFunc(1);
+            Do("wait 3");
+            Do("click btnOK");
+            Do("click DialogStageClearTime/btnClose");
+
+            Do("click stage1/stageImg");
+            Do("wait 2");
+            Do("click DialogResetInStageClear/btnNurieReset");
+            Do("wait 20");
+            Paint(0, 1, 2, 0);
+
+            var data = Find<DataManager>("DataManager");
+            float time = data.GetStageClearTimeFunc(1);
+            Assert.True(time > best + 10, time + " after " + best);
+            Assert.Equal(best, data.GetStageClearBestTimeFunc(1));
+            Do("wait 3");
+            Do("click btnOK");
+            Do("wait 2");
+            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("DialogStageClearTime/txtClearTime").text);
+            Assert.Equal(System.TimeSpan.FromSeconds((int)best).ToString(), Find<Text>("DialogStageClearTime/txtBestTime").text);
+            Assert.Equal(System.TimeSpan.FromSeconds((int)best).ToString(), Find<Text>("stage1/bestTimeText").text);
+            AssertNoErrors();
+        }
+    }
+}
