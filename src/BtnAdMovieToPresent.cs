@@ -1,7 +1,4 @@
-/*
- * 広告動画を見てインクをもらうボタン（GameObject "btnAdMovie"）。
- * AdMovieManager から見られる残り回数をもらって表示を切り替え、押されたら動画を見るかのダイアログを出す。
- */
+// 広告動画を見てインクをもらうボタン（GameObject "btnAdMovie"）。残り回数は AdMovieManager からもらい、押されたら動画を見るかのダイアログを出す。
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -37,24 +34,16 @@ public class BtnAdMovieToPresent : MonoBehaviour
     }
 
     /// <summary>
-    /// 残り回数でボタンの画像を切り替え。0回のときは暗くする
+    /// 残り回数でボタンの画像と回数の表示を切り替え
     /// </summary>
     public void SetBtnImageFunc(int canAdMovieCnt)
     {
         _canAdMovieCnt = canAdMovieCnt;
 
-        Image image = GetComponent<Image>();
-        if (_btnSpriteArr != null && canAdMovieCnt >= 0 && canAdMovieCnt < _btnSpriteArr.Length && _btnSpriteArr[canAdMovieCnt])
+        if (canAdMovieCnt < _btnSpriteArr.Length)
         {
-            image.sprite = _btnSpriteArr[canAdMovieCnt];
+            GetComponent<Image>().sprite = _btnSpriteArr[canAdMovieCnt];
         }
-        image.color = (canAdMovieCnt > 0) ? Color.white : new Color(0.5f, 0.5f, 0.5f, 1f);
-
-        //残り回数の表示
-        Transform cntTextTran = transform.Find("cntText");
-        if (cntTextTran)
-        {
-            cntTextTran.GetComponent<Text>().text = canAdMovieCnt.ToString();
-        }
+        transform.Find("cntText").GetComponent<Text>().text = canAdMovieCnt.ToString();
     }
 }

@@ -1,9 +1,7 @@
-/*
- * デイリーボーナス（ログインボーナス）のスタンプシート。StatusManager が GameObject "DailyBonusManager" に付ける。
- * その日はじめてタイトルを開いたとき、シートにスタンプを１つ押してご褒美を渡す。
- * ご褒美は DailyBonusSheetDataClass のシート（１シート７個）で "inkN" はインクN個、"illust_100xx" はスペシャルギャラリーのぬりえ解放。
- * シートは Resources の "dailyBonus/dailyBonusSheet" をタイトルの titleCanvas に出す。
- */
+// デイリーボーナス（ログインボーナス）のスタンプシート。StatusManager が GameObject "DailyBonusManager" に付ける。
+// その日はじめてタイトルを開いたとき、シートにスタンプを１つ押してご褒美を渡す。
+// ご褒美は DailyBonusSheetDataClass のシート（１シート７個）で "inkN" はインクN個、"illust_100xx" はスペシャルギャラリーのぬりえ解放。
+// シートは Resources の "dailyBonus/dailyBonusSheet" をタイトルの titleCanvas に出す。
 using System;
 using System.Collections;
 using UnityEngine;
@@ -43,7 +41,6 @@ public class DailyBonusManager : MonoBehaviour
         //DailyBonusSheetDataClass と同じ数。データが読めたら置き換える
         MaxSheetNum = 65;
         MaxStampNum = 7;
-        IsTitleBtnSpecialGalleryOnParticle = false;
 
         _dailyBonusSheetData = gameObject.AddComponent<DailyBonusSheetDataClass>();
 
@@ -278,6 +275,8 @@ public class DailyBonusManager : MonoBehaviour
         {
             StopKumaStampCoroutinFunc();
             Destroy(sheetGO);
+            //クマが押し終わる前に閉じても
+            UpdateInkNumFunc();
         });
 
         if (isNewStamp && oldStampNum < stampNum)
@@ -325,15 +324,20 @@ public class DailyBonusManager : MonoBehaviour
             particleTran.gameObject.SetActive(true);
         }
 
-        //インク数表示更新
+        UpdateInkNumFunc();
+
+        //今日のスタンプを見せ終わった
+        _dataManager.SetDspDailyBonusStampNumFunc(_dataManager.GetDspDailyBonusSheetNumFunc(), toStampNum);
+    }
+
+    //インク数表示更新
+    void UpdateInkNumFunc()
+    {
         GameObject inkManagerGO = GameObject.Find("inkManager");
         if (inkManagerGO)
         {
             inkManagerGO.GetComponent<InkManager>().UpdateInkNumFunc();
         }
-
-        //今日のスタンプを見せ終わった
-        _dataManager.SetDspDailyBonusStampNumFunc(_dataManager.GetDspDailyBonusSheetNumFunc(), toStampNum);
     }
 
     void GetDataManagerCompFunc()

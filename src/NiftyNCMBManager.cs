@@ -1,9 +1,7 @@
-/*
- * ニフティクラウド mobile backend（NCMB）の窓口。シーン上の NiftyNCMBManager に付ける。
- * ID/パスワードでの会員登録・ログイン・自動ログイン・ログアウト、プッシュ通知の設定、
- * セーブデータ（インク、クリア、アンロック、デイリーボーナス）のサーバー保存と復元を受け持つ。
- * 自動ログイン用の ID/PW は DataManager に保存する。
- */
+// ニフティクラウド mobile backend（NCMB）の窓口。シーン上の GameObject "NiftyNCMBManager" に付ける。
+// ID/パスワードでの会員登録・ログイン・自動ログイン・ログアウト、プッシュ通知の設定、
+// セーブデータ（インク、クリア、アンロック、デイリーボーナス）のサーバー保存と復元を受け持つ。
+// 自動ログイン用の ID/PW は DataManager に保存する。
 using System;
 using System.Collections;
 using System.Collections.Generic;

@@ -258,126 +258,80 @@ public class NurieSetParts : MonoBehaviour
         action();
     }
 
-    // 枠：images/nurie{N}_waku.png を置く（当たり判定なし）
     private IEnumerator GenSetWakuFunc(string name)
     {
-        //線のドットは塗り絵ごとに読み直す
-        _aroundDotPosDic = null;
+        // 枠：images/nurie{N}_waku.png（左下が (0,0)）
+        yield return StartCoroutine(SetPartsFunc("nurie" + _nurieNum + "_" + name, Vector2.zero));
+    }
 
-        string wakuName = "nurie" + _nurieNum + "_" + name;
+    // blockPartsN と枠は images/ の画像、lineblockPartsN は nurieAroundBlockPartsDotPos のドットで作る。
+    // posV2 は nurieBlockPartsPosData の左下（_targetScreenW の画像のピクセル）
+    private IEnumerator SetPartsFunc(string name, Vector2 posV2)
+    {
+        if (name.IndexOf("line") != -1)
+        {
+            if (_aroundDotPosDic == null)
+            {
+                yield return StartCoroutine(GenReadAroundDotPosFileFunc());
+            }
+            // blockPartsWakuRoot（0.5倍）の下なので等倍
+            GenPartsGOFunc(name, _blockPartsWakuRoot, _unoMaterial, GenLineTextureFunc(_aroundDotPosDic[name], posV2), posV2, 1f);
+            yield break;
+        }
 
-        WWW www = new WWW("file://" + _folderPathStr + "/" + wakuName + ".png");
+        WWW www = new WWW("file://" + _folderPathStr + "/" + name + ".png");
         while (!www.isDone)
         {
             yield return null;
         }
         if (www.error != null)
         {
-            Debug.LogError("GenSetWakuFunc www.error : " + www.error);
+            Debug.LogError("www.error : " + www.error);
             yield break;
         }
-        Texture2D tex = www.texture;
 
         float scaleVal = _blockPartsWakuRoot.transform.localScale.x;
-        GameObject wakuGO = GenPartsGOFunc(wakuName, _partsRootGo, _unoMaterial, tex);
-        // 左下が (0,0) の画像として置く（_targetScreenW の画像なら真ん中）
-        float x = (tex.width * 0.5f - _targetScreenW * 0.5f) * scaleVal;
-        float y = (tex.height * 0.5f - _targetScreenW * 0.5f) * scaleVal;
-        wakuGO.transform.localPosition = new Vector3(x, y, -2300f);
-        wakuGO.transform.localScale = new Vector3(tex.width * scaleVal, tex.height * scaleVal, 1f);
-    }
-
-    // パーツ１つ：blockPartsN は images/blockPartsN.png（ジェネレーターのパーツ画像）、
-    // lineblockPartsN は nurieAroundBlockPartsDotPos の周りのドットから線の画像を作る。
-    // posV2 は nurieBlockPartsPosData の左下（_targetScreenW の画像のピクセル）
-    private IEnumerator SetPartsFunc(string name, Vector2 posV2)
-    {
-        bool isLine = name.IndexOf("line") != -1;
-        Texture2D tex = null;
-
-        if (isLine)
+        if (name.IndexOf("blockParts") == -1)
         {
-            if (_aroundDotPosDic == null)
-            {
-                yield return StartCoroutine(GenReadAroundDotPosFileFunc());
-            }
-            string dotPosStr;
-            if (_aroundDotPosDic.TryGetValue(name, out dotPosStr))
-            {
-                tex = GenLineTextureFunc(dotPosStr, posV2);
-            }
-        }
-        else
-        {
-            WWW www = new WWW("file://" + _folderPathStr + "/" + name + ".png");
-            while (!www.isDone)
-            {
-                yield return null;
-            }
-            if (www.error == null)
-            {
-                tex = www.texture;
-            }
-        }
-
-        if (!tex)
-        {
-            Debug.LogError("SetPartsFunc no image : " + name);
-            tex = new Texture2D(1, 1);
-            tex.SetPixel(0, 0, Color.clear);
-            tex.Apply();
-        }
-
-        // 線は blockPartsWakuRoot（0.5倍）の下、パーツは同じ大きさになるように
-        float scaleVal = isLine ? 1f : _blockPartsWakuRoot.transform.localScale.x;
-        float w = tex.width * scaleVal;
-        float h = tex.height * scaleVal;
-        float x = (posV2.x + tex.width * 0.5f - _targetScreenW * 0.5f) * scaleVal;
-        float y = (posV2.y + tex.height * 0.5f - _targetScreenW * 0.5f) * scaleVal;
-
-        if (isLine)
-        {
-            GameObject lineGO = GenPartsGOFunc(name, _blockPartsWakuRoot, _unoMaterial, tex);
-            lineGO.transform.localPosition = new Vector3(x, y, 0f);
-            lineGO.transform.localScale = new Vector3(w, h, 1f);
+            // 枠は一番手前、当たり判定なし
+            GameObject wakuGO = GenPartsGOFunc(name, _partsRootGo, _unoMaterial, www.texture, posV2, scaleVal);
+            wakuGO.transform.localPosition += new Vector3(0f, 0f, -2300f);
             yield break;
         }
 
-        GameObject partsGO = GenPartsGOFunc(name, _partsRootGo, _blockPartsMaterial, tex);
+        GameObject partsGO = GenPartsGOFunc(name, _partsRootGo, _blockPartsMaterial, www.texture, posV2, scaleVal);
         partsGO.tag = "NurieParts";
         partsGO.AddComponent<MeshCollider>();
+        GameBlockPartsWH gameWH = partsGO.AddComponent<GameBlockPartsWH>();
+        gameWH.SetBlockWHFunc(partsGO);
 
-        // 番号が大きいほど手前、小さいパーツはさらに手前（アセットバンドルと同じ）
-        int blockNum = Convert.ToInt32(name.Replace("blockParts", string.Empty));
-        float z = 4000f - blockNum * 10;
-        if (w * h < 480f)
+        // 奥行きはアセットバンドルと同じ（番号順、小さいパーツは 300 手前）
+        float z = 4000f - Convert.ToInt32(name.Replace("blockParts", string.Empty)) * 10;
+        if (gameWH.GetBlockAreaValFunc() < 480f)
         {
             z -= 300;
         }
-        partsGO.transform.localPosition = new Vector3(x, y, z);
-        partsGO.transform.localScale = new Vector3(w, h, 1f);
-
-        GameBlockPartsWH gameWH = partsGO.AddComponent<GameBlockPartsWH>();
-        gameWH.SetBlockWHFunc(partsGO);
+        partsGO.transform.localPosition += new Vector3(0f, 0f, z);
     }
 
-    // 板ポリのパーツを作る。マテリアルはパーツごとに複製（色を塗るため）
-    private GameObject GenPartsGOFunc(string name, GameObject parentGO, Material baseMaterial, Texture2D tex)
+    // 板ポリを左下 posV2 のピクセルから置く。色を塗るのでマテリアルはパーツごとに作る
+    private GameObject GenPartsGOFunc(string name, GameObject parentGO, Material baseMaterial, Texture2D tex, Vector2 posV2, float scaleVal)
     {
         GameObject go = new GameObject(name);
         go.transform.SetParent(parentGO.transform);
+        go.transform.localPosition = new Vector3((posV2.x + tex.width * 0.5f - _targetScreenW * 0.5f) * scaleVal, (posV2.y + tex.height * 0.5f - _targetScreenW * 0.5f) * scaleVal, 0f);
+        go.transform.localScale = new Vector3(tex.width * scaleVal, tex.height * scaleVal, 1f);
         go.AddComponent<MeshFilter>();
-        Renderer renderer = go.AddComponent<MeshRenderer>();
 
         Material material = baseMaterial ? new Material(baseMaterial) : new Material(Shader.Find("UNOShader/_Library/UNLIT/UNOShaderUNLIT Transparent Decal "));
         material.SetTexture("_DecalTex", tex);
         material.SetColor("_DecalColor", Color.white);
         material.SetFloat("_Transparency", 1);
-        renderer.sharedMaterial = material;
+        go.AddComponent<MeshRenderer>().sharedMaterial = material;
         return go;
     }
 
-    // nurieAroundBlockPartsDotPos{N}.txt : "lineblockPartsN:x,y/x,y/.../" が１行に１パーツ
+    // nurieAroundBlockPartsDotPos{N}.txt：１行に "lineblockPartsN:x,y/x,y/.../"
     private IEnumerator GenReadAroundDotPosFileFunc()
     {
         _aroundDotPosDic = new Dictionary<string, string>();
@@ -393,47 +347,36 @@ public class NurieSetParts : MonoBehaviour
             yield break;
         }
 
-        string[] lineArr = www.text.Split(new char[1] { '\n' });
-        for (int i = 0; i < lineArr.Length; i++)
+        foreach (string lineStr in www.text.Split(new char[1] { '\n' }))
         {
-            string[] nameStr = lineArr[i].Trim().Split(new char[1] { ':' });
-            if (nameStr.Length < 2)
+            string[] nameStr = lineStr.Trim().Split(new char[1] { ':' });
+            if (nameStr.Length == 2)
             {
-                continue;
+                _aroundDotPosDic[nameStr[0]] = nameStr[1];
             }
-            _aroundDotPosDic[nameStr[0]] = nameStr[1];
         }
     }
 
-    // 周りのドットを黒で打った線の画像（大きさはドットの範囲）
+    // 周りのドットを黒で打った線の画像（左下が posV2、大きさはドットの範囲）
     private Texture2D GenLineTextureFunc(string dotPosStr, Vector2 posV2)
     {
         string[] dotStrArr = dotPosStr.Split(new char[1] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-        int[] dotXArr = new int[dotStrArr.Length];
-        int[] dotYArr = new int[dotStrArr.Length];
-        int maxX = (int)posV2.x;
-        int maxY = (int)posV2.y;
+        int[][] dotArr = new int[dotStrArr.Length][];
+        int w = 1;
+        int h = 1;
         for (int i = 0; i < dotStrArr.Length; i++)
         {
             string[] xyStr = dotStrArr[i].Split(new char[1] { ',' });
-            dotXArr[i] = Convert.ToInt32(xyStr[0]);
-            dotYArr[i] = Convert.ToInt32(xyStr[1]);
-            maxX = Math.Max(maxX, dotXArr[i]);
-            maxY = Math.Max(maxY, dotYArr[i]);
+            dotArr[i] = new int[] { Convert.ToInt32(xyStr[0]) - (int)posV2.x, Convert.ToInt32(xyStr[1]) - (int)posV2.y };
+            w = Math.Max(w, dotArr[i][0] + 1);
+            h = Math.Max(h, dotArr[i][1] + 1);
         }
 
-        int w = maxX - (int)posV2.x + 1;
-        int h = maxY - (int)posV2.y + 1;
         Texture2D tex = new Texture2D(w, h);
-        Color[] clearArr = new Color[w * h];
-        for (int i = 0; i < clearArr.Length; i++)
+        tex.SetPixels(new Color[w * h]);
+        for (int i = 0; i < dotArr.Length; i++)
         {
-            clearArr[i] = Color.clear;
-        }
-        tex.SetPixels(clearArr);
-        for (int i = 0; i < dotStrArr.Length; i++)
-        {
-            tex.SetPixel(dotXArr[i] - (int)posV2.x, dotYArr[i] - (int)posV2.y, Color.black);
+            tex.SetPixel(dotArr[i][0], dotArr[i][1], Color.black);
         }
         tex.Apply();
         return tex;

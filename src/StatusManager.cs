@@ -65,7 +65,6 @@ public class StatusManager : MonoBehaviour
 
 	public enum IsReleaseState { CLEAR = 1 }	//1が解放済
 
-
 	string _serverURL = "http://203.0.113.10/game/unity/nurie/";
 	string _serverTimeUrl;
 

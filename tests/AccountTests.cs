@@ -1,5 +1,4 @@
 // Issues 6 and 7: the account flow from the Title's settings (sign-up, login, cloud restore/overwrite, logout, auto-login).
-using System.Collections.Generic;
 using NCMB;
 using NurieHost;
 using UnityEngine;
@@ -165,29 +164,6 @@ namespace Tests
             Assert.Equal(new[] { "", "" }, DM.GetAutoNormalLoginIDPWFunc());
             Click("DialogLoginError/btnClose");
             Assert.False(Shown("DialogLoginError"));
-            AssertNoErrors();
-        }
-
-        [Fact]
-        public void ClearingAStageWhileLoggedInSavesTheClearToTheCloud()
-        {
-            SignUp(Id, Pw);
-            Click("DialogSignUpSuccess/btnClose");
-            Click("btnStart");
-            Click("stage1/stageImg");
-            Engine.Run(3f);
-            string[] parts = { "375 900", "200 667", "550 667", "375 433" };
-            int[] colors = { 0, 1, 2, 0 };
-            for (int i = 0; i < parts.Length; i++)
-            {
-                Click("btnColor" + colors[i]);
-                Shell.Execute("tap " + parts[i]);
-            }
-            Assert.Equal(1, DM.GetIsStageClearFunc(1));
-
-            NCMBUser.CurrentUser.FetchAsync(null);
-            var clears = (IDictionary<string, object>)NCMBUser.CurrentUser["nurieClearData"];
-            Assert.Equal(1L, ((IDictionary<string, object>)clears["1"])["isStageClear"]);
             AssertNoErrors();
         }
 

@@ -364,27 +364,6 @@ namespace Tests
         }
 
         [Fact]
-        public void ClearedPictureCanBeStartedAgainFromItsDialog()
-        {
-            Play();
-            Clear();
-            Assert.True(Shell.Click("gameClearRoot/btnOK"));
-            Engine.Run(1f);
-            Assert.True(Shell.Click("stage1/stageImg"));
-            Engine.Run(2f);
-            Assert.Equal(Palette[2], PartColour(3));
-
-            Assert.True(Shell.Click("DialogResetInStageClear/btnNurieReset"));
-            Engine.Run(0.2f);
-            Assert.False(Active("DialogResetInStageClear"));
-            Assert.Equal(0, Data.GetIsStageClearFunc(1));
-            Assert.Equal(Color.white, PartColour(3));
-            Paint(3, 1);
-            Assert.Equal(Palette[1], PartColour(3));
-            AssertNoErrors();
-        }
-
-        [Fact]
         public void ClearImageLostOnANewDeviceIsRebuiltFromTheAccount()
         {
             Play(onTitle: () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player02", "secret02", null));

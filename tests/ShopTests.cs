@@ -96,6 +96,9 @@ namespace Tests
             Click("btnStart");
             Engine.Run(6f);
             Assert.Equal("2", Find<Text>("bgCanvas/btnAdMovie/cntText").text);
+            // Its refill clock is set from the server's time (seconds since 1970, read as Japan time).
+            DateTime japan = DateTime.UtcNow.AddHours(9);
+            Assert.InRange(Dm.GetCheckDateTimeFunc("CanAdMovieCnt"), japan.AddMinutes(-5), japan.AddMinutes(5));
 
             Click("bgCanvas/btnAdMovie");
             Assert.True(Shown("bgCanvas/DialogRoot/DialogShowAdMovie"));

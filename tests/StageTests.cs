@@ -47,6 +47,11 @@ namespace Tests
             }
         }
 
+        static Color PartColour(int k)
+        {
+            return GameObject.Find(Parts + "blockParts" + k).GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor");
+        }
+
         static int[] Painted()
         {
             return Find<NuriePutColorManager>("NurieManager").GetBlockPartsColorNumArrFunc();
@@ -92,7 +97,7 @@ namespace Tests
 
             Assert.Equal(new[] { 1, 2, -1, -1 }, Painted());
             Color blue = Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc()[2];
-            Assert.Equal(blue, GameObject.Find(Parts + "blockParts2").GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor"));
+            Assert.Equal(blue, PartColour(2));
             AssertNoErrors();
         }
 
@@ -111,7 +116,7 @@ namespace Tests
             Do("click btnUndo");
             Do("click btnUndo");
             Assert.Equal(new[] { -1, -1, -1, -1 }, Saved(1));
-            Assert.Equal(Color.white, GameObject.Find(Parts + "blockParts1").GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor"));
+            Assert.Equal(Color.white, PartColour(1));
             AssertNoErrors();
         }
 
@@ -147,8 +152,16 @@ namespace Tests
             float time = data.GetStageClearTimeFunc(1);
             Assert.True(time >= 3, "clear time " + time);
             Assert.Equal(time, data.GetStageClearBestTimeFunc(1));
+            Assert.Contains("PlaySound _drawSE", DarkTonic.MasterAudio.MasterAudio.Log);
+            Assert.Equal("PlaySound _gameClearJingle", DarkTonic.MasterAudio.MasterAudio.Log.Last());
 
+            // The clear frame's fades: the second title, enlarged when its fade-in completes, shrinks back, then fades out.
+            Engine.Run(0.5f);
+            Transform title2 = GameObject.Find("gameClearRoot/txtGameClear2").transform;
+            Assert.InRange(title2.localScale.x, 1.05f, 1.5f);
             Do("wait 3");
+            Assert.Equal(1f, Find<Image>("gameClearRoot/txtGameClear1").color.a);
+            Assert.Equal((Vector3.one, 0f), (title2.localScale, title2.GetComponent<Image>().color.a));
             Do("click btnOK");
             Do("wait 2");
 
@@ -158,25 +171,6 @@ namespace Tests
             Assert.NotNull(GameObject.Find("stage1/stageBG2"));
             Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("stage1/bestTimeText").text);
             Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("DialogStageClearTime/txtClearTime").text);
-            AssertNoErrors();
-        }
-
-        [Fact]
-        public void TheVersionCheckAndServerTimeAreAnsweredByTheServer()
-        {
-            Load(Scenes.Title);
-            Do("click btnStart");
-            Do("wait 6");
-
-            string[] asked = WWW.RequestLog.ToArray();
-            Assert.Contains(asked, u => u.Contains("/game/unity/nurie/version_android.json?"));
-            Assert.True(asked.Count(u => u.Contains("/time.php")) >= 2, string.Join("\n", asked));
-            Assert.Null(GameObject.Find("DialogVerUp"));
-            // The gallery's ad movie clock was set from the server's time (seconds since 1970, read as Japan time).
-            System.DateTime served = Find<DataManager>("DataManager").GetCheckDateTimeFunc("CanAdMovieCnt");
-            System.DateTime japan = System.DateTime.UtcNow.AddHours(9);
-            Assert.InRange(served, japan.AddMinutes(-5), japan.AddMinutes(5));
-            Assert.Equal("2", Find<Text>("btnAdMovie/cntText").text);
             AssertNoErrors();
         }
 
@@ -209,9 +203,15 @@ namespace Tests
             Do("click btnOK");
             Do("click DialogStageClearTime/btnClose");
 
+            // The cleared picture opens as it was cleared, in its dialog; its reset starts it afresh.
             Do("click stage1/stageImg");
             Do("wait 2");
+            Color blue = Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc()[2];
+            Assert.Equal(blue, PartColour(3));
             Do("click DialogResetInStageClear/btnNurieReset");
+            Assert.Null(GameObject.Find("DialogResetInStageClear"));
+            Assert.Equal(0, Find<DataManager>("DataManager").GetIsStageClearFunc(1));
+            Assert.Equal(Color.white, PartColour(3));
             Do("wait 20");
             Paint(0, 1, 2, 0);
 

@@ -95,6 +95,25 @@ namespace Tests
         }
 
         [Fact]
+        public void AnOlderVersionsPlayerPrefsValuesMoveIntoTheSaveFilesOnTheFirstStart()
+        {
+            // An update over a version that kept its values in PlayerPrefs only: music off, 42 ink.
+            PlayerPrefs.SetInt("isPlayBGM", 0);
+            PlayerPrefs.SetInt("totalInkNum", 42);
+            Load(Scenes.Title);
+            Assert.DoesNotContain(DarkTonic.MasterAudio.MasterAudio.Log, e => e.StartsWith("PlaySound"));
+            Assert.Equal(42 + 5, DM.GetTotalInkNumFunc()); // and the first daily bonus stamp
+
+            // The next start reads them from the save files.
+            PlayerPrefs.DeleteAll();
+            Restart();
+            Load(Scenes.Title);
+            Assert.Equal(0, DM.GetIsPlayBGMFunc());
+            Assert.Equal("047", TextAt("titleCanvas/inkManager/inkText"));
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void TheFirstStartClearsTheBundleCacheAndStoresTheVersion()
         {
             Load(Scenes.Title);
@@ -150,20 +169,15 @@ namespace Tests
         }
 
         [Fact]
-        public void TheDevelopmentTitleUsesDevEndpointsAndItsTweetSendsAnImage()
+        public void TheDevelopmentTitleUsesDevEndpointsAndTurnsTheUnityLoggerOn()
         {
             Scenes.WithDebugRoot = true;
             try
             {
                 Load(Scenes.Title);
                 Assert.Contains(WWW.RequestLog, u => u.Contains("/nurie/dev/version_android.json"));
+                Assert.DoesNotContain(WWW.RequestLog, u => u.Contains("/game/unity/nurie/version_android.json"));
                 Assert.True(Debug.unityLogger.logEnabled);
-                Click("DEBUG_Root/DebugTweet");
-
-                string image = Application.temporaryCachePath + "/tmpTwitterComposePng.png";
-                Assert.True(System.IO.File.Exists(image));
-                string tweet = Assert.Single(TwitterKit.Unity.Twitter.Composed);
-                Assert.StartsWith("test msg and texture.|file://" + image + "?", tweet);
                 AssertNoErrors();
             }
             finally

@@ -16,12 +16,6 @@ namespace DG.Tweening
             return s;
         }
 
-        // The running top-level tweens (killed and sequenced ones leave the list).
-        internal static List<Tween> ActiveTweens
-        {
-            get { return tweens; }
-        }
-
         internal static T Register<T>(T t) where T : Tween
         {
             if (driver == null)
@@ -76,15 +70,6 @@ namespace DG.Tweening
             }
             tweens.RemoveAll(t => !t.active);
             return count;
-        }
-
-        internal static void KillAll()
-        {
-            foreach (Tween t in tweens)
-            {
-                t.Kill();
-            }
-            tweens.Clear();
         }
     }
 

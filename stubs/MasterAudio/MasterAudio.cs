@@ -6,11 +6,8 @@ namespace DarkTonic.MasterAudio
 {
     public class PlaySoundResult
     {
-        internal readonly string soundName;
-
-        internal PlaySoundResult(string soundName)
+        internal PlaySoundResult()
         {
-            this.soundName = soundName;
         }
     }
 
@@ -31,7 +28,7 @@ namespace DarkTonic.MasterAudio
         public static PlaySoundResult PlaySound(string sType)
         {
             ServiceStandIn.Record(Log, "MasterAudio", "PlaySound " + sType);
-            return new PlaySoundResult(sType);
+            return new PlaySoundResult();
         }
 
         public static void StopBus(string busName)

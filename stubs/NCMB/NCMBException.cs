@@ -5,8 +5,8 @@ namespace NCMB
 {
     public class NCMBException : Exception
     {
-        private string _errorCode = "";
-        private string _errorMessage = "";
+        private readonly string _errorCode;
+        private readonly string _errorMessage;
 
         internal NCMBException(string errorCode, string message)
         {
@@ -17,13 +17,11 @@ namespace NCMB
         public string ErrorCode
         {
             get { return _errorCode; }
-            set { _errorCode = value; }
         }
 
         public string ErrorMessage
         {
             get { return _errorMessage; }
-            set { _errorMessage = value; }
         }
 
         public override string Message

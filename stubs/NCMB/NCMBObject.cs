@@ -7,6 +7,10 @@ namespace NCMB
     {
         internal readonly Dictionary<string, object> Fields = new Dictionary<string, object>();
 
+        internal NCMBObject()
+        {
+        }
+
         public object this[string key]
         {
             get

@@ -1,7 +1,7 @@
 // Stand-in for the Unify-wiki TextureScale script (global namespace): nearest-neighbour resize of a texture in place.
 using UnityEngine;
 
-public class TextureScale
+public static class TextureScale
 {
     public static void Point(Texture2D tex, int newWidth, int newHeight)
     {

@@ -6,12 +6,10 @@ namespace TwitterKit.Unity
 {
     public class TwitterSession
     {
-        internal readonly long id;
         internal readonly string userName;
 
-        internal TwitterSession(long id, string userName)
+        internal TwitterSession(string userName)
         {
-            this.id = id;
             this.userName = userName;
         }
     }
@@ -19,11 +17,9 @@ namespace TwitterKit.Unity
     public class ApiError
     {
         public string message;
-        internal readonly int code;
 
-        internal ApiError(int code, string message)
+        internal ApiError(string message)
         {
-            this.code = code;
             this.message = message;
         }
     }
@@ -63,7 +59,7 @@ namespace TwitterKit.Unity
             ServiceStandIn.Record(Log, "Twitter", "LogIn");
             ServiceStandIn.NextFrame(() =>
             {
-                Session = new TwitterSession(1, "player");
+                Session = new TwitterSession("player");
                 if (successCallback != null)
                 {
                     successCallback(Session);
@@ -86,7 +82,7 @@ namespace TwitterKit.Unity
                 {
                     if (failureCallback != null)
                     {
-                        failureCallback(new ApiError(89, "Not logged in"));
+                        failureCallback(new ApiError("Not logged in"));
                     }
                 }
                 else if (successCallback != null)
@@ -108,7 +104,7 @@ namespace TwitterKit.Unity
                 {
                     if (failureCallback != null)
                     {
-                        failureCallback(new ApiError(89, "Not logged in"));
+                        failureCallback(new ApiError("Not logged in"));
                     }
                 });
                 return;

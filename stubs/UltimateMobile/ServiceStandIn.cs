@@ -50,12 +50,6 @@ internal static class ServiceStandIn
         MNPopup.Log.Clear();
         MNPopup.LastShown = null;
     }
-
-    // Number of callbacks waiting for the next frame (for tests and the host).
-    internal static int PendingCount
-    {
-        get { return runner == null ? 0 : runner.Pending.Count; }
-    }
 }
 
 // Runs the callbacks queued by ServiceStandIn.NextFrame; ones queued while running wait for the following frame.

@@ -5,11 +5,7 @@ using UnityEngine;
 
 public enum GADBannerSize
 {
-    BANNER,
-    SMART_BANNER,
-    IAB_BANNER,
-    IAB_MRECT,
-    IAB_LEADERBOARD
+    SMART_BANNER = 1
 }
 
 public static class UM_AdManager
@@ -22,7 +18,6 @@ public static class UM_AdManager
     // Banner id -> shown (true) or hidden (false); destroyed banners are removed.
     internal static readonly Dictionary<int, bool> Banners = new Dictionary<int, bool>();
 
-    internal static bool IsInterstitialLoaded { get; private set; }
     internal static int InterstitialsShown { get; private set; }
 
     public static event Action OnInterstitialLoaded = delegate { };
@@ -48,7 +43,6 @@ public static class UM_AdManager
     {
         ResetActions();
         IsInited = false;
-        IsInterstitialLoaded = false;
         InterstitialsShown = 0;
         lastBannerId = 0;
         Banners.Clear();
@@ -82,18 +76,13 @@ public static class UM_AdManager
     public static void LoadInterstitialAd()
     {
         ServiceStandIn.Record(Log, "Ads", "LoadInterstitialAd");
-        ServiceStandIn.NextFrame(() =>
-        {
-            IsInterstitialLoaded = true;
-            OnInterstitialLoaded();
-        });
+        ServiceStandIn.NextFrame(() => OnInterstitialLoaded());
     }
 
     // The interstitial is "shown" and closed on the next frame.
     public static void ShowInterstitialAd()
     {
         InterstitialsShown++;
-        IsInterstitialLoaded = false;
         ServiceStandIn.Record(Log, "Ads", "ShowInterstitialAd #" + InterstitialsShown);
         ServiceStandIn.NextFrame(() => OnInterstitialClosed());
     }

@@ -61,7 +61,7 @@ public class UM_InAppPurchaseManager
         ServiceStandIn.NextFrame(() =>
         {
             IsConnected = true;
-            OnServiceConnected(new UM_BillingConnectionResult(true, "Connected"));
+            OnServiceConnected(new UM_BillingConnectionResult(true));
         });
     }
 
@@ -107,10 +107,10 @@ public class UM_InAppProduct
         LocalizedPrice = "¥" + yen;
     }
 
-    public string id { get; set; }
-    public string DisplayName { get; set; }
-    public string ActualPrice { get; set; }
-    public string LocalizedPrice { get; set; }
+    public string id { get; }
+    public string DisplayName { get; }
+    public string ActualPrice { get; }
+    public string LocalizedPrice { get; }
 
     // Owned only when a test marked the product paid.
     public bool IsPurchased
@@ -142,12 +142,10 @@ public class UM_BaseResult
 public class UM_BillingConnectionResult
 {
     public bool isSuccess;
-    internal string message;
 
-    internal UM_BillingConnectionResult(bool isSuccess, string message)
+    internal UM_BillingConnectionResult(bool isSuccess)
     {
         this.isSuccess = isSuccess;
-        this.message = message;
     }
 }
 

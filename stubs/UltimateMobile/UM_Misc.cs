@@ -88,11 +88,8 @@ public static class UM_ShareUtility
 
 public class UM_ImageSaveResult : UM_BaseResult
 {
-    internal readonly string imagePath;
-
-    internal UM_ImageSaveResult(string imagePath, bool succeeded) : base(succeeded)
+    internal UM_ImageSaveResult(bool succeeded) : base(succeeded)
     {
-        this.imagePath = imagePath;
     }
 }
 
@@ -107,7 +104,7 @@ public class UM_Camera : SA.Common.Pattern.Singleton<UM_Camera>
     public void SaveImageToGalalry(Texture2D image)
     {
         ServiceStandIn.Record(Log, "CameraRoll", "SaveImageToGalalry " + UM_ShareUtility.Size(image));
-        ServiceStandIn.NextFrame(() => OnImageSaved(new UM_ImageSaveResult("gallery/image" + Log.Count + ".png", true)));
+        ServiceStandIn.NextFrame(() => OnImageSaved(new UM_ImageSaveResult(true)));
     }
 }
 

@@ -3,13 +3,9 @@ namespace UnityEngine
 {
     public class AudioClip : Object
     {
+        // Made by Resources.Load (through reflection) as a blank placeholder.
         internal AudioClip()
         {
-        }
-
-        internal AudioClip(string name)
-        {
-            this.name = name;
         }
     }
 }

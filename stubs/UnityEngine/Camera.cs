@@ -8,14 +8,14 @@ namespace UnityEngine
         private Vector3 m_Origin;
         private Vector3 m_Direction;
 
-        public Ray(Vector3 origin, Vector3 direction)
+        internal Ray(Vector3 origin, Vector3 direction)
         {
             m_Origin = origin;
             m_Direction = direction.normalized;
         }
 
-        public Vector3 origin { get { return m_Origin; } }
-        public Vector3 direction { get { return m_Direction; } }
+        internal Vector3 origin { get { return m_Origin; } }
+        internal Vector3 direction { get { return m_Direction; } }
 
         internal Vector3 GetPoint(float distance)
         {
@@ -35,25 +35,11 @@ namespace UnityEngine
 
         private float m_OrthographicSize = 5f;
 
-        public static Camera main
-        {
-            get
-            {
-                GameObject go = GameObject.FindWithTag("MainCamera");
-                return go != null ? go.GetComponent<Camera>() : null;
-            }
-        }
-
-        /// <summary>Kept as set; projection is orthographic either way.</summary>
-        public bool orthographic { get; set; } = true;
-
         public float orthographicSize
         {
             get { return m_OrthographicSize; }
             set { m_OrthographicSize = value; }
         }
-
-        public Color backgroundColor { get; set; } = new Color(0.192156866f, 0.3019608f, 0.4745098f, 0f);
 
         private float HalfHeight { get { return m_OrthographicSize; } }
         private float HalfWidth { get { return m_OrthographicSize * (Screen.height > 0 ? (float)Screen.width / Screen.height : 1f); } }
@@ -70,7 +56,7 @@ namespace UnityEngine
         }
 
         /// <summary>The answer's z is the distance in front of the camera.</summary>
-        public Vector3 WorldToScreenPoint(Vector3 position)
+        internal Vector3 WorldToScreenPoint(Vector3 position)
         {
             Vector3 eye = transform.position;
             float hw = HalfWidth, hh = HalfHeight;

@@ -14,26 +14,11 @@ namespace UnityEngine
             get { return m_Enabled; }
             set { m_Enabled = value; }
         }
-
-        // Centre and size of the rectangle in the object's local units.
-        internal virtual Vector3 LocalCenter { get { return Vector3.zero; } }
-        internal virtual Vector3 LocalSize { get { return Vector3.one; } }
     }
 
-    public class BoxCollider : Collider
+    // Made by the AssetBundle stand-in for a part whose description names it.
+    internal class BoxCollider : Collider
     {
-        private Vector3 m_Size = Vector3.one;
-
-        public Vector3 center { get; set; }
-
-        public Vector3 size
-        {
-            get { return m_Size; }
-            set { m_Size = value; }
-        }
-
-        internal override Vector3 LocalCenter { get { return center; } }
-        internal override Vector3 LocalSize { get { return m_Size; } }
     }
 
     public class MeshCollider : Collider

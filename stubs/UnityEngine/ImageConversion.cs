@@ -31,12 +31,7 @@ namespace UnityEngine
         }
 
         /// <summary>Decodes a PNG into the texture, which takes the image's size. False when the data is no PNG.</summary>
-        public static bool LoadImage(this Texture2D tex, byte[] data)
-        {
-            return LoadImage(tex, data, false);
-        }
-
-        public static bool LoadImage(this Texture2D tex, byte[] data, bool markNonReadable)
+        internal static bool LoadImage(this Texture2D tex, byte[] data)
         {
             if (tex == null || data == null || data.Length == 0)
             {

@@ -68,12 +68,6 @@ namespace UnityEngine
             m_Colors[name] = value;
         }
 
-        public float GetFloat(string name)
-        {
-            float f;
-            return m_Floats.TryGetValue(name, out f) ? f : 0f;
-        }
-
         public void SetFloat(string name, float value)
         {
             m_Floats[name] = value;

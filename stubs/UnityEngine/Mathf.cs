@@ -11,7 +11,7 @@ namespace UnityEngine
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
         public static int CeilToInt(float f) { return (int)Math.Ceiling(f); }
 
-        public static float Clamp(float value, float min, float max)
+        private static float Clamp(float value, float min, float max)
         {
             return value < min ? min : (value > max ? max : value);
         }

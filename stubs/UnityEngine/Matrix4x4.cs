@@ -1,43 +1,15 @@
-// Stand-in for Unity's UnityEngine.Matrix4x4: a 4x4 transform matrix (column vectors, as Unity), enough for Transform.localToWorldMatrix.
+// Stand-in for Unity's UnityEngine.Matrix4x4: the value of Transform.localToWorldMatrix (transforms have no rotation here: a scale, then a translation).
 namespace UnityEngine
 {
     public struct Matrix4x4
     {
-        public float m00, m10, m20, m30;
-        public float m01, m11, m21, m31;
-        public float m02, m12, m22, m32;
-        public float m03, m13, m23, m33;
+        internal readonly Vector3 scale;
+        internal readonly Vector3 translation;
 
-        public static Matrix4x4 identity
+        internal Matrix4x4(Vector3 translation, Vector3 scale)
         {
-            get
-            {
-                Matrix4x4 m = new Matrix4x4();
-                m.m00 = m.m11 = m.m22 = m.m33 = 1f;
-                return m;
-            }
-        }
-
-        /// <summary>Scale, then rotation, then translation.</summary>
-        public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
-        {
-            Vector3 ax = q * new Vector3(s.x, 0f, 0f);
-            Vector3 ay = q * new Vector3(0f, s.y, 0f);
-            Vector3 az = q * new Vector3(0f, 0f, s.z);
-            Matrix4x4 m = identity;
-            m.m00 = ax.x; m.m10 = ax.y; m.m20 = ax.z;
-            m.m01 = ay.x; m.m11 = ay.y; m.m21 = ay.z;
-            m.m02 = az.x; m.m12 = az.y; m.m22 = az.z;
-            m.m03 = pos.x; m.m13 = pos.y; m.m23 = pos.z;
-            return m;
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(
-                m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                m20 * p.x + m21 * p.y + m22 * p.z + m23);
+            this.translation = translation;
+            this.scale = scale;
         }
     }
 }

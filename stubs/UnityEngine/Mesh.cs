@@ -35,7 +35,6 @@ namespace UnityEngine
         public Mesh sharedMesh
         {
             get { return m_Mesh; }
-            set { m_Mesh = value; }
         }
 
         /// <summary>The filter's mesh; an empty one is made on first read when there is none.</summary>

@@ -28,12 +28,10 @@ namespace UnityEngine
         {
             private float m_Constant;
 
-            public MinMaxCurve(float constant)
+            internal MinMaxCurve(float constant)
             {
                 m_Constant = constant;
             }
-
-            public float constant { get { return m_Constant; } set { m_Constant = value; } }
 
             public static implicit operator MinMaxCurve(float constant)
             {

@@ -7,14 +7,11 @@ namespace UnityEngine
     public struct RaycastHit
     {
         internal Collider m_Collider;
-        internal Vector3 m_Point;
         internal float m_Distance;
         internal Vector2 m_UV;
 
         public Collider collider { get { return m_Collider; } }
-        public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-        public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-        public float distance { get { return m_Distance; } set { m_Distance = value; } }
+        public float distance { get { return m_Distance; } }
 
         /// <summary>Where the ray met the rectangle, (0, 0) at its lower left and (1, 1) at its upper right.</summary>
         public Vector2 textureCoord { get { return m_UV; } }
@@ -25,17 +22,12 @@ namespace UnityEngine
         /// <summary>Every enabled collider on an active object that the ray meets, in no set order (as Unity).</summary>
         public static RaycastHit[] RaycastAll(Ray ray)
         {
-            return RaycastAll(ray, float.PositiveInfinity);
-        }
-
-        internal static RaycastHit[] RaycastAll(Ray ray, float maxDistance)
-        {
             List<RaycastHit> hits = new List<RaycastHit>();
             foreach (Object o in Object.FindObjectsOfType(typeof(Collider)))
             {
                 Collider c = o as Collider;
                 RaycastHit hit;
-                if (c != null && Hit(ray, c, maxDistance, out hit))
+                if (c != null && Hit(ray, c, out hit))
                 {
                     hits.Add(hit);
                 }
@@ -43,28 +35,7 @@ namespace UnityEngine
             return hits.ToArray();
         }
 
-        /// <summary>The nearest hit.</summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo)
-        {
-            return Raycast(ray, out hitInfo, float.PositiveInfinity);
-        }
-
-        internal static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
-        {
-            hitInfo = default(RaycastHit);
-            bool any = false;
-            foreach (RaycastHit h in RaycastAll(ray, maxDistance))
-            {
-                if (!any || h.distance < hitInfo.distance)
-                {
-                    hitInfo = h;
-                    any = true;
-                }
-            }
-            return any;
-        }
-
-        private static bool Hit(Ray ray, Collider c, float maxDistance, out RaycastHit hit)
+        private static bool Hit(Ray ray, Collider c, out RaycastHit hit)
         {
             hit = default(RaycastHit);
             if (!c.enabled || c.gameObject == null || !c.gameObject.activeInHierarchy)
@@ -77,10 +48,10 @@ namespace UnityEngine
                 return false;
             }
             Vector3 scale = c.transform.lossyScale;
-            Vector3 centre = c.transform.position + Vector3.Scale(c.LocalCenter, scale);
-            Vector3 size = Vector3.Scale(c.LocalSize, scale);
+            Vector3 centre = c.transform.position;
+            Vector3 size = scale;
             float t = (centre.z - ray.origin.z) / dir.z;
-            if (t < 0f || t > maxDistance)
+            if (t < 0f)
             {
                 return false;
             }
@@ -91,7 +62,6 @@ namespace UnityEngine
                 return false;
             }
             hit.m_Collider = c;
-            hit.m_Point = p;
             hit.m_Distance = t;
             // A negative scale mirrors the texture, as on a flipped quad.
             hit.m_UV = new Vector2(0.5f + dx / size.x, 0.5f + dy / size.y);

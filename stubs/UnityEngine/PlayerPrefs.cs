@@ -34,11 +34,6 @@ namespace UnityEngine
             }
         }
 
-        public static int GetInt(string key)
-        {
-            return GetInt(key, 0);
-        }
-
         public static float GetFloat(string key, float defaultValue)
         {
             lock (gate)
@@ -46,11 +41,6 @@ namespace UnityEngine
                 float v;
                 return Current().floats.TryGetValue(key, out v) ? v : defaultValue;
             }
-        }
-
-        public static float GetFloat(string key)
-        {
-            return GetFloat(key, 0f);
         }
 
         public static string GetString(string key, string defaultValue)
@@ -62,27 +52,12 @@ namespace UnityEngine
             }
         }
 
-        public static string GetString(string key)
-        {
-            return GetString(key, string.Empty);
-        }
-
         public static void SetInt(string key, int value)
         {
             lock (gate)
             {
                 Remove(key);
                 Current().ints[key] = value;
-                dirty = true;
-            }
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            lock (gate)
-            {
-                Remove(key);
-                Current().floats[key] = value;
                 dirty = true;
             }
         }
@@ -97,25 +72,7 @@ namespace UnityEngine
             }
         }
 
-        public static bool HasKey(string key)
-        {
-            lock (gate)
-            {
-                Store s = Current();
-                return s.ints.ContainsKey(key) || s.floats.ContainsKey(key) || s.strings.ContainsKey(key);
-            }
-        }
-
-        public static void DeleteKey(string key)
-        {
-            lock (gate)
-            {
-                Remove(key);
-                dirty = true;
-            }
-        }
-
-        public static void DeleteAll()
+        internal static void DeleteAll()
         {
             lock (gate)
             {
@@ -125,7 +82,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Save()
+        private static void Save()
         {
             lock (gate)
             {
@@ -146,17 +103,6 @@ namespace UnityEngine
             if (dirty)
             {
                 Save();
-            }
-        }
-
-        /// <summary>Forgets the loaded values (after flushing) so the next use reads the file again.</summary>
-        internal static void Reload()
-        {
-            lock (gate)
-            {
-                Save();
-                store = null;
-                storePath = null;
             }
         }
 

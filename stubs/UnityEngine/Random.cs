@@ -3,7 +3,7 @@ namespace UnityEngine
 {
     public static class Random
     {
-        private static System.Random rng = new System.Random();
+        private static readonly System.Random rng = new System.Random();
 
         public static int Range(int min, int max)
         {
@@ -13,12 +13,6 @@ namespace UnityEngine
         public static float Range(float min, float max)
         {
             return min + (float)rng.NextDouble() * (max - min);
-        }
-
-        /// <summary>Makes the sequence repeatable (hosts and tests).</summary>
-        internal static void Seed(int seed)
-        {
-            rng = new System.Random(seed);
         }
     }
 }

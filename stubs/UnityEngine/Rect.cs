@@ -13,10 +13,10 @@ namespace UnityEngine
             this.height = height;
         }
 
-        public float x { get; set; }
-        public float y { get; set; }
-        public float width { get; set; }
-        public float height { get; set; }
+        public float x { get; }
+        public float y { get; }
+        public float width { get; }
+        public float height { get; }
 
         public override string ToString()
         {
@@ -26,9 +26,10 @@ namespace UnityEngine
 
     public class RectOffset
     {
+        internal RectOffset()
+        {
+        }
+
         public int left { get; set; }
-        public int right { get; set; }
-        public int top { get; set; }
-        public int bottom { get; set; }
     }
 }

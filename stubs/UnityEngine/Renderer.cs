@@ -35,10 +35,6 @@ namespace UnityEngine
                 }
                 return m_Material;
             }
-            set
-            {
-                m_Material = value;
-            }
         }
     }
 

@@ -3,12 +3,7 @@ namespace UnityEngine
 {
     public enum ScreenOrientation
     {
-        Unknown = 0,
         Portrait = 1,
-        PortraitUpsideDown = 2,
-        LandscapeLeft = 3,
-        LandscapeRight = 4,
-        AutoRotation = 5,
     }
 
     public static class Screen
@@ -24,7 +19,7 @@ namespace UnityEngine
         /// <summary>Pixels up; the host or a test sets it.</summary>
         public static int height { get; internal set; } = DefaultHeight;
 
-        /// <summary>Setting a portrait or landscape orientation turns the screen size to match.</summary>
+        /// <summary>Setting portrait turns a landscape screen size to match.</summary>
         public static ScreenOrientation orientation
         {
             get
@@ -34,9 +29,7 @@ namespace UnityEngine
             set
             {
                 m_Orientation = value;
-                bool portrait = value == ScreenOrientation.Portrait || value == ScreenOrientation.PortraitUpsideDown;
-                bool landscape = value == ScreenOrientation.LandscapeLeft || value == ScreenOrientation.LandscapeRight;
-                if ((portrait && width > height) || (landscape && height > width))
+                if (value == ScreenOrientation.Portrait && width > height)
                 {
                     int w = width;
                     width = height;

@@ -7,14 +7,7 @@ namespace UnityEngine.Rendering
 {
     public enum GraphicsDeviceType
     {
-        Direct3D11 = 2,
         Null = 4,
-        OpenGLES2 = 8,
-        OpenGLES3 = 11,
-        Metal = 16,
-        OpenGLCore = 17,
-        Direct3D12 = 18,
-        Vulkan = 21,
     }
 }
 
@@ -22,10 +15,7 @@ namespace UnityEngine
 {
     public enum DeviceType
     {
-        Unknown = 0,
         Handheld = 1,
-        Console = 2,
-        Desktop = 3,
     }
 
     public static class SystemInfo

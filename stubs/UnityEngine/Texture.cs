@@ -5,36 +5,14 @@ namespace UnityEngine
 {
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
         RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
-        R16 = 9,
-        DXT1 = 10,
-        DXT5 = 12,
-        RGBA4444 = 13,
-        BGRA32 = 14,
-        RGBAHalf = 17,
-        RGBAFloat = 20,
-        ETC_RGB4 = 34,
-        ETC2_RGBA8 = 47,
     }
 
     public enum FilterMode
     {
         Point = 0,
         Bilinear = 1,
-        Trilinear = 2,
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat = 0,
-        Clamp = 1,
-        Mirror = 2,
-        MirrorOnce = 3,
     }
 
     public class Texture : Object
@@ -45,23 +23,19 @@ namespace UnityEngine
         internal Texture()
         {
             filterMode = FilterMode.Bilinear;
-            wrapMode = TextureWrapMode.Repeat;
         }
 
-        public virtual int width
+        public int width
         {
             get { return m_Width; }
-            set { throw new NotSupportedException("Texture.width is read-only"); }
         }
 
-        public virtual int height
+        public int height
         {
             get { return m_Height; }
-            set { throw new NotSupportedException("Texture.height is read-only"); }
         }
 
         public FilterMode filterMode { get; set; }
-        public TextureWrapMode wrapMode { get; set; }
     }
 
     /// <summary>
@@ -127,8 +101,7 @@ namespace UnityEngine
 
         private static bool HasAlpha(TextureFormat fmt)
         {
-            return fmt != TextureFormat.RGB24 && fmt != TextureFormat.RGB565 && fmt != TextureFormat.DXT1
-                && fmt != TextureFormat.ETC_RGB4 && fmt != TextureFormat.R16;
+            return fmt != TextureFormat.RGB24;
         }
 
         private static byte ToByte(float v)
@@ -136,12 +109,9 @@ namespace UnityEngine
             return (byte)Math.Round((v < 0f ? 0f : (v > 1f ? 1f : v)) * 255f);
         }
 
-        private int Wrap(int v, int size)
+        // Coordinates outside the texture repeat it (Unity's default wrap mode).
+        private static int Wrap(int v, int size)
         {
-            if (wrapMode == TextureWrapMode.Clamp)
-            {
-                return v < 0 ? 0 : (v >= size ? size - 1 : v);
-            }
             int m = v % size;
             return m < 0 ? m + size : m;
         }
@@ -169,7 +139,7 @@ namespace UnityEngine
             m_Data[i + 3] = HasAlpha(m_Format) ? ToByte(color.a) : (byte)255;
         }
 
-        public Color[] GetPixels()
+        internal Color[] GetPixels()
         {
             Color[] result = new Color[m_Width * m_Height];
             for (int y = 0; y < m_Height; y++)
@@ -203,7 +173,7 @@ namespace UnityEngine
         }
 
         /// <summary>Changes the size; the old pixels are dropped (Unity leaves them undefined).</summary>
-        public bool Resize(int width, int height)
+        internal bool Resize(int width, int height)
         {
             Allocate(width, height, m_Format, m_MipChain);
             return true;
@@ -248,10 +218,7 @@ namespace UnityEngine
                 int o = p * bpp;
                 switch (m_Format)
                 {
-                    case TextureFormat.Alpha8: raw[o] = a; break;
                     case TextureFormat.RGB24: raw[o] = r; raw[o + 1] = g; raw[o + 2] = b; break;
-                    case TextureFormat.ARGB32: raw[o] = a; raw[o + 1] = r; raw[o + 2] = g; raw[o + 3] = b; break;
-                    case TextureFormat.BGRA32: raw[o] = b; raw[o + 1] = g; raw[o + 2] = r; raw[o + 3] = a; break;
                     default: raw[o] = r; raw[o + 1] = g; raw[o + 2] = b; raw[o + 3] = a; break;
                 }
             }
@@ -271,14 +238,8 @@ namespace UnityEngine
                 int o = p * bpp, d = p * 4;
                 switch (m_Format)
                 {
-                    case TextureFormat.Alpha8:
-                        m_Data[d] = m_Data[d + 1] = m_Data[d + 2] = 255; m_Data[d + 3] = data[o]; break;
                     case TextureFormat.RGB24:
                         m_Data[d] = data[o]; m_Data[d + 1] = data[o + 1]; m_Data[d + 2] = data[o + 2]; m_Data[d + 3] = 255; break;
-                    case TextureFormat.ARGB32:
-                        m_Data[d + 3] = data[o]; m_Data[d] = data[o + 1]; m_Data[d + 1] = data[o + 2]; m_Data[d + 2] = data[o + 3]; break;
-                    case TextureFormat.BGRA32:
-                        m_Data[d + 2] = data[o]; m_Data[d + 1] = data[o + 1]; m_Data[d] = data[o + 2]; m_Data[d + 3] = data[o + 3]; break;
                     default:
                         Buffer.BlockCopy(data, o, m_Data, d, 4); break;
                 }
@@ -289,7 +250,6 @@ namespace UnityEngine
         {
             switch (fmt)
             {
-                case TextureFormat.Alpha8: return 1;
                 case TextureFormat.RGB24: return 3;
                 default: return 4;
             }

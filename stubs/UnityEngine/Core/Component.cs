@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Component, Behaviour and MonoBehaviour: scripts on a GameObject, their coroutines and invokes.
+// Stand-in for Unity's UnityEngine.Component, Behaviour and MonoBehaviour: scripts on a GameObject and their coroutines.
 using System;
 using System.Collections;
 
@@ -13,7 +13,7 @@ namespace UnityEngine
         internal bool started;
         internal bool enabledCalled;
 
-        public Component()
+        internal Component()
         {
             // The engine creates components for a GameObject; the constructor picks it up here.
             m_GameObject = Engine.constructingFor;
@@ -32,10 +32,9 @@ namespace UnityEngine
         public string tag
         {
             get { return m_GameObject.tag; }
-            set { m_GameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag)
+        internal bool CompareTag(string tag)
         {
             return m_GameObject.CompareTag(tag);
         }
@@ -45,19 +44,9 @@ namespace UnityEngine
             return m_GameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             return m_GameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_GameObject.GetComponents<T>();
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return m_GameObject.GetComponentInChildren<T>();
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -65,15 +54,6 @@ namespace UnityEngine
             return m_GameObject.GetComponentsInChildren<T>();
         }
 
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            return m_GameObject.GetComponentsInChildren<T>(includeInactive);
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return m_GameObject.GetComponentInParent<T>();
-        }
     }
 
     public class Behaviour : Component
@@ -93,7 +73,7 @@ namespace UnityEngine
         // The first step runs at once; returns null (and logs an error) when the object is inactive, as Unity.
         public Coroutine StartCoroutine(IEnumerator routine)
         {
-            return Engine.StartCoroutine(this, routine, null);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public Coroutine StartCoroutine(string methodName)
@@ -104,57 +84,12 @@ namespace UnityEngine
                 Debug.LogError("Coroutine '" + methodName + "' couldn't be started!");
                 return null;
             }
-            return Engine.StartCoroutine(this, routine, methodName);
-        }
-
-        public void StopCoroutine(Coroutine routine)
-        {
-            Engine.StopCoroutines(this, c => c == routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Engine.StopCoroutines(this, c => c.routine == routine);
-        }
-
-        public void StopCoroutine(string methodName)
-        {
-            Engine.StopCoroutines(this, c => c.methodName == methodName);
+            return Engine.StartCoroutine(this, routine);
         }
 
         public void StopAllCoroutines()
         {
-            Engine.StopCoroutines(this, c => true);
-        }
-
-        public void Invoke(string methodName, float time)
-        {
-            Engine.AddInvoke(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Engine.AddInvoke(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Engine.invokes.RemoveAll(i => i.owner == (object)this);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Engine.invokes.RemoveAll(i => i.owner == (object)this && i.method == methodName);
-        }
-
-        public bool IsInvoking()
-        {
-            return Engine.invokes.Exists(i => i.owner == (object)this);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Engine.invokes.Exists(i => i.owner == (object)this && i.method == methodName);
+            Engine.StopCoroutines(this);
         }
 
         public static void print(object message)

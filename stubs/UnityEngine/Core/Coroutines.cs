@@ -12,17 +12,15 @@ namespace UnityEngine
     {
         internal readonly MonoBehaviour owner;
         internal readonly IEnumerator routine;
-        internal readonly string methodName;
         internal bool done;
         internal object wait;          // what the routine last yielded
         internal float resumeAt;       // for WaitForSeconds, in Time.time
         internal int steppedFrame;     // the frame of its last step
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
             this.routine = routine;
-            this.methodName = methodName;
         }
     }
 
@@ -44,23 +42,9 @@ namespace UnityEngine
     }
 
     // A coroutine that yields one waits while keepWaiting is true (WWW derives from it).
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
-        public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public virtual void Reset()
-        {
-        }
+        internal abstract bool keepWaiting { get; }
     }
 
     public class AsyncOperation : YieldInstruction

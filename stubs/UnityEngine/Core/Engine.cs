@@ -1,4 +1,4 @@
-// The engine driver (stands in for Unity's player loop): frames, scene loads, life-cycle messages, coroutines and invokes in simulated time.
+// The engine driver (stands in for Unity's player loop): frames, scene loads, life-cycle messages and coroutines in simulated time.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,26 +11,17 @@ namespace UnityEngine
     {
         internal static float FrameDelta = 1f / 30f;
 
-        // Exceptions thrown by game code inside a message, coroutine, invoke or scene event (also logged with Debug.LogError).
+        // Exceptions thrown by game code inside a message, coroutine or scene event (also logged with Debug.LogError).
         internal static readonly List<string> Errors = new List<string>();
 
         // Scene roots in sibling order (assets are not here).
         internal static readonly List<Transform> roots = new List<Transform>();
         internal static readonly List<Coroutine> coroutines = new List<Coroutine>();
-        internal static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
         private static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         internal static string pendingScene;
         // Above zero while a scene is built: Awake/OnEnable wait until the build ends.
         private static int building;
         private static float fixedTime;
-
-        internal sealed class InvokeEntry
-        {
-            internal MonoBehaviour owner;
-            internal string method;
-            internal float at;
-            internal float repeat;
-        }
 
         // ---- driver ----
 
@@ -47,7 +38,6 @@ namespace UnityEngine
             }
             roots.Clear();
             coroutines.Clear();
-            invokes.Clear();
             pendingDestroy.Clear();
             pendingScene = null;
             building = 0;
@@ -68,7 +58,7 @@ namespace UnityEngine
             }
         }
 
-        // One frame: scene load, Start, FixedUpdate, Update, coroutines, invokes, LateUpdate, destroys, end of frame.
+        // One frame: scene load, Start, FixedUpdate, Update, coroutines, LateUpdate, destroys, end of frame.
         internal static void Step()
         {
             Time.frameCount++;
@@ -83,7 +73,6 @@ namespace UnityEngine
             }
             SendToAll("Update");
             RunCoroutines();
-            RunInvokes();
             SendToAll("LateUpdate");
             FlushDestroys();
             RunEndOfFrame();
@@ -287,7 +276,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                StopCoroutines(mb, co => true);
+                StopCoroutines(mb);
             }
         }
 
@@ -395,7 +384,7 @@ namespace UnityEngine
                 IEnumerator routine = method.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, args.Length == 0 ? null : args, null) as IEnumerator;
                 if (routine != null)
                 {
-                    StartCoroutine(mb, routine, message);
+                    StartCoroutine(mb, routine);
                 }
             }
             catch (Exception e)
@@ -404,7 +393,7 @@ namespace UnityEngine
             }
         }
 
-        // A parameterless method of any visibility, by name (StartCoroutine(string), Invoke).
+        // A parameterless method of any visibility, by name (StartCoroutine(string)).
         internal static object CallByName(MonoBehaviour mb, string name)
         {
             for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -432,7 +421,7 @@ namespace UnityEngine
 
         // ---- coroutines ----
 
-        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (routine == null)
             {
@@ -443,17 +432,17 @@ namespace UnityEngine
                 Report("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
                 return null;
             }
-            Coroutine co = new Coroutine(owner, routine, methodName);
+            Coroutine co = new Coroutine(owner, routine);
             coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> match)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
             foreach (Coroutine co in coroutines)
             {
-                if (co.owner == (object)owner && match(co))
+                if (co.owner == (object)owner)
                 {
                     co.done = true;
                 }
@@ -498,10 +487,10 @@ namespace UnityEngine
             {
                 co.resumeAt = Time.time + seconds.seconds;
             }
-            else if (yielded is IEnumerator && !(yielded is CustomYieldInstruction))
+            else if (yielded is IEnumerator)
             {
                 // A nested routine runs as a coroutine of the same behaviour.
-                Coroutine child = new Coroutine(co.owner, (IEnumerator)yielded, null);
+                Coroutine child = new Coroutine(co.owner, (IEnumerator)yielded);
                 coroutines.Add(child);
                 co.wait = child;
                 Advance(child);
@@ -572,45 +561,6 @@ namespace UnityEngine
                 }
             }
             coroutines.RemoveAll(co => co.done);
-        }
-
-        // ---- invokes ----
-
-        internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
-        {
-            invokes.Add(new InvokeEntry { owner = owner, method = method, at = Time.time + delay, repeat = repeat });
-        }
-
-        private static void RunInvokes()
-        {
-            foreach (InvokeEntry entry in invokes.ToArray())
-            {
-                if (entry.owner.destroyed)
-                {
-                    invokes.Remove(entry);
-                    continue;
-                }
-                if (Time.time + 0.0001f < entry.at || !invokes.Contains(entry))
-                {
-                    continue;
-                }
-                if (entry.repeat > 0f)
-                {
-                    entry.at += entry.repeat;
-                }
-                else
-                {
-                    invokes.Remove(entry);
-                }
-                try
-                {
-                    CallByName(entry.owner, entry.method);
-                }
-                catch (Exception e)
-                {
-                    Report(e);
-                }
-            }
         }
     }
 }

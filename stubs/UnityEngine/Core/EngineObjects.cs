@@ -335,8 +335,7 @@ namespace UnityEngine
             MonoBehaviour mb = c as MonoBehaviour;
             if (mb != null)
             {
-                StopCoroutines(mb, co => true);
-                invokes.RemoveAll(i => i.owner == (object)mb);
+                StopCoroutines(mb);
             }
         }
 

@@ -19,10 +19,6 @@ namespace UnityEngine
         // Set on a root by DontDestroyOnLoad.
         internal bool keepOnLoad;
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, false)
         {
         }
@@ -66,7 +62,7 @@ namespace UnityEngine
             get { return m_Active; }
         }
 
-        public bool activeInHierarchy
+        internal bool activeInHierarchy
         {
             get
             {
@@ -97,7 +93,7 @@ namespace UnityEngine
             Engine.ActiveChanged(this, was);
         }
 
-        public bool CompareTag(string tag)
+        internal bool CompareTag(string tag)
         {
             return m_Tag == tag;
         }
@@ -123,7 +119,7 @@ namespace UnityEngine
             return default(T);
         }
 
-        public Component GetComponent(Type type)
+        internal Component GetComponent(Type type)
         {
             foreach (Component c in components)
             {
@@ -139,50 +135,17 @@ namespace UnityEngine
             return null;
         }
 
-        public T[] GetComponents<T>()
+        internal T[] GetComponentsInChildren<T>()
         {
             List<T> found = new List<T>();
-            Collect(found, false, true);
+            Collect(found);
             return found.ToArray();
         }
 
-        public T GetComponentInChildren<T>()
+        // Active objects only.
+        private void Collect<T>(List<T> found)
         {
-            T[] all = GetComponentsInChildren<T>();
-            return all.Length > 0 ? all[0] : default(T);
-        }
-
-        public T[] GetComponentsInChildren<T>()
-        {
-            return GetComponentsInChildren<T>(false);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive)
-        {
-            List<T> found = new List<T>();
-            Collect(found, true, includeInactive);
-            return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            for (Transform t = m_Transform; (object)t != null; t = t.parent)
-            {
-                if (t.gameObject.activeInHierarchy)
-                {
-                    T[] own = t.gameObject.GetComponents<T>();
-                    if (own.Length > 0)
-                    {
-                        return own[0];
-                    }
-                }
-            }
-            return default(T);
-        }
-
-        private void Collect<T>(List<T> found, bool children, bool includeInactive)
-        {
-            if (!includeInactive && !activeInHierarchy)
+            if (!activeInHierarchy)
             {
                 return;
             }
@@ -193,12 +156,9 @@ namespace UnityEngine
                     found.Add((T)(object)c);
                 }
             }
-            if (children)
+            foreach (Transform child in m_Transform.children)
             {
-                foreach (Transform child in m_Transform.children)
-                {
-                    child.gameObject.Collect(found, true, includeInactive);
-                }
+                child.gameObject.Collect(found);
             }
         }
 
@@ -206,23 +166,6 @@ namespace UnityEngine
         public static GameObject Find(string name)
         {
             return Engine.FindActive(name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in Engine.LiveObjects(true))
-            {
-                if (go.m_Tag == tag)
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
         }
     }
 }

@@ -148,20 +148,15 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
+        internal static T[] FindObjectsOfType<T>() where T : Object
         {
             return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o);
         }
 
-        public static Object FindObjectOfType(Type type)
+        internal static T FindObjectOfType<T>() where T : Object
         {
-            Object[] all = FindObjectsOfType(type);
-            return all.Length > 0 ? all[0] : null;
-        }
-
-        public static T FindObjectOfType<T>() where T : Object
-        {
-            return (T)FindObjectOfType(typeof(T));
+            Object[] all = FindObjectsOfType(typeof(T));
+            return all.Length > 0 ? (T)all[0] : null;
         }
     }
 }

@@ -1,14 +1,8 @@
-// Stand-in for Unity's UnityEngine.SceneManagement: the active scene, LoadScene (done by the Engine at the next frame) and its events.
+// Stand-in for Unity's UnityEngine.SceneManagement: the active scene, LoadScene (done by the Engine at the next frame) and activeSceneChanged.
 using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode
-    {
-        Single = 0,
-        Additive = 1
-    }
-
     public struct Scene
     {
         private readonly string m_Name;
@@ -29,7 +23,6 @@ namespace UnityEngine.SceneManagement
         internal static Scene active;
 
         public static event UnityAction<Scene, Scene> activeSceneChanged;
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
 
         public static Scene GetActiveScene()
         {
@@ -46,18 +39,12 @@ namespace UnityEngine.SceneManagement
             if (activeSceneChanged != null)
             {
                 activeSceneChanged(previous, active);
-            }
-            if (sceneLoaded != null)
-            {
-                sceneLoaded(active, LoadSceneMode.Single);
-            }
-        }
+            }        }
 
         internal static void Reset()
         {
             active = default(Scene);
             activeSceneChanged = null;
-            sceneLoaded = null;
         }
     }
 }

@@ -11,7 +11,7 @@ namespace UnityEngine
         private Vector3 m_LocalPosition = Vector3.zero;
         private Vector3 m_LocalScale = Vector3.one;
 
-        protected Transform()
+        internal Transform()
         {
         }
 
@@ -40,7 +40,7 @@ namespace UnityEngine
 
         public Matrix4x4 localToWorldMatrix
         {
-            get { return Matrix4x4.TRS(position, Quaternion.identity, lossyScale); }
+            get { return new Matrix4x4(position, lossyScale); }
         }
 
         internal Vector3 ToWorld(Vector3 local)
@@ -172,11 +172,6 @@ namespace UnityEngine
             get { return (object)m_Parent != null ? m_Parent.children : Engine.roots; }
         }
 
-        public int GetSiblingIndex()
-        {
-            return Siblings.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index)
         {
             List<Transform> siblings = Siblings;
@@ -190,11 +185,6 @@ namespace UnityEngine
         public void SetAsFirstSibling()
         {
             SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
         }
     }
 

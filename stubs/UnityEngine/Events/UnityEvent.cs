@@ -19,8 +19,6 @@ namespace UnityEngine.Events
         }
 
         internal abstract void ClearListeners();
-
-        internal abstract int ListenerCount { get; }
     }
 
     public class UnityEvent : UnityEventBase
@@ -32,13 +30,8 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction call)
-        {
-            listeners.Remove(call);
-        }
-
-        // Calls every listener in the order added; a listener added or removed while invoking takes effect next time.
-        public void Invoke()
+        // Calls every listener in the order added; a listener added while invoking takes effect next time.
+        internal void Invoke()
         {
             foreach (UnityAction call in listeners.ToArray())
             {
@@ -50,8 +43,6 @@ namespace UnityEngine.Events
         {
             listeners.Clear();
         }
-
-        internal override int ListenerCount => listeners.Count;
     }
 
     public abstract class UnityEvent<T0> : UnityEventBase
@@ -63,12 +54,7 @@ namespace UnityEngine.Events
             listeners.Add(call);
         }
 
-        public void RemoveListener(UnityAction<T0> call)
-        {
-            listeners.Remove(call);
-        }
-
-        public void Invoke(T0 arg0)
+        internal void Invoke(T0 arg0)
         {
             foreach (UnityAction<T0> call in listeners.ToArray())
             {
@@ -80,7 +66,5 @@ namespace UnityEngine.Events
         {
             listeners.Clear();
         }
-
-        internal override int ListenerCount => listeners.Count;
     }
 }

@@ -103,12 +103,6 @@ namespace UnityEngine
             DestroyImmediate(this);
         }
 
-        /// <summary>Names of the assets in the bundle (for hosts and tools).</summary>
-        internal IEnumerable<string> AssetNames
-        {
-            get { return entries.Keys; }
-        }
-
         private Object Load(string assetName, Type type)
         {
             if (unloaded)

@@ -14,7 +14,6 @@ namespace UnityEngine.UI
         public ButtonClickedEvent onClick
         {
             get { return m_OnClick; }
-            set { m_OnClick = value; }
         }
 
         // A tap, as Unity's Button.Press: raises onClick when the button is active and interactable.

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.UI.Graphic: colour, raycast target and native size of a UI element (nothing is drawn).
+// Stand-in for Unity's UnityEngine.UI.Graphic: colour and raycast target of a UI element (nothing is drawn).
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -24,10 +24,6 @@ namespace UnityEngine.UI
         public RectTransform rectTransform
         {
             get { return transform as RectTransform; }
-        }
-
-        public virtual void SetNativeSize()
-        {
         }
     }
 }

@@ -25,7 +25,7 @@ namespace UnityEngine.UI
         }
 
         // As in Unity: the RectTransform takes the size of the sprite's texture.
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
             RectTransform rt = rectTransform;
             if (m_Sprite == null || m_Sprite.texture == null || rt == null)

@@ -11,10 +11,7 @@ namespace UnityEngine.UI
         public RectOffset padding
         {
             get { return m_Padding; }
-            set { m_Padding = value; }
         }
-
-        public abstract void SetLayoutHorizontal();
     }
 
     public class HorizontalLayoutGroup : LayoutGroup
@@ -24,7 +21,7 @@ namespace UnityEngine.UI
 
         // Places the active children side by side from padding.left, each by its width
         // (centre pivots assumed, x measured from the group's left edge).
-        public override void SetLayoutHorizontal()
+        public void SetLayoutHorizontal()
         {
             RectTransform group = transform as RectTransform;
             float left = group != null ? -group.sizeDelta.x / 2f : 0f;
