@@ -10,4 +10,6 @@ dotnet build host -nologo -v q >.nurie/build.log || { cat .nurie/build.log; exit
 dotnet stubs/GameServer/bin/Debug/net10.0/GameServer.dll >.nurie/server.log 2>&1 &
 server=$!
 trap 'kill $server 2>/dev/null' EXIT
+# Wait until the server listens (a connection while it starts can stop it).
+for _ in $(seq 100); do grep -q serving .nurie/server.log && break; sleep 0.2; done
 dotnet host/bin/Debug/net10.0/Host.dll "$@"

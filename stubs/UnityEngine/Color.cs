@@ -28,7 +28,7 @@ namespace UnityEngine
         public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
         public static Color yellow { get { return new Color(1f, 0.921568632f, 0.0156862754f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
+        internal static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         /// <summary>HSV (each 0..1) to an opaque RGB colour, as Unity's Color.HSVToRGB.</summary>
         public static Color HSVToRGB(float H, float S, float V)
