@@ -166,16 +166,11 @@ public class NiftyNCMBManager : MonoBehaviour
 			isEnd = true;
 		});
 
-		float deltaTime = 0f;
-		while(!isEnd)
+		yield return StartCoroutine(WaitServerFunc(() => isEnd));
+		if(!isEnd)
 		{
-			deltaTime += Time.deltaTime;
-			if(deltaTime > SERVER_TIME_OUT)
-			{
-				Debug.LogWarning("自動ログイン タイムアウト");
-				yield break;
-			}
-			yield return null;
+			Debug.LogWarning("自動ログイン タイムアウト");
+			yield break;
 		}
 
 		if(error != null)
@@ -284,16 +279,11 @@ public class NiftyNCMBManager : MonoBehaviour
 			isEnd = true;
 		});
 
-		float deltaTime = 0f;
-		while(!isEnd)
+		yield return StartCoroutine(WaitServerFunc(() => isEnd));
+		if(!isEnd)
 		{
-			deltaTime += Time.deltaTime;
-			if(deltaTime > SERVER_TIME_OUT)
-			{
-				Debug.LogWarning("SaveDataForServerFunc タイムアウト : " + saveType);
-				yield break;
-			}
-			yield return null;
+			Debug.LogWarning("SaveDataForServerFunc タイムアウト : " + saveType);
+			yield break;
 		}
 
 		if(error != null)
@@ -329,16 +319,11 @@ public class NiftyNCMBManager : MonoBehaviour
 			isEnd = true;
 		});
 
-		float deltaTime = 0f;
-		while(!isEnd)
+		yield return StartCoroutine(WaitServerFunc(() => isEnd));
+		if(!isEnd)
 		{
-			deltaTime += Time.deltaTime;
-			if(deltaTime > SERVER_TIME_OUT)
-			{
-				Debug.LogWarning("RecoveryDataFromServerFunc タイムアウト");
-				yield break;
-			}
-			yield return null;
+			Debug.LogWarning("RecoveryDataFromServerFunc タイムアウト");
+			yield break;
 		}
 
 		if(error != null)
@@ -552,6 +537,17 @@ public class NiftyNCMBManager : MonoBehaviour
 			{
 				_dataManager = dataManagerGO.GetComponent<DataManager>();
 			}
+		}
+	}
+
+	//	NCMB の応答を待つ（SERVER_TIME_OUT 秒まで）
+	IEnumerator WaitServerFunc(Func<bool> isEndFunc)
+	{
+		float deltaTime = 0f;
+		while(!isEndFunc() && deltaTime <= SERVER_TIME_OUT)
+		{
+			deltaTime += Time.deltaTime;
+			yield return null;
 		}
 	}
 
