@@ -66,7 +66,7 @@ namespace DG.Tweening
         {
             Vector3 end = new Vector3(endValue, endValue, endValue);
             return DOTween.Register(new ValueTweener<Vector3>(target, () => target.localScale, v => target.localScale = v,
-                (start, t) => Lerp(start, end, t), duration));
+                (start, t) => start + (end - start) * t, duration));
         }
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
@@ -95,7 +95,7 @@ namespace DG.Tweening
                 }
                 float wave = (float)Math.Sin(t * Math.PI * (2 * swings - 1));
                 float amount = (1f - t) * (wave >= 0f ? wave : wave * Math.Min(Math.Max(elasticity, 0f), 1f));
-                return new Vector3(start.x + punch.x * amount, start.y + punch.y * amount, start.z + punch.z * amount);
+                return start + punch * amount;
             };
             ValueTweener<Vector3> tween = new ValueTweener<Vector3>(target, () => PunchRotations.Get(target),
                 v => PunchRotations.Set(target, v), evaluate, duration);
@@ -106,11 +106,6 @@ namespace DG.Tweening
         public static int DOKill(this Component target, bool complete = false)
         {
             return DOTween.KillTarget(target, complete);
-        }
-
-        internal static Vector3 Lerp(Vector3 a, Vector3 b, float t)
-        {
-            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
         private static float Snap(float value, bool snapping)

@@ -29,7 +29,7 @@ public static class ES2
     {
         string tag;
         string path = ES2File.ParseIdentifier(identifier, out tag);
-        if (!ES2File.FileExists(path))
+        if (!File.Exists(path))
         {
             return false;
         }
@@ -41,7 +41,7 @@ public static class ES2
     {
         string tag;
         string path = ES2File.ParseIdentifier(identifier, out tag);
-        if (!ES2File.FileExists(path))
+        if (!File.Exists(path))
         {
             return;
         }
@@ -78,11 +78,7 @@ public static class ES2
     {
         string tag;
         string path = ES2File.ParseIdentifier(identifier, out tag);
-        if (!ES2File.FileExists(path))
-        {
-            throw new FileNotFoundException("ES2: no file " + path, path);
-        }
-        ES2File file = ES2File.Open(path);
+        ES2File file = ES2File.OpenExisting(path);
         if (tag != null)
         {
             System.Text.Json.Nodes.JsonNode node;

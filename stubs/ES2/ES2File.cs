@@ -41,9 +41,14 @@ internal sealed class ES2File
         return Path.IsPathRooted(path) ? path : Path.Combine(Application.persistentDataPath, path);
     }
 
-    internal static bool FileExists(string fullPath)
+    // The file, which must exist.
+    internal static ES2File OpenExisting(string fullPath)
     {
-        return File.Exists(fullPath);
+        if (!File.Exists(fullPath))
+        {
+            throw new FileNotFoundException("ES2: no file " + fullPath, fullPath);
+        }
+        return Open(fullPath);
     }
 
     internal static ES2File Open(string fullPath)
@@ -62,14 +67,14 @@ internal sealed class ES2File
         {
             foreach (JsonNode node in untagged)
             {
-                file.Untagged.Add(node == null ? null : node.DeepClone());
+                file.Untagged.Add(node);
             }
         }
         if (root["tagged"] is JsonObject tagged)
         {
             foreach (KeyValuePair<string, JsonNode> kv in tagged)
             {
-                file.Tagged[kv.Key] = kv.Value == null ? null : kv.Value.DeepClone();
+                file.Tagged[kv.Key] = kv.Value;
             }
         }
         return file;

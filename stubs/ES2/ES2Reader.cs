@@ -16,11 +16,7 @@ public class ES2Reader : IDisposable
     {
         string tag;
         string path = ES2File.ParseIdentifier(identifier, out tag);
-        if (!ES2File.FileExists(path))
-        {
-            throw new FileNotFoundException("ES2: no file " + path, path);
-        }
-        return new ES2Reader(ES2File.Open(path));
+        return new ES2Reader(ES2File.OpenExisting(path));
     }
 
     public T Read<T>()

@@ -98,8 +98,8 @@ namespace NCMB
         {
             NCMBException error = null;
             NCMBStore.Data data = NCMBStore.Load();
-            NCMBStore.UserRecord record;
-            if (UserName == null || !data.users.TryGetValue(UserName, out record) || record.objectId != ObjectId)
+            NCMBStore.UserRecord record = OwnRecord(data);
+            if (record == null)
             {
                 error = new NCMBException("E404001", "No data available.");
             }
@@ -119,18 +119,14 @@ namespace NCMB
         {
             NCMBException error = null;
             NCMBStore.Data data = NCMBStore.Load();
-            NCMBStore.UserRecord record;
-            if (UserName == null || !data.users.TryGetValue(UserName, out record) || record.objectId != ObjectId)
+            NCMBStore.UserRecord record = OwnRecord(data);
+            if (record == null)
             {
                 error = new NCMBException("E404001", "No data available.");
             }
             else
             {
-                Fields.Clear();
-                foreach (KeyValuePair<string, JsonElement> pair in record.fields)
-                {
-                    Fields[pair.Key] = NCMBStore.FromJson(pair.Value);
-                }
+                CopyFieldsFrom(record);
             }
             Finish("FetchAsync " + UserName, error, callback);
         }
@@ -143,13 +139,26 @@ namespace NCMB
             }
         }
 
+        private void CopyFieldsFrom(NCMBStore.UserRecord record)
+        {
+            Fields.Clear();
+            foreach (KeyValuePair<string, JsonElement> pair in record.fields)
+            {
+                Fields[pair.Key] = NCMBStore.FromJson(pair.Value);
+            }
+        }
+
+        // This user's record in the store (same name and object id), or null.
+        private NCMBStore.UserRecord OwnRecord(NCMBStore.Data data)
+        {
+            NCMBStore.UserRecord record;
+            return UserName != null && data.users.TryGetValue(UserName, out record) && record.objectId == ObjectId ? record : null;
+        }
+
         private static NCMBUser FromRecord(string name, NCMBStore.UserRecord record)
         {
             var user = new NCMBUser { UserName = name, ObjectId = record.objectId };
-            foreach (KeyValuePair<string, JsonElement> pair in record.fields)
-            {
-                user.Fields[pair.Key] = NCMBStore.FromJson(pair.Value);
-            }
+            user.CopyFieldsFrom(record);
             return user;
         }
 

@@ -396,13 +396,10 @@ namespace UnityEngine
         // A parameterless method of any visibility, by name (StartCoroutine(string)).
         internal static object CallByName(MonoBehaviour mb, string name)
         {
-            for (Type t = mb.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            MethodInfo method = FindMessage(mb.GetType(), name);
+            if (method != null)
             {
-                MethodInfo method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null);
-                if (method != null)
-                {
-                    return method.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null);
-                }
+                return method.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, null, null);
             }
             Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called.");
             return null;

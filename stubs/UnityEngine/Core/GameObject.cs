@@ -105,18 +105,7 @@ namespace UnityEngine
 
         public T GetComponent<T>()
         {
-            foreach (Component c in components)
-            {
-                if (c is T && !c.destroyed)
-                {
-                    return (T)(object)c;
-                }
-            }
-            if (placeholder && Engine.CanAdd(typeof(T)))
-            {
-                return (T)(object)Engine.AddSceneComponent(this, typeof(T));
-            }
-            return default(T);
+            return (T)(object)GetComponent(typeof(T));
         }
 
         internal Component GetComponent(Type type)

@@ -73,11 +73,12 @@ namespace UnityEngine
 
         private static string TextFile(string path)
         {
+            string file = FilePath(path);
             foreach (string ext in TextExtensions)
             {
-                if (File.Exists(FilePath(path) + ext))
+                if (File.Exists(file + ext))
                 {
-                    return FilePath(path) + ext;
+                    return file + ext;
                 }
             }
             return null;

@@ -13,7 +13,6 @@
 using System;
 using System.Globalization;
 using System.IO;
-using System.Text;
 using System.Text.Json;
 
 namespace UnityEngine
@@ -58,8 +57,7 @@ namespace UnityEngine
                         return null;
                     }
                 default:
-                    var skip = bytes.Length >= 3 && bytes[0] == 0xEF && bytes[1] == 0xBB && bytes[2] == 0xBF ? 3 : 0;
-                    return new TextAsset(name, Encoding.UTF8.GetString(bytes, skip, bytes.Length - skip));
+                    return new TextAsset(name, bytes);
             }
         }
 
