@@ -39,7 +39,6 @@ namespace NurieHost
                 return 2;
             }
 
-            int code = 0;
             var thread = new Thread(() =>
             {
                 Settings.Apply();
@@ -58,7 +57,7 @@ namespace NurieHost
             }, GameThreadStack);
             thread.Start();
             thread.Join();
-            return code;
+            return 0;
         }
     }
 

@@ -118,23 +118,33 @@ namespace NurieHost
         {
             var b = Button(name, parent);
             Component c = Add(b.gameObject, type);
-            if (FindField(type, "_button") != null && typeof(Button).IsAssignableFrom(FindField(type, "_button").FieldType))
+            FieldInfo f = FindField(type, "_button");
+            if (f != null && typeof(Button).IsAssignableFrom(f.FieldType))
             {
                 Set(c, "_button", b);
             }
             return c;
         }
 
+        public static T ButtonWith<T>(string name, GameObject parent) where T : Component
+        {
+            return (T)ButtonWith(typeof(T), name, parent);
+        }
+
+        /// <summary>The usual dialog buttons: for each name a Button `name` under parent, wired to the field "_" + name.</summary>
+        public static T Buttons<T>(T target, GameObject parent, params string[] names) where T : Component
+        {
+            foreach (string name in names)
+            {
+                Set(target, "_" + name, Button(name, parent));
+            }
+            return target;
+        }
+
         /// <summary>A prefab template outside every scene (Instantiate makes live copies).</summary>
         public static GameObject Asset(string name)
         {
             return Engine.NewAsset(name);
-        }
-
-        /// <summary>A child of an asset or scene object, made without placeholders.</summary>
-        public static GameObject Child(GameObject parent, string name, bool active = true)
-        {
-            return Go(name, parent, active);
         }
 
         /// <summary>Sets an inspector value (public or [SerializeField], own or inherited) by reflection.

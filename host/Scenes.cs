@@ -38,19 +38,17 @@ namespace NurieHost
         {
             var cam = Kit.Go(name);
             cam.tag = "MainCamera";
-            var c = cam.AddComponent<Camera>();
+            cam.AddComponent<Camera>();
             return cam;
         }
 
         /// <summary>A BtnChangeScene button: Image + Button + BtnChangeScene(now, goto).</summary>
         static GameObject SceneButton(string name, GameObject parent, string now, string go)
         {
-            var b = Kit.Button(name, parent).gameObject;
-            var c = Kit.Add<BtnChangeScene>(b);
-            Kit.Set(c, "_button", b.GetComponent<Button>());
+            var c = Kit.ButtonWith<BtnChangeScene>(name, parent);
             Kit.Set(c, "_nowScene", now);
             Kit.Set(c, "_gotoScene", go);
-            return b;
+            return c.gameObject;
         }
 
         // ------------------------------------------------------------------ Title
@@ -72,8 +70,7 @@ namespace NurieHost
             var dialogRoot = Kit.Ui("DialogRoot", canvas);
             var dialogInk = Kit.Ui("DialogInkExplain", dialogRoot);
             var inkDialog = Kit.Add<BtnDialogInkExplain>(dialogInk);
-            Kit.Set(inkDialog, "_btnYes", Kit.Button("btnYes", dialogInk));
-            Kit.Set(inkDialog, "_btnNo", Kit.Button("btnNo", dialogInk));
+            Kit.Buttons(inkDialog, dialogInk, "btnYes", "btnNo");
             var ink = Kit.Button("inkManager", canvas).gameObject;
             Kit.Set(Kit.Add<InkManager>(ink), "_inkText", Kit.Text("inkText", ink, "000"));
             Kit.Set(Kit.Add<BtnShowDialogInkExplain>(ink), "_dialogInkExplainGO", dialogInk);
@@ -85,9 +82,9 @@ namespace NurieHost
             var dsRoot = Kit.Ui("root", dialogSetting);
             Kit.Button("btnClose", dsRoot);
             var dts = Kit.Add<DialogTitleSetting>(dialogSetting);
-            Kit.Set(dts, "_btnSE", ToggleButton("btnSE", dsRoot, "SE ON"));
-            Kit.Set(dts, "_btnBGM", ToggleButton("btnBGM", dsRoot, "BGM ON"));
-            Kit.Set(dts, "_btnPush", ToggleButton("btnPush", dsRoot, "Push ON"));
+            Kit.Set(dts, "_btnSE", LabelButton("btnSE", dsRoot, "SE ON"));
+            Kit.Set(dts, "_btnBGM", LabelButton("btnBGM", dsRoot, "BGM ON"));
+            Kit.Set(dts, "_btnPush", LabelButton("btnPush", dsRoot, "Push ON"));
             Kit.Set(dts, "_btnRestore", Kit.Button("btnRestore", dsRoot));
             Kit.Set(dts, "_imgBG", Kit.Image("imgBG", dialogSetting));
             var dialogCacheClear = Kit.Ui("DialogCacheClear", settingRoot, false);
@@ -122,8 +119,7 @@ namespace NurieHost
             var noAds = Kit.Ui("DialogNoAdsExplain", premiumRoot, false);
             var noAdsDialog = Kit.Add<DialogNoAdsExplain>(noAds);
             Kit.Set(noAdsDialog, "_purchaseManager", purchase);
-            Kit.Set(noAdsDialog, "_btnYes", Kit.Button("btnYes", noAds));
-            Kit.Set(noAdsDialog, "_btnNo", Kit.Button("btnNo", noAds));
+            Kit.Buttons(noAdsDialog, noAds, "btnYes", "btnNo");
             Kit.Set(purchase, "_dialogNoAdsExplainGO", noAds);
             var btnPurchaseAd = Kit.Button("btnPurchaseAd", canvas).gameObject;
             Kit.Set(Kit.Add<BtnPurchaseAd>(btnPurchaseAd), "_dialogNoAdsExplain", noAds);
@@ -146,13 +142,6 @@ namespace NurieHost
             Kit.Text("cntText", btn, "0");
             Kit.Add<BtnAdMovieToPresent>(btn);
             Kit.Add<AdMovieManager>(Kit.Go("AdMovieManager"));
-        }
-
-        static Button ToggleButton(string name, GameObject parent, string label)
-        {
-            var b = Kit.Button(name, parent);
-            Kit.Text("Text", b.gameObject, label);
-            return b;
         }
 
         /// <summary>DEBUG_Root: the development build's debug tools on the Title (also switches to dev endpoints).</summary>

@@ -13,10 +13,9 @@ namespace NurieHost
         static void BuildGame()
         {
             // Cameras: the picture's camera (AlphaTest paints through it) and the tool UI's camera.
-            var nurieCamGo = Kit.Go("nurieCamera");
-            nurieCamGo.tag = "MainCamera";
+            var nurieCamGo = MainCamera("nurieCamera");
             nurieCamGo.transform.position = new Vector3(0, 0, -100);
-            var nurieCam = nurieCamGo.AddComponent<Camera>();
+            var nurieCam = nurieCamGo.GetComponent<Camera>();
             nurieCam.orthographicSize = 1f;
             var mobileTouchCamera = nurieCamGo.AddComponent<BitBenderGames.MobileTouchCamera>();
             if (nurieCamGo.GetComponent<BitBenderGames.TouchInputController>() == null)
@@ -114,16 +113,13 @@ namespace NurieHost
             Kit.Add<BtnCloseClearResetDialog>(Kit.Button("btnClose", dialogReset).gameObject);
             var dialogImageGen = Kit.Ui("DialogNurieClearImageGen", dialogs, false);
             var imageGen = Kit.Add<DialogNurieClearImageGen>(dialogImageGen);
-            var btnYesGen = Kit.Button("btnYes", dialogImageGen);
-            Kit.Text("Text", btnYesGen.gameObject, "OK");
-            Kit.Set(imageGen, "_btnYes", btnYesGen);
+            Kit.Set(imageGen, "_btnYes", LabelButton("btnYes", dialogImageGen, "OK"));
             var dialogSetting = Kit.Ui("DialogSetting", dialogs);
             Kit.Image("btnClose", dialogSetting).gameObject.AddComponent<BtnDialogClose>();
             Kit.Add<BtnNurieColorReset>(Kit.Button("btnNurieColorReset", dialogSetting).gameObject);
             var btnResetInSetting = Kit.Add<BtnNurieReset>(Kit.Button("btnNurieReset", dialogSetting).gameObject);
             var dialogPinch = Kit.Ui("DialogPinch", dialogs, false);
-            var pinchClose = Kit.Button("btnClose", dialogPinch);
-            Kit.Set(Kit.Add<BtnCloseDialogPinch>(pinchClose.gameObject), "_button", pinchClose);
+            Kit.ButtonWith<BtnCloseDialogPinch>("btnClose", dialogPinch);
             var dialogLoadError = Kit.Ui("DialogLoadAssetError", dialogs);
 
             // The colour button prefab ToolManager instantiates (it adds the Button itself).
@@ -245,10 +241,7 @@ namespace NurieHost
                 editButtons[i] = b;
             }
             Kit.Set(cem, "_btnEditColorGOArr", editButtons);
-            Kit.Set(cem, "_btnResetColor", Kit.Button("btnResetColor", colorEditRoot));
-            Kit.Set(cem, "_btnCancelColor", Kit.Button("btnCancelColor", colorEditRoot));
-            Kit.Set(cem, "_btnDecideColor", Kit.Button("btnDecideColor", colorEditRoot));
-            Kit.Set(cem, "_btnChangeBgColor", Kit.Button("btnChangeBgColor", colorEditRoot));
+            Kit.Buttons(cem, colorEditRoot, "btnResetColor", "btnCancelColor", "btnDecideColor", "btnChangeBgColor");
             var picker = Kit.Ui("ColorPicker", colorEditRoot).AddComponent<AdvancedColorPicker.ColorPicker>();
             Kit.Set(cem, "_targetColorPickerComp", picker);
             Kit.Set(Kit.Add<ColorEditHSVBar>(Kit.Image("hsvBar", picker.gameObject).gameObject), "_colorPicker", picker);
@@ -280,21 +273,17 @@ namespace NurieHost
         /// <summary>Resources "Dialog/CanvasDialogNurieStatusFileBroken": the corrupt-save dialog NurieManager instantiates.</summary>
         static void FileBrokenDialogPrefab()
         {
-            GameObject prefab = Resources.Load<GameObject>("Dialog/CanvasDialogNurieStatusFileBroken");
-            if (!prefab.placeholder)
+            RealPrefab("Dialog/CanvasDialogNurieStatusFileBroken", prefab =>
             {
-                return;
-            }
-            prefab.placeholder = false;
-            var canvas = prefab.AddComponent<Canvas>();
-            prefab.AddComponent<CanvasScaler>();
-            var animeRoot = Kit.Child(prefab, "animeRoot");
-            Kit.Text("Text", animeRoot);
-            var dialog = prefab.AddComponent<DialogNurieStatusFileBroken>();
-            Kit.Set(dialog, "_canvas", canvas);
-            Kit.Set(dialog, "_btnYes", Kit.Button("btnYes", animeRoot));
-            Kit.Set(dialog, "_btnNo", Kit.Button("btnNo", animeRoot));
-            Kit.Set(dialog, "_animeRootGo", animeRoot);
+                var canvas = prefab.AddComponent<Canvas>();
+                prefab.AddComponent<CanvasScaler>();
+                var animeRoot = Kit.Ui("animeRoot", prefab);
+                Kit.Text("Text", animeRoot);
+                var dialog = prefab.AddComponent<DialogNurieStatusFileBroken>();
+                Kit.Set(dialog, "_canvas", canvas);
+                Kit.Buttons(dialog, animeRoot, "btnYes", "btnNo");
+                Kit.Set(dialog, "_animeRootGo", animeRoot);
+            });
         }
     }
 }

@@ -39,8 +39,7 @@ namespace NurieHost
             var dialogRoot = Kit.Ui("DialogRoot", canvas);
             var dialogInk = Kit.Ui("DialogInkExplain", dialogRoot);
             var inkDialog = Kit.Add<BtnDialogInkExplain>(dialogInk);
-            Kit.Set(inkDialog, "_btnYes", Kit.Button("btnYes", dialogInk));
-            Kit.Set(inkDialog, "_btnNo", Kit.Button("btnNo", dialogInk));
+            Kit.Buttons(inkDialog, dialogInk, "btnYes", "btnNo");
             Kit.Set(Kit.Add<BtnShowDialogInkExplain>(ink), "_dialogInkExplainGO", dialogInk);
 
             var review = Kit.Ui("DialogReview", dialogRoot);
@@ -55,9 +54,7 @@ namespace NurieHost
             Kit.Set(dct, "_txtClearTime", Kit.Text("txtClearTime", clearTime));
             Kit.Set(dct, "_txtBestTime", Kit.Text("txtBestTime", clearTime));
 
-            var networkError = Kit.Ui("DialogNetworkError", dialogRoot, false);
-            Kit.Text("Text", networkError);
-            Kit.Button("btnClose", networkError, () => networkError.SetActive(false));
+            var networkError = MessageDialog("DialogNetworkError", dialogRoot, false);
             var nowLoading = Kit.Ui("nowLoading", canvas);
 
             AdMovie(canvas);
@@ -71,8 +68,7 @@ namespace NurieHost
             // The push opt-in prompt (shown after the clear-time dialog).
             var usePush = Kit.Ui("DialogUsePush", dialogRoot, false);
             var dup = Kit.Add<DialogUsePush>(usePush);
-            Kit.Set(dup, "_btnYes", Kit.Button("btnYes", usePush));
-            Kit.Set(dup, "_btnNo", Kit.Button("btnNo", usePush));
+            Kit.Buttons(dup, usePush, "btnYes", "btnNo");
             Kit.Set(Kit.Add<DialogUsePushManager>(Kit.Go("DialogUsePushManager")), "_dialogUsePushGO", usePush);
 
             // Accounts / cloud save (colour-edit unlock, premium ink unlock and the push prompt reach it here).
@@ -116,14 +112,12 @@ namespace NurieHost
             var colorEdit = Kit.Ui("dialogUnlcokColorEdit", dialogRoot, false);
             var duce = Kit.Add<DialogUnlockColorEdit>(colorEdit);
             Kit.Set(duce, "_stageSelectManager", m);
-            Kit.Set(duce, "_btnYes", Kit.Button("btnYes", colorEdit));
-            Kit.Set(duce, "_btnNo", Kit.Button("btnNo", colorEdit));
+            Kit.Buttons(duce, colorEdit, "btnYes", "btnNo");
             Kit.Set(m, "_dialogUnlcokColorEditGO", colorEdit);
 
             var colorEditEnd = Kit.Ui("dialogUnlcokColorEditEnd", dialogRoot, false);
             var end = Kit.Add<DialogUnLockColorEditEnd>(colorEditEnd);
-            Kit.Set(end, "_btnResetStart", Kit.Button("btnResetStart", colorEditEnd));
-            Kit.Set(end, "_btnClose", Kit.Button("btnClose", colorEditEnd));
+            Kit.Buttons(end, colorEditEnd, "btnResetStart", "btnClose");
             Kit.Set(m, "_dialogUnlcokColorEditEndGO", colorEditEnd);
 
             var announce = Kit.Ui("dialogUnlcokColorEditAnnounce", dialogRoot, false);
@@ -132,8 +126,7 @@ namespace NurieHost
 
             var adMovie = Kit.Ui("dialogAdMovieNurie", dialogRoot, false);
             var dsam = Kit.Add<DialogShowAdMovieNurie>(adMovie);
-            Kit.Set(dsam, "_btnYes", Kit.Button("btnYes", adMovie));
-            Kit.Set(dsam, "_btnNo", Kit.Button("btnNo", adMovie));
+            Kit.Buttons(dsam, adMovie, "btnYes", "btnNo");
             Kit.Set(dsam, "_animeRootGO", Kit.Ui("root", adMovie));
             Kit.Set(m, "_dialogAdMovieNurie", adMovie);
 
@@ -142,28 +135,20 @@ namespace NurieHost
             var unlock = Kit.Ui("DialogUnLockPremiumGallery", premiumRoot, false);
             var unlockRoot = Kit.Ui("root", unlock);
             var dup = Kit.Add<DialogUnLockPremiumGallery>(unlock);
-            var btnPurchase = Kit.Button("btnPurchase", unlockRoot);
-            Kit.Text("Text", btnPurchase.gameObject);
-            Kit.Set(dup, "_btnPurchase", btnPurchase.gameObject);
+            Kit.Set(dup, "_btnPurchase", LabelButton("btnPurchase", unlockRoot).gameObject);
             var btnUseInk = Kit.Button("btnUseInk", unlockRoot);
             Kit.Set(dup, "_btnUseInk", btnUseInk);
             Kit.Set(dup, "_textBtnUseInk", Kit.Text("TextInkNum", btnUseInk.gameObject));
-            Kit.Set(dup, "_btnClose", Kit.Button("btnClose", unlockRoot));
-            Kit.Set(dup, "_btnRestore", Kit.Button("btnRestore", unlockRoot));
+            Kit.Buttons(dup, unlockRoot, "btnClose", "btnRestore");
             Kit.Set(dup, "_imgBG", Kit.Image("imgBG", unlockRoot));
             Kit.Set(dup, "_textExplain", Kit.Text("textExplain", unlockRoot));
             Kit.Set(m, "_dialogUnLockPremiumGallery", unlock);
 
-            var success = Kit.Ui("DialogUnLockPremiumGallerySuccess", premiumRoot, false);
-            var dups = Kit.Add<DialogUnLockPremiumGallerySuccess>(success);
-            Kit.Set(dups, "_textGalleryName", Kit.Text("textGalleryName", success));
-            Kit.Set(dups, "_btnClose", Kit.Button("btnClose", success));
+            var success = PremiumSuccessDialog(premiumRoot, false);
 
             var confirm = Kit.Ui("DialogUseInkConfirmation", premiumRoot, false);
             var duic = Kit.Add<DialogUseInkConfirmation>(confirm);
-            Kit.Set(duic, "_btnYes", Kit.Button("btnYes", confirm));
-            Kit.Set(duic, "_btnNo", Kit.Button("btnNo", confirm));
-            Kit.Set(duic, "_btnLogin", Kit.Button("btnLogin", confirm));
+            Kit.Buttons(duic, confirm, "btnYes", "btnNo", "btnLogin");
             Kit.Set(duic, "_imgBG", Kit.Image("imgBG", confirm));
             Kit.Set(duic, "_textGalleryName", Kit.Text("textGalleryName", confirm));
             Kit.Set(duic, "_textHasInkVal", Kit.Text("textHasInkVal", confirm));
@@ -175,15 +160,13 @@ namespace NurieHost
 
             var noAds = Kit.Ui("DialogNoAdsExplain", premiumRoot, false);
             var dnae = Kit.Add<DialogNoAdsExplain>(noAds);
-            Kit.Set(dnae, "_btnYes", Kit.Button("btnYes", noAds));
-            Kit.Set(dnae, "_btnNo", Kit.Button("btnNo", noAds));
+            Kit.Buttons(dnae, noAds, "btnYes", "btnNo");
 
             var shortageInk = Kit.Ui("DialogShortageInk", premiumRoot, false);
             var shortageRoot = Kit.Ui("root", shortageInk);
             Kit.Text("Text2", shortageRoot);
             var dsi = Kit.Add<DialogShortageInk>(shortageInk);
-            Kit.Set(dsi, "_btnNoAds", Kit.Button("btnNoAds", shortageRoot));
-            Kit.Set(dsi, "_btnBack", Kit.Button("btnBack", shortageRoot));
+            Kit.Buttons(dsi, shortageRoot, "btnNoAds", "btnBack");
             Kit.Set(dsi, "_dialogUnLockPremiumGallery", unlock);
             Kit.Set(dsi, "_dialogNoAdsExplain", noAds);
             Kit.Set(dsi, "_imgBG", Kit.Image("imgBG", shortageRoot));
@@ -194,26 +177,32 @@ namespace NurieHost
         static void PurchaseDialogs(PurchaseManager purchase, PremiumGalleryManager premiumGallery)
         {
             GameObject go = purchase.gameObject;
-            var complete = Kit.Ui("DialogPurchaseComplete", go);
-            Kit.Text("Text", complete);
-            Kit.Button("btnClose", complete, () => complete.SetActive(false));
-            Kit.Set(purchase, "_dialogPurchaseCompleteGO", complete);
+            Kit.Set(purchase, "_dialogPurchaseCompleteGO", MessageDialog("DialogPurchaseComplete", go));
             Kit.Set(purchase, "_dialogPurchaseFailedGO", Kit.Ui("DialogPurchaseAdFailed", go));
-            var restored = Kit.Ui("DialogRestoreComplete", go);
-            Kit.Text("Text", restored);
-            Kit.Button("btnClose", restored, () => restored.SetActive(false));
-            Kit.Set(purchase, "_dialogRestoreCompleteGO", restored);
+            Kit.Set(purchase, "_dialogRestoreCompleteGO", MessageDialog("DialogRestoreComplete", go));
             Kit.Set(purchase, "_dialogPurchasedGO", Kit.Ui("DialogPurchased", go));
 
-            var failed = Kit.Ui("DialogPurchaseFailed", go);
-            Kit.Text("Text", failed);
-            Kit.Button("btnClose", failed, () => failed.SetActive(false));
-            Kit.Set(premiumGallery, "_dialogPurchaseFailed", failed);
-            var success = Kit.Ui("DialogUnLockPremiumGallerySuccess", go);
-            var dups = Kit.Add<DialogUnLockPremiumGallerySuccess>(success);
-            Kit.Set(dups, "_textGalleryName", Kit.Text("textGalleryName", success));
-            Kit.Set(dups, "_btnClose", Kit.Button("btnClose", success));
-            Kit.Set(premiumGallery, "_dialogUnLockPremiumGallerySuccess", success);
+            Kit.Set(premiumGallery, "_dialogPurchaseFailed", MessageDialog("DialogPurchaseFailed", go));
+            Kit.Set(premiumGallery, "_dialogUnLockPremiumGallerySuccess", PremiumSuccessDialog(go, true));
+        }
+
+        /// <summary>A message dialog: a Text and a btnClose that hides it.</summary>
+        static GameObject MessageDialog(string name, GameObject parent, bool active = true)
+        {
+            var dialog = Kit.Ui(name, parent, active);
+            Kit.Text("Text", dialog);
+            Kit.Button("btnClose", dialog, () => dialog.SetActive(false));
+            return dialog;
+        }
+
+        /// <summary>DialogUnLockPremiumGallerySuccess: the unlocked gallery's name and a close button.</summary>
+        static GameObject PremiumSuccessDialog(GameObject parent, bool active)
+        {
+            var success = Kit.Ui("DialogUnLockPremiumGallerySuccess", parent, active);
+            var dialog = Kit.Add<DialogUnLockPremiumGallerySuccess>(success);
+            Kit.Set(dialog, "_textGalleryName", Kit.Text("textGalleryName", success));
+            Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", success));
+            return success;
         }
 
         /// <summary>The content of a Resources prefab the code instantiates, filled once into the loaded (cached) prefab asset:
@@ -229,6 +218,18 @@ namespace NurieHost
                 }
             }
             fill(prefab);
+        }
+
+        /// <summary>A Resources prefab the code instantiates, made a real asset (no placeholder) and filled by `fill`
+        /// on its first load (the loaded prefab asset is cached).</summary>
+        static void RealPrefab(string path, Action<GameObject> fill)
+        {
+            GameObject prefab = Resources.Load<GameObject>(path);
+            if (prefab.placeholder)
+            {
+                prefab.placeholder = false;
+                fill(prefab);
+            }
         }
 
         /// <summary>The daily bonus sheet prefab (dailyBonus/dailyBonusSheet): its close button and its rewarded-video button.</summary>

@@ -23,16 +23,15 @@ namespace NurieHost
             Kit.Text("Text", cacheAfter, "キャッシュを削除しました。");
             Kit.Set(Kit.Add<DialogCacheClearAfter>(cacheAfter), "_btnClose", Kit.Button("btnClose", cacheAfter));
             var dcc = Kit.Add<DialogCacheClear>(cacheClear);
-            Kit.Set(dcc, "_btnYes", Kit.Button("btnYes", cacheClear));
-            Kit.Set(dcc, "_btnNo", Kit.Button("btnNo", cacheClear));
+            Kit.Buttons(dcc, cacheClear, "btnYes", "btnNo");
             Kit.Set(dcc, "_dialogCacheClearAfter", cacheAfter);
 
             // The settings dialog's other entries.
-            var btnAccount = LabelButton("btnAccount", dsRoot);
-            Kit.Add<BtnInquiry>(LabelButton("btnInquiry", dsRoot));
-            Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnTermsOfUse", dsRoot)), "_urlAndroid", TermsUrl);
-            Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnPrivacyPolicy", dsRoot)), "_urlAndroid", PrivacyUrl);
-            Kit.Add<BtnShowDialogAUSP>(LabelButton("btnAUSP", dsRoot));
+            var btnAccount = LabelButton("btnAccount", dsRoot).gameObject;
+            Kit.Add<BtnInquiry>(LabelButton("btnInquiry", dsRoot).gameObject);
+            Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnTermsOfUse", dsRoot).gameObject), "_urlAndroid", TermsUrl);
+            Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnPrivacyPolicy", dsRoot).gameObject), "_urlAndroid", PrivacyUrl);
+            Kit.Add<BtnShowDialogAUSP>(LabelButton("btnAUSP", dsRoot).gameObject);
             var btnLanguage = Kit.Button("btnLanguage", dsRoot).gameObject;
             var lang = Kit.Add<BtnChangeLanguage>(btnLanguage);
             for (int i = 1; i <= 4; i++)
@@ -90,32 +89,22 @@ namespace NurieHost
         {
             foreach (string n in new[] { "30001", "40006" })
             {
-                GameObject prefab = Resources.Load<GameObject>("Dialog/DialogCollaboration" + n);
-                if (prefab.placeholder)
-                {
-                    prefab.placeholder = false;
-                    var dialog = Kit.Add<DialogCollaboration>(prefab);
-                    Kit.Set(dialog, "_btnYes", Kit.Button("btnYes", prefab));
-                    Kit.Set(dialog, "_btnNo", Kit.Button("btnNo", prefab));
-                }
+                RealPrefab("Dialog/DialogCollaboration" + n, prefab => Kit.Buttons(Kit.Add<DialogCollaboration>(prefab), prefab, "btnYes", "btnNo"));
             }
         }
 
         /// <summary>Resources "Belledex/DialogUnlockBelledex": the dialog the collaboration deep link shows (its script is DialogUnlockBelledexGallery).</summary>
         static void UnlockBelledexDialogPrefab()
         {
-            GameObject prefab = Resources.Load<GameObject>("Belledex/DialogUnlockBelledex");
-            if (!prefab.placeholder)
+            RealPrefab("Belledex/DialogUnlockBelledex", prefab =>
             {
-                return;
-            }
-            prefab.placeholder = false;
-            prefab.AddComponent<Canvas>();
-            prefab.AddComponent<CanvasScaler>();
-            var animeRoot = Kit.Child(prefab, "animeRoot");
-            var dialog = Kit.Add<DialogUnlockBelledexGallery>(prefab);
-            Kit.Set(dialog, "_animeRoot", animeRoot);
-            Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", animeRoot));
+                prefab.AddComponent<Canvas>();
+                prefab.AddComponent<CanvasScaler>();
+                var animeRoot = Kit.Ui("animeRoot", prefab);
+                var dialog = Kit.Add<DialogUnlockBelledexGallery>(prefab);
+                Kit.Set(dialog, "_animeRoot", animeRoot);
+                Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", animeRoot));
+            });
         }
 
         /// <summary>The account dialogs (BtnAccount → DialogAccount → login / sign-up / later, and their results).</summary>
@@ -142,9 +131,7 @@ namespace NurieHost
             Kit.Set(ba, "_dialogLoggedInGO", loggedIn);
 
             var da = Kit.Add<DialogAccount>(account);
-            Kit.Set(da, "_btnLogin", Kit.Button("btnLogin", account));
-            Kit.Set(da, "_btnSignUp", Kit.Button("btnSignUp", account));
-            Kit.Set(da, "_btnLater", Kit.Button("btnLater", account));
+            Kit.Buttons(da, account, "btnLogin", "btnSignUp", "btnLater");
             Kit.Set(da, "_dialogLogin", login);
             Kit.Set(da, "_dilaogSignUp", signUp);
             Kit.Set(da, "_dilaogLater", later);
@@ -152,9 +139,7 @@ namespace NurieHost
             var dl = Kit.Add<DialogLogin>(login);
             Kit.Set(dl, "_textId", Kit.Text("inputId", login));
             Kit.Set(dl, "_textPW", Kit.Text("inputPW", login));
-            Kit.Set(dl, "_btnLogin", Kit.Button("btnLogin", login));
-            Kit.Set(dl, "_btnSignUp", Kit.Button("btnSignUp", login));
-            Kit.Set(dl, "_btnClose", Kit.Button("btnClose", login));
+            Kit.Buttons(dl, login, "btnLogin", "btnSignUp", "btnClose");
             Kit.Set(dl, "_dialogSignUpGO", signUp);
             Kit.Set(dl, "_dialogLoginFailedGO", loginFailed);
             Kit.Set(dl, "_dialogLoginSuccessGO", loginSuccess);
@@ -162,8 +147,7 @@ namespace NurieHost
             var ds = Kit.Add<DialogSignUp>(signUp);
             Kit.Set(ds, "_textId", Kit.Text("inputId", signUp));
             Kit.Set(ds, "_textPW", Kit.Text("inputPW", signUp));
-            Kit.Set(ds, "_btnSignUp", Kit.Button("btnSignUp", signUp));
-            Kit.Set(ds, "_btnCancel", Kit.Button("btnCancel", signUp));
+            Kit.Buttons(ds, signUp, "btnSignUp", "btnCancel");
             Kit.Set(ds, "_dialogSignUpFailed", signUpFailed);
             Kit.Set(ds, "_dialogSignUpSuccess", signUpSuccess);
 
@@ -192,16 +176,13 @@ namespace NurieHost
             var dls = Kit.Add<DialogLoginSuccess>(loginSuccess);
             Kit.Set(dls, "_textExplain1", Kit.Text("textExplain1", loginSuccess));
             Kit.Set(dls, "_textNoDataExplain", Kit.Text("textNoDataExplain", loginSuccess, "サーバーにデータがありません。"));
-            Kit.Set(dls, "_btnYes", Kit.Button("btnYes", loginSuccess));
-            Kit.Set(dls, "_btnNo", Kit.Button("btnNo", loginSuccess));
-            Kit.Set(dls, "_btnClose", Kit.Button("btnClose", loginSuccess));
+            Kit.Buttons(dls, loginSuccess, "btnYes", "btnNo", "btnClose");
             Kit.Set(dls, "_dialogServerDataOverWriteYes", overYes);
             Kit.Set(dls, "_dialogServerDataOverWriteNo", overNo);
 
             Kit.Set(Kit.Add<DialogServerDataOverWriteYes>(overYes), "_btnClose", Kit.Button("btnClose", overYes));
             var dno = Kit.Add<DialogServerDataOverWriteNo>(overNo);
-            Kit.Set(dno, "_btnYes", Kit.Button("btnYes", overNo));
-            Kit.Set(dno, "_btnNo", Kit.Button("btnNo", overNo));
+            Kit.Buttons(dno, overNo, "btnYes", "btnNo");
             Kit.Set(dno, "_dialogLoginSuccessGO", loginSuccess);
 
             var dle = Kit.Add<DialogLoginError>(loginError);
@@ -216,11 +197,11 @@ namespace NurieHost
             Kit.Set(ncmb, "_dialogLogout", dlo);
         }
 
-        /// <summary>A button with a child "Text" (its label, set by the localisation classes).</summary>
-        static GameObject LabelButton(string name, GameObject parent)
+        /// <summary>A button with a child "Text" (its label; the localisation classes set most).</summary>
+        static Button LabelButton(string name, GameObject parent, string label = "")
         {
-            var b = Kit.Button(name, parent).gameObject;
-            Kit.Text("Text", b);
+            var b = Kit.Button(name, parent);
+            Kit.Text("Text", b.gameObject, label);
             return b;
         }
 
