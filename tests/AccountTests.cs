@@ -47,6 +47,17 @@ namespace Tests
             Click("DialogLogin/btnLogin");
         }
 
+        /// <summary>An account saved with 7 ink and stage 2 cleared; after its logout this device has 3 ink and stage 2 not cleared.</summary>
+        void SignUpWithCloudDataThenLogOutAndPlayOn()
+        {
+            DM.SetTotalInkNumFunc(7);
+            DM.SetIsStageClearFunc(2, 1);
+            SignUp(Id, Pw);
+            Click("DEBUG_Root/DebugLogout");
+            DM.SetTotalInkNumFunc(3);
+            DM.SetIsStageClearFunc(2, 0);
+        }
+
         [Fact]
         public void LoginChecksLengthAndCharactersBeforeAsking()
         {
@@ -94,12 +105,7 @@ namespace Tests
         [Fact]
         public void LoginAfterAWrongPasswordOffersToRestoreTheCloudData()
         {
-            DM.SetTotalInkNumFunc(7);
-            DM.SetIsStageClearFunc(2, 1);
-            SignUp(Id, Pw);
-            Click("DEBUG_Root/DebugLogout");
-            DM.SetTotalInkNumFunc(3);
-            DM.SetIsStageClearFunc(2, 0);
+            SignUpWithCloudDataThenLogOutAndPlayOn();
 
             OpenAccount();
             Click("DialogAccount/btnLogin");
@@ -122,12 +128,7 @@ namespace Tests
         [Fact]
         public void DecliningTheRestoreOverwritesTheCloudDataWithThisDevice()
         {
-            DM.SetTotalInkNumFunc(7);
-            DM.SetIsStageClearFunc(2, 1);
-            SignUp(Id, Pw);
-            Click("DEBUG_Root/DebugLogout");
-            DM.SetTotalInkNumFunc(3);
-            DM.SetIsStageClearFunc(2, 0);
+            SignUpWithCloudDataThenLogOutAndPlayOn();
 
             OpenAccount();
             Click("DialogAccount/btnLogin");

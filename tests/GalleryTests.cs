@@ -1,5 +1,4 @@
 // Issue 8, section C: the galleries, their pages and stage cards, playing and unlocking stages, the gallery's dialogs.
-using System.Linq;
 using NurieHost;
 using UnityEngine;
 using UnityEngine.UI;
@@ -12,32 +11,13 @@ namespace Tests
     {
         const string Cards = "bgCanvas/Scroll View/Viewport/Content/";
 
-        static DataManager Dm => GameObject.Find("DataManager").GetComponent<DataManager>();
-
-        /// <summary>Title, then its gallery button (btnStart, btnStart2, btnStartPremium).</summary>
-        void OpenGallery(string button)
-        {
-            Load(Scenes.Title);
-            Click(button);
-            Assert.Equal(Scenes.SelectStage, ActiveScene);
-        }
-
-        /// <summary>The host's `click PATH` command: the tap, then a simulated second.</summary>
-        void Click(string path)
-        {
-            Assert.True(Shell.Click(path), "click " + path);
-            Engine.Run(Shell.AfterCommandSeconds);
-        }
-
-        static bool Shown(string path) => GameObject.Find(path) != null;
-
         [Fact]
         public void SpecialAndPremiumGalleriesBuildTheirPages()
         {
             Load(Scenes.Title);
             for (int n = 10002; n <= 10011; n++)
             {
-                Dm.SetUnLockSpecialNurieNum(n, 1);
+                DM.SetUnLockSpecialNurieNum(n, 1);
             }
             Click("btnStart2");
             Assert.True(Shown(Cards + "stage40006"));
@@ -48,7 +28,7 @@ namespace Tests
             Assert.False(Shown(Cards + "stage10010") || Shown("btnGallery5"));
             Click("btnGallery3");
             Assert.True(Shown(Cards + "stage10001") && Shown(Cards + "stage10010"));
-            Assert.Equal(2, Dm.GetLastPlayGalleryNum("specialGellery"));
+            Assert.Equal(2, DM.GetLastPlayGalleryNum("specialGellery"));
 
             Click("btnBack");
             Click("btnStartPremium");
@@ -67,17 +47,17 @@ namespace Tests
             Click("btnStart2");
             Click(Cards + "stage40006/stageImg");
             Assert.Equal(Scenes.Game, ActiveScene);
-            Assert.True(Dm.GetPlayCollaborationFunc(40006));
-            Assert.False(Dm.GetPlayCollaborationFunc(30001));
+            Assert.True(DM.GetPlayCollaborationFunc(40006));
+            Assert.False(DM.GetPlayCollaborationFunc(30001));
             Assert.True(StatusManager.IsCaldevanGallery && StatusManager.IsSpecialGallery);
-            Assert.Equal(40006, Dm.GetLastPlayStageNum());
+            Assert.Equal(40006, DM.GetLastPlayStageNum());
         }
 
         [Fact]
         public void StageCardsShowTheirBadgesAndATapPlaysTheStage()
         {
             Load(Scenes.Title);
-            DataManager dm = Dm;
+            DataManager dm = DM;
             dm.SetIsStageClearFunc(1, 1);
             dm.SetStageClearBestTimeFunc(1, 75f);
             dm.SetNuriePlayingStatusFunc(2, 1);
@@ -87,7 +67,7 @@ namespace Tests
             System.IO.File.WriteAllBytes(System.IO.Path.Combine(Application.persistentDataPath, "nurieClearImg1.png"), thumb.EncodeToPNG());
             Click("btnStart");
 
-            Assert.Equal("00:01:15", Find<Text>(Cards + "stage1/bestTimeText").text);
+            Assert.Equal("00:01:15", TextAt(Cards + "stage1/bestTimeText"));
             Assert.Equal(8, Find<Image>(Cards + "stage1/stageImg").sprite.texture.width);
             Assert.True(Shown(Cards + "stage1/stageBG2") && Shown(Cards + "stage1/btnColorEdit"));
             Assert.True(Shown(Cards + "stage2/brushImg") && Shown(Cards + "stage2/txtChallengeImg"));
@@ -105,7 +85,7 @@ namespace Tests
 
             Click(Cards + "stage41/stageImg");
             Assert.Equal(Scenes.Game, ActiveScene);
-            Assert.Equal(41, Dm.GetLastPlayStageNum());
+            Assert.Equal(41, DM.GetLastPlayStageNum());
             Assert.Equal("Game", StatusManager.NowScene);
         }
 
@@ -113,7 +93,7 @@ namespace Tests
         public void AVideoUnlocksAnAdLockedStageAndPlaysIt()
         {
             Load(Scenes.Title);
-            Dm.SetLastPlayGalleryNum("normal", 4);
+            DM.SetLastPlayGalleryNum("normal", 4);
             Click("btnStart");
 
             Click(Cards + "stage42/stageImg");
@@ -121,8 +101,8 @@ namespace Tests
             Click("dialogAdMovieNurie/btnYes");
 
             Assert.Equal(Scenes.Game, ActiveScene);
-            Assert.True(Dm.GetIsShowedAdMovieFunc(42));
-            Assert.Equal(42, Dm.GetLastPlayStageNum());
+            Assert.True(DM.GetIsShowedAdMovieFunc(42));
+            Assert.Equal(42, DM.GetLastPlayStageNum());
             Assert.Contains(UnityEngine.Analytics.Analytics.Log, l => l.Contains("unlock_nurie_ad_movie"));
         }
 
@@ -130,9 +110,9 @@ namespace Tests
         public void OneInkUnlocksColourEditAndItsReplayStartsTheStageAfresh()
         {
             Load(Scenes.Title);
-            Dm.SetIsStageClearFunc(1, 1);
-            Dm.SetIsStageClearFunc(2, 1);
-            Dm.SetTotalInkNumFunc(0);
+            DM.SetIsStageClearFunc(1, 1);
+            DM.SetIsStageClearFunc(2, 1);
+            DM.SetTotalInkNumFunc(0);
             Click("btnStart");
 
             // With no ink the card's button opens the shortage notice.
@@ -142,49 +122,49 @@ namespace Tests
             Click("dialogShortageInkNum/btnClose");
             Assert.False(Shown("bgCanvas/DialogRoot/dialogShortageInkNum"));
 
-            Dm.SetTotalInkNumFunc(1);
+            DM.SetTotalInkNumFunc(1);
             Click(Cards + "stage1/btnColorEdit");
             Click("dialogUnlcokColorEdit/btnYes");
-            Assert.Equal(0, Dm.GetTotalInkNumFunc());
-            Assert.True(Dm.GetUnLockColorEditNurieNum(1));
-            Assert.False(Dm.GetUnLockColorEditNurieNum(2));
-            Assert.Equal("000", Find<Text>("bgCanvas/inkManager/inkText").text);
+            Assert.Equal(0, DM.GetTotalInkNumFunc());
+            Assert.True(DM.GetUnLockColorEditNurieNum(1));
+            Assert.False(DM.GetUnLockColorEditNurieNum(2));
+            Assert.Equal("000", TextAt("bgCanvas/inkManager/inkText"));
             Assert.True(Shown("bgCanvas/DialogRoot/dialogUnlcokColorEditEnd"));
             Assert.True(Shown("ParticleManager/GameClearParticleRoot/StarsBlue"));
 
             Click("dialogUnlcokColorEditEnd/btnResetStart");
             Assert.Equal(Scenes.Game, ActiveScene);
-            Assert.Equal(0, Dm.GetIsStageClearFunc(1));
-            Assert.Equal(1, Dm.GetLastPlayStageNum());
+            Assert.Equal(0, DM.GetIsStageClearFunc(1));
+            Assert.Equal(1, DM.GetLastPlayStageNum());
         }
 
         [Fact]
         public void APremiumLevelIsNotBoughtUnpaidButOpensFor150Ink()
         {
             Load(Scenes.Title);
-            Dm.SetTotalInkNumFunc(160);
+            DM.SetTotalInkNumFunc(160);
             Click("btnStartPremium");
 
             Click(Cards + "stage20001/stageImg");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
             const string dialog = "bgCanvas/DialogRoot/PremiumGalleryRoot/DialogUnLockPremiumGallery";
-            Assert.Equal("Premium Gallery 1を\n解禁しますか？", Find<Text>(dialog + "/root/textExplain").text);
-            Assert.Equal("¥240", Find<Text>(dialog + "/root/btnPurchase/Text").text);
-            Assert.Equal("150個", Find<Text>(dialog + "/root/btnUseInk/TextInkNum").text);
+            Assert.Equal("Premium Gallery 1を\n解禁しますか？", TextAt(dialog + "/root/textExplain"));
+            Assert.Equal("¥240", TextAt(dialog + "/root/btnPurchase/Text"));
+            Assert.Equal("150個", TextAt(dialog + "/root/btnUseInk/TextInkNum"));
 
             // The store answers unpaid: the failure dialog, the level stays locked.
             Click(dialog + "/root/btnPurchase");
             Assert.Contains("Purchase premiumGallery1 -> failed 1", UM_InAppPurchaseManager.Log);
             Assert.True(Shown("ManagerRootGO/PurchaseManager/DialogPurchaseFailed"));
             Assert.False(Shown("purchaseWaitGO"));
-            Assert.Equal(0, Dm.GetUnLockPremiumGalleryNum(1));
+            Assert.Equal(0, DM.GetUnLockPremiumGalleryNum(1));
 
             Click(dialog + "/root/btnUseInk");
             Assert.True(Shown("PremiumGalleryRoot/DialogUseInkConfirmation"));
-            Assert.Equal("所持：160個", Find<Text>("DialogUseInkConfirmation/textHasInkVal").text);
+            Assert.Equal("所持：160個", TextAt("DialogUseInkConfirmation/textHasInkVal"));
             Click("DialogUseInkConfirmation/btnYes");
-            Assert.Equal(10, Dm.GetTotalInkNumFunc());
-            Assert.Equal(1, Dm.GetUnLockPremiumGalleryNum(1));
+            Assert.Equal(10, DM.GetTotalInkNumFunc());
+            Assert.Equal(1, DM.GetUnLockPremiumGalleryNum(1));
             Assert.False(Shown("DialogUseInkConfirmation"));
 
             Click("PremiumGalleryRoot/DialogUnLockPremiumGallerySuccess/btnClose");
@@ -199,30 +179,30 @@ namespace Tests
         public void TheNinthPremiumLevelCosts300AndTooLittleInkShowsTheShortage()
         {
             Load(Scenes.Title);
-            Dm.SetTotalInkNumFunc(299);
+            DM.SetTotalInkNumFunc(299);
             Click("btnStartPremium");
             Click("btnGallery9");
             Assert.True(Shown(Cards + "stage20090"));
 
             Click("bgCanvas/bottom/btnPurchaseBig");
-            Assert.Equal("300個", Find<Text>("DialogUnLockPremiumGallery/root/btnUseInk/TextInkNum").text);
+            Assert.Equal("300個", TextAt("DialogUnLockPremiumGallery/root/btnUseInk/TextInkNum"));
             Click("DialogUnLockPremiumGallery/root/btnUseInk");
             Assert.True(Shown("PremiumGalleryRoot/DialogShortageInk"));
             Assert.False(Shown("PremiumGalleryRoot/DialogUseInkConfirmation"));
-            Assert.Equal(299, Dm.GetTotalInkNumFunc());
+            Assert.Equal(299, DM.GetTotalInkNumFunc());
 
             Click("DialogShortageInk/root/btnNoAds");
             Assert.True(Shown("PremiumGalleryRoot/DialogNoAdsExplain"));
-            Assert.Equal(0, Dm.GetUnLockPremiumGalleryNum(9));
+            Assert.Equal(0, DM.GetUnLockPremiumGalleryNum(9));
             AssertNoErrors();
         }
 
         /// <summary>Back in the gallery right after a clear (the flags a clear in the Game scene leaves), as from the Game's back button.</summary>
         void ReturnAfterClear(int stage, float clearTime, float bestTime)
         {
-            Dm.SetIsStageClearFunc(stage, 1);
-            Dm.SetLastPlayStageNum(stage);
-            Dm.SetIsPlayClearEffectFunc(stage, 1);
+            DM.SetIsStageClearFunc(stage, 1);
+            DM.SetLastPlayStageNum(stage);
+            DM.SetIsPlayClearEffectFunc(stage, 1);
             StatusManager.TmpStageClearTime = clearTime;
             StatusManager.TmpStageClearBestTime = bestTime;
             StatusManager.IsShowDialogColorEditAnnounce = true;
@@ -237,30 +217,30 @@ namespace Tests
             Load(Scenes.Title);
             for (int i = 1; i <= 10; i++)
             {
-                Dm.SetIsStageClearFunc(i, 1);
+                DM.SetIsStageClearFunc(i, 1);
             }
-            Dm.SetIsReviewEndFunc(1);
+            DM.SetIsReviewEndFunc(1);
             ReturnAfterClear(30001, 80f, 95f);
 
             Assert.Equal(1, UM_AdManager.InterstitialsShown);
             Assert.True(Shown("ParticleManager/GameClearParticleRoot/StarsYellow"));
-            Assert.Equal("00:01:20", Find<Text>("DialogStageClearTime/txtClearTime").text);
-            Assert.Equal("00:01:35", Find<Text>("DialogStageClearTime/txtBestTime").text);
+            Assert.Equal("00:01:20", TextAt("DialogStageClearTime/txtClearTime"));
+            Assert.Equal("00:01:35", TextAt("DialogStageClearTime/txtBestTime"));
             Assert.True(Shown("DialogStageClearTime/_txtImgNewRecord"));
-            Assert.Equal(0, Dm.GetIsPlayClearEffectFunc(30001));
+            Assert.Equal(0, DM.GetIsPlayClearEffectFunc(30001));
 
             Click("DialogStageClearTime/btnClose");
             Assert.True(Shown("bgCanvas/DialogRoot/dialogUnlcokColorEditAnnounce"));
-            Assert.Equal(1, Dm.GetDspColorEditModeAnnounceCntFunc());
+            Assert.Equal(1, DM.GetDspColorEditModeAnnounceCntFunc());
             Assert.False(Shown("bgCanvas/DialogRoot/DialogUsePush"));
 
             Click("dialogUnlcokColorEditAnnounce/btnClose");
             Assert.True(Shown("bgCanvas/DialogRoot/DialogUsePush"));
-            Assert.True(Dm.GetIsFirstShowDialogUsePushFunc());
+            Assert.True(DM.GetIsFirstShowDialogUsePushFunc());
             Assert.True(Shown("bgCanvas/DialogRoot/DialogCollaboration30001(Clone)"));
 
             Click("DialogUsePush/btnYes");
-            Assert.True(Dm.GetUsePushFunc());
+            Assert.True(DM.GetUsePushFunc());
             Assert.False(Shown("bgCanvas/DialogRoot/DialogUsePush"));
             Click("DialogCollaboration30001(Clone)/btnYes");
             Assert.False(Shown("bgCanvas/DialogRoot/DialogCollaboration30001(Clone)"));
@@ -273,19 +253,19 @@ namespace Tests
             Load(Scenes.Title);
             for (int i = 1; i <= 4; i++)
             {
-                Dm.SetIsStageClearFunc(i, 1);
+                DM.SetIsStageClearFunc(i, 1);
             }
             Click("btnStart");
             Assert.False(Shown("bgCanvas/DialogRoot/DialogReview"));
 
-            Dm.SetIsStageClearFunc(12, 1);
+            DM.SetIsStageClearFunc(12, 1);
             Restart();
             Load(Scenes.Title);
             Click("btnStart");
             Assert.True(Shown("bgCanvas/DialogRoot/DialogReview"));
             Click("DialogReview/btnYes");
             Assert.Contains(Application.OpenedUrls, u => u.StartsWith("https://play.google.com/store/apps/details?id="));
-            Assert.Equal(1, Dm.GetIsReviewEndFunc());
+            Assert.Equal(1, DM.GetIsReviewEndFunc());
 
             Restart();
             Load(Scenes.Title);

@@ -16,18 +16,15 @@ namespace Tests
         /// <summary>Screen positions of stage 1's parts 1..4 (part 1 touches 2 and 3; 4 touches 2 and 3).</summary>
         static readonly Vector2[] Parts = { new Vector2(375, 900), new Vector2(200, 667), new Vector2(550, 667), new Vector2(375, 433) };
 
-        static DataManager Data => Find<DataManager>("ManagerRootGO/DataManager");
-
         static NurieManager Nurie => Find<NurieManager>("NurieManager");
 
-        /// <summary>Opens the Title, then the gallery and stage 1's card (or another of its buttons), as a player does.</summary>
-        void Play(string card = "stage1/stageImg", Action onTitle = null)
+        /// <summary>Opens the Title, then the gallery and stage 1's card, as a player does.</summary>
+        void Play(Action onTitle = null)
         {
             Load(Scenes.Title);
             onTitle?.Invoke();
-            Assert.True(Shell.Click("btnStart"));
-            Engine.Run(1f);
-            Assert.True(Shell.Click(card));
+            Click("btnStart");
+            Assert.True(Shell.Click("stage1/stageImg"));
             Engine.Run(2f);
             Assert.Equal(Scenes.Game, ActiveScene);
         }
@@ -50,16 +47,7 @@ namespace Tests
             Engine.Run(3f);
         }
 
-        static Color PartColour(int part)
-        {
-            return GameObject.Find("nuriePartsRoot/blockParts" + part).GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor");
-        }
-
         static readonly Color Blue = new Color(0f, 0f, 1f, 1f);
-
-        static Color[] Palette => Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc();
-
-        static bool Active(string path) => GameObject.Find(path) != null;
 
         static string TrackedEvents => string.Join("\n", AppsFlyer.Log);
 
@@ -67,15 +55,15 @@ namespace Tests
         public void PaletteButtonMovesTheSelectionFrameAndPaintsWithItsColour()
         {
             Play();
-            Assert.True(Active("btnColor0/selectBox"));
-            Assert.False(Active("btnChangeColorMode"));
+            Assert.True(Shown("btnColor0/selectBox"));
+            Assert.False(Shown("btnChangeColorMode"));
 
             Paint(1, 2);
 
-            Assert.True(Active("btnColor2/selectBox") && Active("btnColor2/selectPen"));
-            Assert.False(Active("btnColor0/selectBox"));
+            Assert.True(Shown("btnColor2/selectBox") && Shown("btnColor2/selectPen"));
+            Assert.False(Shown("btnColor0/selectBox"));
             Assert.Equal(Palette[2], PartColour(1));
-            Assert.Equal(new[] { 2, -1, -1, -1 }, Data.ReadColorNumArrFunc(1, 4, Color.white, false));
+            Assert.Equal(new[] { 2, -1, -1, -1 }, DM.ReadColorNumArrFunc(1, 4, Color.white, false));
             AssertNoErrors();
         }
 
@@ -83,15 +71,15 @@ namespace Tests
         public void PlayTimeIsSavedEveryFiveSecondsAndGoesOnAfterARestart()
         {
             Play();
-            Assert.Equal(0f, Data.GetStagePlayTimeFunc(1));
+            Assert.Equal(0f, DM.GetStagePlayTimeFunc(1));
             Engine.Run(3.5f);
-            float saved = Data.GetStagePlayTimeFunc(1);
+            float saved = DM.GetStagePlayTimeFunc(1);
             Assert.InRange(saved, 5f, 6f);
 
             Restart();
             Play();
             Engine.Run(3.5f);
-            Assert.InRange(Data.GetStagePlayTimeFunc(1), saved + 5f, saved + 6f);
+            Assert.InRange(DM.GetStagePlayTimeFunc(1), saved + 5f, saved + 6f);
             AssertNoErrors();
         }
 
@@ -103,23 +91,23 @@ namespace Tests
 
             Assert.True(Shell.Click("btnHint"));
             Engine.Run(0.2f);
-            Assert.True(Active("hintDspRoot"));
-            Assert.False(Active("nuriePartsRoot/blockParts1"));
+            Assert.True(Shown("hintDspRoot"));
+            Assert.False(Shown("nuriePartsRoot/blockParts1"));
             Shell.Tap(Parts[1].x, Parts[1].y);
             Assert.Equal(Color.white, PartColour(2));
             Assert.Contains("trackRichEvent btn_hint", TrackedEvents);
 
             Assert.True(Shell.Click("hintDspRoot/btnHintModeBack"));
             Engine.Run(0.2f);
-            Assert.False(Active("hintDspRoot"));
-            Assert.True(Active("nuriePartsRoot/blockParts1"));
-            Assert.False(Enumerable.Range(1, 4).Any(i => Active("blockPartsWakuRoot/lineblockParts" + i)));
+            Assert.False(Shown("hintDspRoot"));
+            Assert.True(Shown("nuriePartsRoot/blockParts1"));
+            Assert.False(Enumerable.Range(1, 4).Any(i => Shown("blockPartsWakuRoot/lineblockParts" + i)));
 
             Assert.True(Shell.Click("btnHint"));
             Assert.True(Shell.Click("hintDspRoot/btnHintBack"));
             Engine.Run(0.2f);
-            Assert.False(Active("hintDspRoot"));
-            Assert.True(Active("nuriePartsRoot/blockParts1"));
+            Assert.False(Shown("hintDspRoot"));
+            Assert.True(Shown("nuriePartsRoot/blockParts1"));
             Paint(2, 1);
             Assert.Equal(Palette[1], PartColour(2));
             AssertNoErrors();
@@ -132,13 +120,13 @@ namespace Tests
             Paint(1, 0);
 
             Assert.True(Shell.Click("btnWhiteCheck"));
-            Assert.Equal("塗り残しがZ3箇所あります", Find<Text>("ToolCanvas/root/whiteBlockCntText").text);
-            Assert.Equal(new[] { false, true, true, true }, Enumerable.Range(1, 4).Select(i => Active("blockPartsWakuRoot/lineblockParts" + i)).ToArray());
+            Assert.Equal("塗り残しがZ3箇所あります", TextAt("ToolCanvas/root/whiteBlockCntText"));
+            Assert.Equal(new[] { false, true, true, true }, Enumerable.Range(1, 4).Select(i => Shown("blockPartsWakuRoot/lineblockParts" + i)).ToArray());
             Engine.Run(0.55f);
-            Assert.False(Active("blockPartsWakuRoot/lineblockParts2"));
+            Assert.False(Shown("blockPartsWakuRoot/lineblockParts2"));
             Engine.Run(0.55f);
-            Assert.True(Active("blockPartsWakuRoot/lineblockParts2"));
-            Assert.False(Active("blockPartsWakuRoot/lineblockParts1"));
+            Assert.True(Shown("blockPartsWakuRoot/lineblockParts2"));
+            Assert.False(Shown("blockPartsWakuRoot/lineblockParts1"));
             AssertNoErrors();
         }
 
@@ -168,20 +156,20 @@ namespace Tests
             Paint(1, 1);
             Paint(2, 2);
             Engine.Run(5f);
-            Assert.True(Data.GetStagePlayTimeFunc(1) > 0);
+            Assert.True(DM.GetStagePlayTimeFunc(1) > 0);
 
             Assert.True(Shell.Click("btnSetting"));
-            Assert.True(Active("DialogSetting"));
+            Assert.True(Shown("DialogSetting"));
             Assert.False(NurieManager.IsCanTouchBlockParts);
             Assert.True(Shell.Click("DialogSetting/btnNurieReset"));
             Engine.Run(0.2f);
 
-            Assert.False(Active("DialogSetting"));
+            Assert.False(Shown("DialogSetting"));
             Assert.Equal(Color.white, PartColour(1));
             Assert.Equal(Color.white, PartColour(2));
-            Assert.Equal(new[] { -1, -1, -1, -1 }, Data.ReadColorNumArrFunc(1, 4, Color.white, false));
-            Assert.Equal(0, Data.GetIsStageClearFunc(1));
-            Assert.True(Data.GetStagePlayTimeFunc(1) < 1f);
+            Assert.Equal(new[] { -1, -1, -1, -1 }, DM.ReadColorNumArrFunc(1, 4, Color.white, false));
+            Assert.Equal(0, DM.GetIsStageClearFunc(1));
+            Assert.True(DM.GetStagePlayTimeFunc(1) < 1f);
             Assert.True(File.Exists(Path.Combine(DataDir, "nurieProgressColor1.es")));
             Assert.Equal(4, GameObject.Find("Scroll View/Viewport/Content").transform.childCount);
             Assert.Contains("trackRichEvent reset_game", TrackedEvents);
@@ -196,12 +184,12 @@ namespace Tests
             Play();
             Assert.True(Shell.Click("btnSetting"));
             Engine.Run(6f);
-            Assert.Equal(0f, Data.GetStagePlayTimeFunc(1));
+            Assert.Equal(0f, DM.GetStagePlayTimeFunc(1));
 
             Assert.True(Shell.Click("DialogSetting/btnClose"));
             Assert.True(NurieManager.IsCanTouchBlockParts);
             Engine.Run(3.5f);
-            Assert.InRange(Data.GetStagePlayTimeFunc(1), 5f, 6f);
+            Assert.InRange(DM.GetStagePlayTimeFunc(1), 5f, 6f);
             AssertNoErrors();
         }
 
@@ -214,7 +202,7 @@ namespace Tests
 
         void PlayWithColourEditUnlocked()
         {
-            Play(onTitle: () => Data.SetUnLockColorEditNurieNum(1, 1));
+            Play(onTitle: () => DM.SetUnLockColorEditNurieNum(1, 1));
         }
 
         [Fact]
@@ -227,7 +215,7 @@ namespace Tests
             Assert.True(Shell.Click("btnChangeColorMode"));
             Assert.True(Find<ToolManager>("NurieManager").IsColorEditMode);
             Assert.True(Shell.Click("colorEditRoot/btnEditColor1"));
-            Assert.True(Active("btnEditColor1/selectBox"));
+            Assert.True(Shown("btnEditColor1/selectBox"));
             PickColour(red);
             Assert.Equal(red, Find<Image>("btnEditColor1/front").color);
             Assert.Equal(red, PartColour(2));
@@ -235,13 +223,13 @@ namespace Tests
 
             Assert.True(Shell.Click("colorEditRoot/btnChangeBgColor"));
             Color grey = new Color(180 / 255f, 180 / 255f, 180 / 255f);
-            Assert.Equal(1, Data.GetBGColorNumFunc(1));
+            Assert.Equal(1, DM.GetBGColorNumFunc(1));
             Assert.Equal(grey, PartColour(1));
 
             Assert.True(Shell.Click("colorEditRoot/btnDecideColor"));
             Assert.False(Find<ToolManager>("NurieManager").IsColorEditMode);
-            Assert.True(Data.GetIsEditColorFunc(1));
-            Assert.Equal(red, Data.GetColorEditModeColorStr(1, 1));
+            Assert.True(DM.GetIsEditColorFunc(1));
+            Assert.Equal(red, DM.GetColorEditModeColorStr(1, 1));
             Assert.Equal(red, Find<Image>("btnColor1/front").color);
             Assert.Contains("trackRichEvent btn_colorEdit", TrackedEvents);
 
@@ -267,7 +255,7 @@ namespace Tests
             Assert.False(Find<ToolManager>("NurieManager").IsColorEditMode);
             Assert.Equal(original, Palette[0]);
             Assert.Equal(original, PartColour(1));
-            Assert.False(Data.GetIsEditColorFunc(1));
+            Assert.False(DM.GetIsEditColorFunc(1));
 
             Assert.True(Shell.Click("btnChangeColorMode"));
             PickColour(Blue);
@@ -285,12 +273,12 @@ namespace Tests
             Engine.Run(4f);
             Clear();
 
-            Assert.Equal(1, Data.GetIsStageClearFunc(1));
-            Assert.Equal("0,1,2,0", Data.GetStageClearBlockPartsColorFunc(1));
-            float time = Data.GetStageClearTimeFunc(1);
+            Assert.Equal(1, DM.GetIsStageClearFunc(1));
+            Assert.Equal("0,1,2,0", DM.GetStageClearBlockPartsColorFunc(1));
+            float time = DM.GetStageClearTimeFunc(1);
             Assert.InRange(time, 4f, 10f);
-            Assert.Equal(time, Data.GetStageClearBestTimeFunc(1));
-            Assert.Equal(1, Data.GetIsPlayClearEffectFunc(1));
+            Assert.Equal(time, DM.GetStageClearBestTimeFunc(1));
+            Assert.Equal(1, DM.GetIsPlayClearEffectFunc(1));
             Assert.Contains("trackRichEvent gameclear", TrackedEvents);
 
             string server = File.ReadAllText(Path.Combine(DataDir, "ncmb.json"));
@@ -306,8 +294,7 @@ namespace Tests
             Clear();
             string name = Find<NurieNameList>("NurieManager").GetNurieNameFunc(1);
 
-            Assert.True(Shell.Click("gameClearRoot/btnShareTwitter"));
-            Engine.Run(1f);
+            Click("gameClearRoot/btnShareTwitter");
             string tweet = Assert.Single(TwitterKit.Unity.Twitter.Composed);
             Assert.StartsWith(name + "\n0分0", tweet);
             Assert.Contains("秒でクリア！", tweet);
@@ -315,13 +302,11 @@ namespace Tests
             Assert.True(File.Exists(Path.Combine(DataDir, "nurieClearImg1.png")));
 
             Engine.Run(2f);
-            Assert.True(Shell.Click("gameClearRoot/btnInsta"));
-            Engine.Run(1f);
+            Click("gameClearRoot/btnInsta");
             Assert.StartsWith("InstagramShare " + name + "\n0分0", Assert.Single(UM_ShareUtility.Log));
 
             Engine.Run(2f);
-            Assert.True(Shell.Click("gameClearRoot/btnCameraRoll"));
-            Engine.Run(1f);
+            Click("gameClearRoot/btnCameraRoll");
             Assert.Single(UM_Camera.Log);
             Assert.Contains("画像を保存しました。", Assert.Single(MNPopup.Log));
             Assert.Equal(3, AppsFlyer.Log.Count(l => l.StartsWith("trackRichEvent share")));
@@ -334,32 +319,29 @@ namespace Tests
         {
             Play();
             Clear();
-            Assert.True(Shell.Click("gameClearRoot/btnOK"));
-            Engine.Run(1f);
+            Click("gameClearRoot/btnOK");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
 
             Assert.True(Shell.Click("stage1/stageImg"));
             Engine.Run(2f);
-            Assert.True(Active("DialogResetInStageClear"));
+            Assert.True(Shown("DialogResetInStageClear"));
             Assert.True(Shell.Click("DialogResetInStageClear/btnBrowse"));
             Engine.Run(0.2f);
-            Assert.False(Active("DialogResetInStageClear"));
-            Assert.True(Active("browseModeRoot"));
-            Assert.False(Active("colorPutRoot"));
+            Assert.False(Shown("DialogResetInStageClear"));
+            Assert.True(Shown("browseModeRoot"));
+            Assert.False(Shown("colorPutRoot"));
             Shell.Tap(Parts[0].x, Parts[0].y);
             Assert.Equal(Palette[0], PartColour(1));
             Assert.Contains("trackRichEvent btn_browse_mode", TrackedEvents);
 
-            Assert.True(Shell.Click("browseModeRoot/btnShareTwitter"));
-            Engine.Run(1f);
+            Click("browseModeRoot/btnShareTwitter");
             Assert.Contains(Find<NurieNameList>("NurieManager").GetNurieNameFunc(1), Assert.Single(TwitterKit.Unity.Twitter.Composed));
 
-            Assert.True(Shell.Click("ToolCanvas/root/btnBack"));
-            Engine.Run(1f);
+            Click("ToolCanvas/root/btnBack");
             Assert.True(Shell.Click("stage1/stageImg"));
             Engine.Run(2f);
             Assert.True(Shell.Click("DialogResetInStageClear/btnClose"));
-            Assert.True(Active("browseModeRoot"));
+            Assert.True(Shown("browseModeRoot"));
             AssertNoErrors();
         }
 
@@ -379,20 +361,18 @@ namespace Tests
             var ncmb = Find<NiftyNCMBManager>("NiftyNCMBManager");
             ncmb.StartCoroutine(ncmb.RecoveryDataFromServerFunc(null));
             Engine.Run(1f);
-            Assert.True(Data.GetCanRecoveryNurieClearImageGenFunc(1));
+            Assert.True(DM.GetCanRecoveryNurieClearImageGenFunc(1));
 
-            Assert.True(Shell.Click("btnStart"));
-            Engine.Run(1f);
+            Click("btnStart");
             Assert.True(Shell.Click("stage1/btnRecoveryClearImage"));
             Engine.Run(2f);
-            Assert.True(Active("DialogNurieClearImageGen"));
+            Assert.True(Shown("DialogNurieClearImageGen"));
             Assert.Equal(Palette[1], PartColour(2));
 
-            Assert.True(Shell.Click("DialogNurieClearImageGen/btnYes"));
-            Engine.Run(1f);
+            Click("DialogNurieClearImageGen/btnYes");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
             Assert.True(File.Exists(Path.Combine(DataDir, "nurieClearImg1.png")));
-            Assert.False(Data.GetCanRecoveryNurieClearImageGenFunc(1));
+            Assert.False(DM.GetCanRecoveryNurieClearImageGenFunc(1));
             AssertNoErrors();
         }
 
@@ -403,17 +383,15 @@ namespace Tests
             Paint(1, 1);
             string progress = Path.Combine(DataDir, "nurie/nurie1/nurieProgressColorNum1.es");
             Assert.True(File.Exists(progress));
-            Assert.True(Shell.Click("ToolCanvas/root/btnBack"));
-            Engine.Run(1f);
+            Click("ToolCanvas/root/btnBack");
             File.WriteAllText(Path.Combine(DataDir, "nurie/nurie1/StagePlayTime_1.es"), "\0broken");
 
             Assert.True(Shell.Click("stage1/stageImg"));
             Engine.Run(2f);
-            Assert.True(Active("CanvasDialogNurieStatusFileBroken(Clone)"));
-            Assert.False(Active("nuriePartsRoot/blockParts1"));
+            Assert.True(Shown("CanvasDialogNurieStatusFileBroken(Clone)"));
+            Assert.False(Shown("nuriePartsRoot/blockParts1"));
 
-            Assert.True(Shell.Click("CanvasDialogNurieStatusFileBroken(Clone)/animeRoot/btnYes"));
-            Engine.Run(1f);
+            Click("CanvasDialogNurieStatusFileBroken(Clone)/animeRoot/btnYes");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
             Assert.False(File.Exists(progress));
             Assert.False(File.Exists(Path.Combine(DataDir, "nurie/nurie1/StagePlayTime_1.es")));
@@ -425,14 +403,14 @@ namespace Tests
         public void PinchExplanationClosedOnceStaysClosed()
         {
             Play();
-            Assert.True(Active("DialogPinch"));
+            Assert.True(Shown("DialogPinch"));
             Assert.True(Shell.Click("DialogPinch/btnClose"));
-            Assert.False(Active("DialogPinch"));
-            Assert.Equal(1, Data.GetIsDspEndPinchExplainFunc());
+            Assert.False(Shown("DialogPinch"));
+            Assert.Equal(1, DM.GetIsDspEndPinchExplainFunc());
 
             Restart();
             Play();
-            Assert.False(Active("DialogPinch"));
+            Assert.False(Shown("DialogPinch"));
             AssertNoErrors();
         }
     }

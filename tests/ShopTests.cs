@@ -11,26 +11,15 @@ namespace Tests
     [Collection("server")]
     public class ShopTests : GameTest
     {
-        static DataManager Dm => GameObject.Find("DataManager").GetComponent<DataManager>();
-
-        static bool Shown(string path) => GameObject.Find(path) != null;
-
-        /// <summary>The host's `click PATH` command: the tap, then a simulated second.</summary>
-        void Click(string path)
-        {
-            Assert.True(Shell.Click(path), "click " + path);
-            Engine.Run(Shell.AfterCommandSeconds);
-        }
-
         [Fact]
         public void TheDailyBonusStampsOnceADayAndTheNextDayAgain()
         {
             Load(Scenes.Title);
             Engine.Run(2f);
             Assert.True(Shown("titleCanvas/dailyBonusSheet"));
-            Assert.Equal(5, Dm.GetTotalInkNumFunc());
-            Assert.Equal(1, Dm.GetDailyBonusStampNumFunc(0));
-            Assert.Equal("005", Find<Text>("titleCanvas/inkManager/inkText").text);
+            Assert.Equal(5, DM.GetTotalInkNumFunc());
+            Assert.Equal(1, DM.GetDailyBonusStampNumFunc(0));
+            Assert.Equal("005", TextAt("titleCanvas/inkManager/inkText"));
             Click("dailyBonusSheet/btnClose");
             Assert.False(Shown("titleCanvas/dailyBonusSheet"));
 
@@ -38,19 +27,19 @@ namespace Tests
             Restart();
             Load(Scenes.Title);
             Assert.False(Shown("titleCanvas/dailyBonusSheet"));
-            Assert.Equal(1, Dm.GetDailyBonusStampNumFunc(0));
+            Assert.Equal(1, DM.GetDailyBonusStampNumFunc(0));
             Click("btnDailyBonus");
             Assert.True(Shown("titleCanvas/dailyBonusSheet"));
-            Assert.Equal(5, Dm.GetTotalInkNumFunc());
+            Assert.Equal(5, DM.GetTotalInkNumFunc());
 
             // The next day: the second stamp, an illustration for the special gallery.
-            Dm.SetLastPlayAppDateFunc(DateTime.Now.AddDays(-1));
+            DM.SetLastPlayAppDateFunc(DateTime.Now.AddDays(-1));
             Restart();
             Load(Scenes.Title);
             Assert.True(Shown("titleCanvas/dailyBonusSheet"));
-            Assert.Equal(2, Dm.GetDailyBonusStampNumFunc(0));
-            Assert.True(Dm.GetUnLockSpecialNurieNum(10002));
-            Assert.Equal(5, Dm.GetTotalInkNumFunc());
+            Assert.Equal(2, DM.GetDailyBonusStampNumFunc(0));
+            Assert.True(DM.GetUnLockSpecialNurieNum(10002));
+            Assert.Equal(5, DM.GetTotalInkNumFunc());
             AssertNoErrors();
         }
 
@@ -59,32 +48,32 @@ namespace Tests
         {
             Load(Scenes.Title);
             // The video opens from the day after the first start (the stored day of the last full set of views).
-            Dm.SetLastInkShowAdMovieDateFunc(DateTime.Now.AddDays(-2));
-            Dm.SetCntViewDayAdMovieFunc(1);
+            DM.SetLastInkShowAdMovieDateFunc(DateTime.Now.AddDays(-2));
+            DM.SetCntViewDayAdMovieFunc(1);
             Click("dailyBonusSheet/btnClose");
             Click("btnDailyBonus");
             Engine.Run(2f);
             Assert.True(Find<Image>("dailyBonusSheet/btnDailyAdMovie").enabled);
 
             Click("dailyBonusSheet/btnDailyAdMovie");
-            Assert.Equal(6, Dm.GetTotalInkNumFunc());
-            Assert.Equal(2, Dm.GetCntViewDayAdMovieFunc());
+            Assert.Equal(6, DM.GetTotalInkNumFunc());
+            Assert.Equal(2, DM.GetCntViewDayAdMovieFunc());
             Assert.False(Shown("titleCanvas/dailyBonusSheet"));
             Click("dialogGetInkFromAdMovie(Clone)/btnClose");
-            Assert.Equal("006", Find<Text>("titleCanvas/inkManager/inkText").text);
+            Assert.Equal("006", TextAt("titleCanvas/inkManager/inkText"));
 
             // The third view of the day stores the server day: the button stays hidden until the next one.
             Click("btnDailyBonus");
             Engine.Run(2f);
             Click("dailyBonusSheet/btnDailyAdMovie");
-            Assert.Equal(7, Dm.GetTotalInkNumFunc());
-            Assert.Equal(0, Dm.GetCntViewDayAdMovieFunc());
-            Assert.True(Math.Abs((Dm.GetLastInkShowAdMovieDateFunc() - DateTime.UtcNow).TotalHours) < 10);
+            Assert.Equal(7, DM.GetTotalInkNumFunc());
+            Assert.Equal(0, DM.GetCntViewDayAdMovieFunc());
+            Assert.True(Math.Abs((DM.GetLastInkShowAdMovieDateFunc() - DateTime.UtcNow).TotalHours) < 10);
             Click("btnDailyBonus");
             Engine.Run(2f);
             Assert.False(Find<Image>("dailyBonusSheet/btnDailyAdMovie").enabled);
             Assert.False(Shell.Click("dailyBonusSheet/btnDailyAdMovie"));
-            Assert.Equal(7, Dm.GetTotalInkNumFunc());
+            Assert.Equal(7, DM.GetTotalInkNumFunc());
             AssertNoErrors();
         }
 
@@ -92,37 +81,37 @@ namespace Tests
         public void TheAdButtonsVideoGivesInkAndCountsDownItsViews()
         {
             Load(Scenes.Title);
-            Dm.SetTotalInkNumFunc(3);
+            DM.SetTotalInkNumFunc(3);
             Click("btnStart");
             Engine.Run(6f);
-            Assert.Equal("2", Find<Text>("bgCanvas/btnAdMovie/cntText").text);
+            Assert.Equal("2", TextAt("bgCanvas/btnAdMovie/cntText"));
             // Its refill clock is set from the server's time (seconds since 1970, read as Japan time).
             DateTime japan = DateTime.UtcNow.AddHours(9);
-            Assert.InRange(Dm.GetCheckDateTimeFunc("CanAdMovieCnt"), japan.AddMinutes(-5), japan.AddMinutes(5));
+            Assert.InRange(DM.GetCheckDateTimeFunc("CanAdMovieCnt"), japan.AddMinutes(-5), japan.AddMinutes(5));
 
             Click("bgCanvas/btnAdMovie");
             Assert.True(Shown("bgCanvas/DialogRoot/DialogShowAdMovie"));
             Click("DialogShowAdMovie/btnYes");
-            Assert.Equal(4, Dm.GetTotalInkNumFunc());
-            Assert.Equal("1", Find<Text>("bgCanvas/btnAdMovie/cntText").text);
+            Assert.Equal(4, DM.GetTotalInkNumFunc());
+            Assert.Equal("1", TextAt("bgCanvas/btnAdMovie/cntText"));
             Assert.Contains(UnityEngine.Analytics.Analytics.Log, l => l.Contains("reward_ad_movie"));
 
             // Closing the reward shows the stars, the new count and, the first time, the ink explanation.
             Click("dialogGetInkFromAdMovie(Clone)/btnClose");
             Assert.True(Shown("ParticleManager/ShowAdMovieParticleRoot/StarsInk"));
-            Assert.Equal("004", Find<Text>("bgCanvas/inkManager/inkText").text);
+            Assert.Equal("004", TextAt("bgCanvas/inkManager/inkText"));
             Assert.True(Shown("bgCanvas/DialogRoot/DialogInkExplain"));
-            Assert.True(Dm.GetIsFirstDialogInkExplainFunc());
+            Assert.True(DM.GetIsFirstDialogInkExplainFunc());
 
             // The views left stay counted down (refills come with server time).
             Engine.Run(6f);
-            Assert.Equal("1", Find<Text>("bgCanvas/btnAdMovie/cntText").text);
+            Assert.Equal("1", TextAt("bgCanvas/btnAdMovie/cntText"));
             Click("DialogInkExplain/btnNo");
             Click("bgCanvas/btnAdMovie");
             Click("DialogShowAdMovie/btnYes");
             Engine.Run(6f);
-            Assert.Equal("0", Find<Text>("bgCanvas/btnAdMovie/cntText").text);
-            Assert.Equal(5, Dm.GetTotalInkNumFunc());
+            Assert.Equal("0", TextAt("bgCanvas/btnAdMovie/cntText"));
+            Assert.Equal(5, DM.GetTotalInkNumFunc());
             Click("bgCanvas/btnAdMovie");
             Assert.False(Shown("bgCanvas/DialogRoot/DialogShowAdMovie"));
             AssertNoErrors();
@@ -153,7 +142,7 @@ namespace Tests
             Click("titleCanvas/btnPurchaseAd");
             Click("DialogNoAdsExplain/btnYes");
             Assert.Contains("Purchase purchaseAd -> failed 1", UM_InAppPurchaseManager.Log);
-            Assert.False(Dm.GetIsPurchasedUnlockAdFunc());
+            Assert.False(DM.GetIsPurchasedUnlockAdFunc());
             Assert.False(Shown("purchaseWaitGO"));
             Assert.True(Shown("titleCanvas/btnPurchaseAd"));
             Engine.Run(21f);
@@ -168,7 +157,7 @@ namespace Tests
             Click("titleCanvas/btnPurchaseAd");
             Click("DialogNoAdsExplain/btnYes");
 
-            Assert.True(Dm.GetIsPurchasedUnlockAdFunc());
+            Assert.True(DM.GetIsPurchasedUnlockAdFunc());
             Assert.False(BannerShown);
             Assert.True(Shown("titleCanvas/DialogRoot/DialogPurchaseComplete(Clone)"));
             Assert.False(Shown("titleCanvas/btnPurchaseAd"));
@@ -192,9 +181,9 @@ namespace Tests
             MarkPaidForTest("premiumGallery2");
             Load(Scenes.Title);
 
-            Assert.True(Dm.GetIsPurchasedUnlockAdFunc());
-            Assert.Equal(1, Dm.GetUnLockPremiumGalleryNum(2));
-            Assert.Equal(0, Dm.GetUnLockPremiumGalleryNum(1));
+            Assert.True(DM.GetIsPurchasedUnlockAdFunc());
+            Assert.Equal(1, DM.GetUnLockPremiumGalleryNum(2));
+            Assert.Equal(0, DM.GetUnLockPremiumGalleryNum(1));
             Assert.False(BannerShown);
             Assert.False(Shown("titleCanvas/btnPurchaseAd"));
             Assert.Contains(AppsFlyer.Log, l => l.Contains("premiumGallery2"));
@@ -222,7 +211,7 @@ namespace Tests
             Click("bgCanvas/bottom/btnPurchaseBig");
             Click("DialogUnLockPremiumGallery/root/btnPurchase");
 
-            Assert.Equal(1, Dm.GetUnLockPremiumGalleryNum(1));
+            Assert.Equal(1, DM.GetUnLockPremiumGalleryNum(1));
             Assert.False(Shown("ManagerRootGO/PurchaseManager/DialogPurchaseFailed"));
             Click("PremiumGalleryRoot/DialogUnLockPremiumGallerySuccess/btnClose");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
@@ -235,15 +224,15 @@ namespace Tests
         public void AfterTheLastSheetThereIsNoStampAndNoSheetButton()
         {
             Load(Scenes.Title);
-            Dm.SetDailyBonusSheetNumFunc(65);
-            Dm.SetLastPlayAppDateFunc(DateTime.Now.AddDays(-1));
-            int ink = Dm.GetTotalInkNumFunc();
+            DM.SetDailyBonusSheetNumFunc(65);
+            DM.SetLastPlayAppDateFunc(DateTime.Now.AddDays(-1));
+            int ink = DM.GetTotalInkNumFunc();
 
             Restart();
             Load(Scenes.Title);
             Assert.False(Shown("titleCanvas/dailyBonusSheet"));
             Assert.False(Shown("titleCanvas/btnDailyBonus"));
-            Assert.Equal(ink, Dm.GetTotalInkNumFunc());
+            Assert.Equal(ink, DM.GetTotalInkNumFunc());
             AssertNoErrors();
         }
     }

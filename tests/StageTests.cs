@@ -47,11 +47,6 @@ namespace Tests
             }
         }
 
-        static Color PartColour(int k)
-        {
-            return GameObject.Find(Parts + "blockParts" + k).GetComponent<Renderer>().sharedMaterial.GetColor("_DecalColor");
-        }
-
         static int[] Painted()
         {
             return Find<NuriePutColorManager>("NurieManager").GetBlockPartsColorNumArrFunc();
@@ -60,7 +55,7 @@ namespace Tests
         int[] Saved(int n)
         {
             Assert.True(File.Exists(Path.Combine(DataDir, "nurie/nurie" + n + "/nurieProgressColorNum" + n + ".es")));
-            return Find<DataManager>("DataManager").ReadColorNumArrFunc(n, 0, Color.white, false);
+            return DM.ReadColorNumArrFunc(n, 0, Color.white, false);
         }
 
         [Fact]
@@ -96,8 +91,7 @@ namespace Tests
             OpenStage(1);
 
             Assert.Equal(new[] { 1, 2, -1, -1 }, Painted());
-            Color blue = Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc()[2];
-            Assert.Equal(blue, PartColour(2));
+            Assert.Equal(Palette[2], PartColour(2));
             AssertNoErrors();
         }
 
@@ -128,13 +122,13 @@ namespace Tests
 
             Assert.False(Find<NurieManager>("NurieManager").IsGameClear);
             Assert.Null(GameObject.Find("ToolCanvas/gameClearRoot"));
-            Assert.Equal(0, Find<DataManager>("DataManager").GetIsStageClearFunc(1));
+            Assert.Equal(0, DM.GetIsStageClearFunc(1));
 
             Do("click btnHint");
 
             string[] shown = Enumerable.Range(1, 4).Where(k => GameObject.Find(Parts + "blockParts" + k) != null).Select(k => "blockParts" + k).ToArray();
             Assert.Equal(new[] { "blockParts1", "blockParts2" }, shown);
-            Assert.Matches(@"\D2\D", Find<Text>("ToolCanvas/hintDspRoot/hintCntText").text);
+            Assert.Matches(@"\D2\D", TextAt("ToolCanvas/hintDspRoot/hintCntText"));
             AssertNoErrors();
         }
 
@@ -147,7 +141,7 @@ namespace Tests
 
             Assert.True(Find<NurieManager>("NurieManager").IsGameClear);
             Assert.NotNull(GameObject.Find("ToolCanvas/gameClearRoot"));
-            var data = Find<DataManager>("DataManager");
+            var data = DM;
             Assert.Equal(1, data.GetIsStageClearFunc(1));
             float time = data.GetStageClearTimeFunc(1);
             Assert.True(time >= 3, "clear time " + time);
@@ -169,8 +163,8 @@ namespace Tests
             Assert.Equal(new byte[] { 0, 0, 4, 0, 0, 0, 4, 0 }, png.Skip(16).Take(8).ToArray()); // 1024 x 1024
             Assert.Equal(Scenes.SelectStage, ActiveScene);
             Assert.NotNull(GameObject.Find("stage1/stageBG2"));
-            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("stage1/bestTimeText").text);
-            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("DialogStageClearTime/txtClearTime").text);
+            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), TextAt("stage1/bestTimeText"));
+            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), TextAt("DialogStageClearTime/txtClearTime"));
             AssertNoErrors();
         }
 
@@ -198,7 +192,7 @@ namespace Tests
         {
             OpenStage(1);
             Paint(0, 1, 2, 0);
-            float best = Find<DataManager>("DataManager").GetStageClearBestTimeFunc(1);
+            float best = DM.GetStageClearBestTimeFunc(1);
             Do("wait 3");
             Do("click btnOK");
             Do("click DialogStageClearTime/btnClose");
@@ -206,25 +200,24 @@ namespace Tests
             // The cleared picture opens as it was cleared, in its dialog; its reset starts it afresh.
             Do("click stage1/stageImg");
             Do("wait 2");
-            Color blue = Find<GamePuzzleColorList>("NurieManager").GetColorArrFunc()[2];
-            Assert.Equal(blue, PartColour(3));
+            Assert.Equal(Palette[2], PartColour(3));
             Do("click DialogResetInStageClear/btnNurieReset");
             Assert.Null(GameObject.Find("DialogResetInStageClear"));
-            Assert.Equal(0, Find<DataManager>("DataManager").GetIsStageClearFunc(1));
+            Assert.Equal(0, DM.GetIsStageClearFunc(1));
             Assert.Equal(Color.white, PartColour(3));
             Do("wait 20");
             Paint(0, 1, 2, 0);
 
-            var data = Find<DataManager>("DataManager");
+            var data = DM;
             float time = data.GetStageClearTimeFunc(1);
             Assert.True(time > best + 10, time + " after " + best);
             Assert.Equal(best, data.GetStageClearBestTimeFunc(1));
             Do("wait 3");
             Do("click btnOK");
             Do("wait 2");
-            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), Find<Text>("DialogStageClearTime/txtClearTime").text);
-            Assert.Equal(System.TimeSpan.FromSeconds((int)best).ToString(), Find<Text>("DialogStageClearTime/txtBestTime").text);
-            Assert.Equal(System.TimeSpan.FromSeconds((int)best).ToString(), Find<Text>("stage1/bestTimeText").text);
+            Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), TextAt("DialogStageClearTime/txtClearTime"));
+            Assert.Equal(System.TimeSpan.FromSeconds((int)best).ToString(), TextAt("DialogStageClearTime/txtBestTime"));
+            Assert.Equal(System.TimeSpan.FromSeconds((int)best).ToString(), TextAt("stage1/bestTimeText"));
             AssertNoErrors();
         }
     }

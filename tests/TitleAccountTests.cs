@@ -7,33 +7,15 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Helpers shared by the Title and account tests: clicks and typing through the host's Shell.</summary>
+    /// <summary>Helpers shared by the Title and account tests: the settings dialog's path and typing through the host's Shell.</summary>
     public abstract class TitleJobTest : GameTest
     {
         protected const string Setting = "titleCanvas/TitleSettingRoot/DialogTitleSetting/root/";
-
-        protected void Click(string path)
-        {
-            Assert.True(Shell.Click(path), "cannot click " + path);
-            Engine.Run(Shell.AfterCommandSeconds);
-        }
 
         protected void Type(string path, string text)
         {
             Assert.True(Shell.Type(path + " " + text), "cannot type into " + path);
         }
-
-        protected static string TextAt(string path)
-        {
-            return Find<Text>(path).text;
-        }
-
-        protected static bool Shown(string path)
-        {
-            return GameObject.Find(path) != null;
-        }
-
-        protected static DataManager DM => Find<DataManager>("ManagerRootGO/DataManager");
     }
 
     [Collection("server")]

@@ -36,17 +36,15 @@ namespace Tests
         public void StartOpensTheGalleryAndAPageButtonChangesPage()
         {
             Load(Scenes.Title);
-            Assert.True(Shell.Click("btnStart"));
-            Engine.Run(1f);
+            Click("btnStart");
 
             Assert.Equal(Scenes.SelectStage, ActiveScene);
             Assert.Equal(new[] { "stage1", "stage10" }, Cards(new[] { "stage1", "stage10", "stage11" }));
 
-            Assert.True(Shell.Click("btnGallery2"));
-            Engine.Run(1f);
+            Click("btnGallery2");
 
             Assert.Equal(new[] { "stage11", "stage20" }, Cards(new[] { "stage1", "stage11", "stage20" }));
-            Assert.Equal(1, Find<DataManager>("DataManager").GetLastPlayGalleryNum("normal"));
+            Assert.Equal(1, DM.GetLastPlayGalleryNum("normal"));
             AssertNoErrors();
         }
 
@@ -54,12 +52,10 @@ namespace Tests
         public void TutorialOpensAndItsBackButtonReturnsToTitle()
         {
             Load(Scenes.Title);
-            Assert.True(Shell.Click("btnTutorial"));
-            Engine.Run(1f);
+            Click("btnTutorial");
             Assert.Equal(Scenes.Tutorial, ActiveScene);
 
-            Assert.True(Shell.Click("btnBack"));
-            Engine.Run(1f);
+            Click("btnBack");
             Assert.Equal(Scenes.Title, ActiveScene);
             AssertNoErrors();
         }

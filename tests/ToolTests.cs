@@ -33,13 +33,6 @@ namespace Tests
             base.Dispose();
         }
 
-        /// <summary>A tap on the button at PATH, then a simulated second (as the host's click command).</summary>
-        void Click(string path)
-        {
-            Assert.True(Shell.Click(path), "click " + path);
-            Engine.Run(1f);
-        }
-
         string Assets => Path.Combine(project, "Assets");
 
         string GenOut(string file) => Path.Combine(Assets, "Resources/game/nurie/nurieData/nurie1", file);
@@ -171,7 +164,7 @@ namespace Tests
         {
             Scenes.WithDebugRoot = true;
             Load(Scenes.Title);
-            return Find<DataManager>("ManagerRootGO/DataManager");
+            return DM;
         }
 
         [Fact]
@@ -184,7 +177,7 @@ namespace Tests
             Click(Sheet + "inkNum/btnNext10");
             Click(Sheet + "inkNum/btnBack1");
             Assert.Equal(ink + 9, dm.GetTotalInkNumFunc());
-            Assert.Equal((ink + 9).ToString(), Find<UnityEngine.UI.Text>(Sheet + "inkNum/Text").text);
+            Assert.Equal((ink + 9).ToString(), TextAt(Sheet + "inkNum/Text"));
             Click(Sheet + "clearNurieNum/Toggle");
             Assert.Equal(1, dm.GetIsStageClearFunc(1));
 
@@ -281,12 +274,12 @@ namespace Tests
         [Fact]
         public void DebugSwitchesChangeLanguageAndFrameRate()
         {
-            var dm = DebugTitle();
+            DebugTitle();
             string lang = StatusManager.LanguageStr;
             Click(Debug + "DebugChangeLanguage");
             Assert.Equal(Scenes.Title, ActiveScene);
             Assert.NotEqual(lang, StatusManager.LanguageStr);
-            Assert.Equal(StatusManager.LanguageStr, Find<DataManager>("ManagerRootGO/DataManager").GetLanguageFunc());
+            Assert.Equal(StatusManager.LanguageStr, DM.GetLanguageFunc());
             Click(Debug + "DebugBtnSetFPS");
             Assert.Equal(60, Application.targetFrameRate);
             Click(Debug + "DEBUGConsumeIAP");
@@ -318,7 +311,7 @@ namespace Tests
 
             Assert.True(StatusManager.IsDebugReadContactTxt);
             Assert.Contains(WWW.RequestLog, u => u.Contains("/dev/nurie1/nurieBlockPartsInfo1.txt"));
-            Assert.Equal("DEBUG read dev contact text file", Find<UnityEngine.UI.Text>("bgCanvas/root/debugTextLocal").text);
+            Assert.Equal("DEBUG read dev contact text file", TextAt("bgCanvas/root/debugTextLocal"));
             Assert.Equal(new[] { 1, 3, 4 }, Find<GameBlockPartsInfo>("nurieRoot/nuriePartsRoot/blockParts2").GetContactBlockPartsArrFunc());
             AssertNoErrors();
         }
