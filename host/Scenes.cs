@@ -135,11 +135,10 @@ namespace NurieHost
             }
         }
 
-        /// <summary>The rewarded-video manager and its button (btnAdMovie with its count text).</summary>
+        /// <summary>The rewarded-video manager and its button (btnAdMovie).</summary>
         static void AdMovie(GameObject canvas)
         {
             var btn = Kit.Button("btnAdMovie", canvas).gameObject;
-            Kit.Text("cntText", btn, "0");
             Kit.Add<BtnAdMovieToPresent>(btn);
             Kit.Add<AdMovieManager>(Kit.Go("AdMovieManager"));
         }

@@ -164,7 +164,7 @@ namespace NurieHost
             Kit.Set(nm, "_bottomBtnRoot", bottom);
             Kit.Set(nm, "_nurieNum", 1);
 
-            Kit.Set(setParts, "_isLoadAssetBundle", !GameFromGenData);
+            Kit.Set(setParts, "_isLoadAssetBundle", true);
             Kit.Set(setParts, "_isLoadPrefab", false);
             Kit.Set(setParts, "IsReWritePrefab", false);
             Kit.Set(setParts, "_partsRootGo", partsRoot);

@@ -9,10 +9,6 @@ namespace NurieHost
         /// <summary>The stage number the generator works on (GenNurie.NurieNum and the sequence text).</summary>
         public static int GenNurieNum = 1;
 
-        /// <summary>When true the Game scene builds its picture from the generator's data (NurieSetParts._isLoadAssetBundle false),
-        /// as the editor's NurieManager with that box unticked.</summary>
-        public static bool GameFromGenData;
-
         static void BuildGenNurie()
         {
             // As in the editor: a square game view (GenNurie reads nurie{N}_waku{W}x{W} and scans W x W pixels) and

@@ -34,7 +34,7 @@ public class BtnAdMovieToPresent : MonoBehaviour
     }
 
     /// <summary>
-    /// 残り回数でボタンの画像と回数の表示を切り替え
+    /// 残り回数でボタンの画像を切り替え
     /// </summary>
     public void SetBtnImageFunc(int canAdMovieCnt)
     {
@@ -44,6 +44,5 @@ public class BtnAdMovieToPresent : MonoBehaviour
         {
             GetComponent<Image>().sprite = _btnSpriteArr[canAdMovieCnt];
         }
-        transform.Find("cntText").GetComponent<Text>().text = canAdMovieCnt.ToString();
     }
 }

@@ -652,7 +652,7 @@ public class DataManager : MonoBehaviour {
 			if (str2.Length != 0) {
 				saveNum2 = PlayerPrefs.GetInt (str2 [str2.Length - 1], defNum);
 			}
-			SaveIntFunc (fileName, saveNum2);
+			SaveES2IntFunc (fileName, saveNum2);
 			return saveNum2;
 		} else {
 			using( ES2Reader reader = ES2Reader.Create(fileName) ){

@@ -29,7 +29,6 @@ public class NiftyNCMBManager : MonoBehaviour
 	private const string KEY_UNLOCK_SPECIAL = "unLockSpecialNurie";
 	private const string KEY_DAILY_SHEET = "dailyBonusSheetNum";
 	private const string KEY_DAILY_STAMP = "dailyBonusStampNum";
-	private const string KEY_SAVE_DATE = "saveDateTime";
 
 	//プレミアムギャラリーの数
 	private const int PREMIUM_GALLERY_NUM = 9;
@@ -72,7 +71,6 @@ public class NiftyNCMBManager : MonoBehaviour
 		if(_dataManager)
 		{
 			SetAllDataFunc(user);
-			user[KEY_SAVE_DATE] = DateTime.Now.ToString();
 		}
 
 		user.SignUpAsync((NCMBException e) =>
@@ -176,11 +174,6 @@ public class NiftyNCMBManager : MonoBehaviour
 		if(error != null)
 		{
 			Debug.LogWarning("自動ログイン失敗 : " + error.ErrorCode);
-			//IDまたはパスワードが使えないので、次回からは自動ログインしない
-			if(error.ErrorCode == "E401002")
-			{
-				_dataManager.SetAutoNormalLoginIDPWFunc(string.Empty, string.Empty);
-			}
 			if(_dialogLoginError)
 			{
 				_dialogLoginError.ShowErrorDialogFunc(error.ErrorCode);
@@ -269,7 +262,6 @@ public class NiftyNCMBManager : MonoBehaviour
 
 		//インクはどの保存でも送る
 		user[KEY_INK] = _dataManager.GetTotalInkNumFunc();
-		user[KEY_SAVE_DATE] = DateTime.Now.ToString();
 
 		bool isEnd = false;
 		NCMBException error = null;
@@ -480,7 +472,6 @@ public class NiftyNCMBManager : MonoBehaviour
 		string colorNumStr = dic.ContainsKey("clearColorNumStr") ? dic["clearColorNumStr"] as string : string.Empty;
 
 		_dataManager.SetIsStageClearFunc(nurieNum, 1);
-		_dataManager.SetIsPlayClearEffectFunc(nurieNum, 1);
 		if(dic.ContainsKey("clearTime"))
 		{
 			_dataManager.SetStageClearTimeFunc(nurieNum, Convert.ToSingle(dic["clearTime"]));

@@ -203,8 +203,8 @@ public class NurieManager : MonoBehaviour
 		float startTime = Time.time;
 		Debug.LogWarning ("ResourcesLoadWaitFunc startTime : " + startTime);
 		// アセットをダウンロードする間アセットバンドルから情報を取ってくる
-		_nurieLoadAssetBundle = GetComponent<NurieLoadAssetBundle> ();
 		if (_nurieSetParts.GetIsLoadAssetBundleFunc ()) {
+			_nurieLoadAssetBundle = GetComponent<NurieLoadAssetBundle> ();
 			yield return StartCoroutine (_nurieLoadAssetBundle.AssetDownLoadStartFunc ());
 		}
 		Debug.LogWarning ("ResourcesLoadWaitFunc asset read end : " + Time.time);

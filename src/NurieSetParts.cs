@@ -49,8 +49,6 @@ public class NurieSetParts : MonoBehaviour
 
     private GameObject _blockPartsWakuRoot;
 
-    private Dictionary<string, string> _aroundDotPosDic;
-
     // Use this for initialization
     void Start()
     {
@@ -260,126 +258,13 @@ public class NurieSetParts : MonoBehaviour
 
     private IEnumerator GenSetWakuFunc(string name)
     {
-        // 枠：images/nurie{N}_waku.png（左下が (0,0)）
-        yield return StartCoroutine(SetPartsFunc("nurie" + _nurieNum + "_" + name, Vector2.zero));
+        yield return true;
     }
 
-    // blockPartsN と枠は images/ の画像、lineblockPartsN は nurieAroundBlockPartsDotPos のドットで作る。
-    // posV2 は nurieBlockPartsPosData の左下（_targetScreenW の画像のピクセル）
     private IEnumerator SetPartsFunc(string name, Vector2 posV2)
     {
-        if (name.IndexOf("line") != -1)
-        {
-            if (_aroundDotPosDic == null)
-            {
-                yield return StartCoroutine(GenReadAroundDotPosFileFunc());
-            }
-            // blockPartsWakuRoot（0.5倍）の下なので等倍
-            GenPartsGOFunc(name, _blockPartsWakuRoot, _unoMaterial, GenLineTextureFunc(_aroundDotPosDic[name], posV2), posV2, 1f);
-            yield break;
-        }
 
-        WWW www = new WWW("file://" + _folderPathStr + "/" + name + ".png");
-        while (!www.isDone)
-        {
-            yield return null;
-        }
-        if (www.error != null)
-        {
-            Debug.LogError("www.error : " + www.error);
-            yield break;
-        }
-
-        float scaleVal = _blockPartsWakuRoot.transform.localScale.x;
-        if (name.IndexOf("blockParts") == -1)
-        {
-            // 枠は一番手前、当たり判定なし
-            GameObject wakuGO = GenPartsGOFunc(name, _partsRootGo, _unoMaterial, www.texture, posV2, scaleVal);
-            wakuGO.transform.localPosition += new Vector3(0f, 0f, -2300f);
-            yield break;
-        }
-
-        GameObject partsGO = GenPartsGOFunc(name, _partsRootGo, _blockPartsMaterial, www.texture, posV2, scaleVal);
-        partsGO.tag = "NurieParts";
-        partsGO.AddComponent<MeshCollider>();
-        GameBlockPartsWH gameWH = partsGO.AddComponent<GameBlockPartsWH>();
-        gameWH.SetBlockWHFunc(partsGO);
-
-        // 奥行きはアセットバンドルと同じ（番号順、小さいパーツは 300 手前）
-        float z = 4000f - Convert.ToInt32(name.Replace("blockParts", string.Empty)) * 10;
-        if (gameWH.GetBlockAreaValFunc() < 480f)
-        {
-            z -= 300;
-        }
-        partsGO.transform.localPosition += new Vector3(0f, 0f, z);
-    }
-
-    // 板ポリを左下 posV2 のピクセルから置く。色を塗るのでマテリアルはパーツごとに作る
-    private GameObject GenPartsGOFunc(string name, GameObject parentGO, Material baseMaterial, Texture2D tex, Vector2 posV2, float scaleVal)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parentGO.transform);
-        go.transform.localPosition = new Vector3((posV2.x + tex.width * 0.5f - _targetScreenW * 0.5f) * scaleVal, (posV2.y + tex.height * 0.5f - _targetScreenW * 0.5f) * scaleVal, 0f);
-        go.transform.localScale = new Vector3(tex.width * scaleVal, tex.height * scaleVal, 1f);
-        go.AddComponent<MeshFilter>();
-
-        Material material = baseMaterial ? new Material(baseMaterial) : new Material(Shader.Find("UNOShader/_Library/UNLIT/UNOShaderUNLIT Transparent Decal "));
-        material.SetTexture("_DecalTex", tex);
-        material.SetColor("_DecalColor", Color.white);
-        material.SetFloat("_Transparency", 1);
-        go.AddComponent<MeshRenderer>().sharedMaterial = material;
-        return go;
-    }
-
-    // nurieAroundBlockPartsDotPos{N}.txt：１行に "lineblockPartsN:x,y/x,y/.../"
-    private IEnumerator GenReadAroundDotPosFileFunc()
-    {
-        _aroundDotPosDic = new Dictionary<string, string>();
-
-        WWW www = new WWW("file://" + _folderPathStr + "/" + _aroundBlockPartstPosFilePathStr + ".txt?" + DateTime.Now.Millisecond + UnityEngine.Random.Range(0,100));
-        while (!www.isDone)
-        {
-            yield return null;
-        }
-        if (www.error != null)
-        {
-            Debug.LogError("www.error : " + www.error);
-            yield break;
-        }
-
-        foreach (string lineStr in www.text.Split(new char[1] { '\n' }))
-        {
-            string[] nameStr = lineStr.Trim().Split(new char[1] { ':' });
-            if (nameStr.Length == 2)
-            {
-                _aroundDotPosDic[nameStr[0]] = nameStr[1];
-            }
-        }
-    }
-
-    // 周りのドットを黒で打った線の画像（左下が posV2、大きさはドットの範囲）
-    private Texture2D GenLineTextureFunc(string dotPosStr, Vector2 posV2)
-    {
-        string[] dotStrArr = dotPosStr.Split(new char[1] { '/' }, StringSplitOptions.RemoveEmptyEntries);
-        int[][] dotArr = new int[dotStrArr.Length][];
-        int w = 1;
-        int h = 1;
-        for (int i = 0; i < dotStrArr.Length; i++)
-        {
-            string[] xyStr = dotStrArr[i].Split(new char[1] { ',' });
-            dotArr[i] = new int[] { Convert.ToInt32(xyStr[0]) - (int)posV2.x, Convert.ToInt32(xyStr[1]) - (int)posV2.y };
-            w = Math.Max(w, dotArr[i][0] + 1);
-            h = Math.Max(h, dotArr[i][1] + 1);
-        }
-
-        Texture2D tex = new Texture2D(w, h);
-        tex.SetPixels(new Color[w * h]);
-        for (int i = 0; i < dotArr.Length; i++)
-        {
-            tex.SetPixel(dotArr[i][0], dotArr[i][1], Color.black);
-        }
-        tex.Apply();
-        return tex;
+        yield return true;
     }
 
     public void DestroyNuriePartsFunc()

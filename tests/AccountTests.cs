@@ -162,7 +162,6 @@ namespace Tests
             Engine.Run(1f);
             Assert.Null(NCMBUser.CurrentUser);
             Assert.Equal("E401002\nIDまたはパスワードが正しくありません。", TextAt("DialogLoginError/Text"));
-            Assert.Equal(new[] { "", "" }, DM.GetAutoNormalLoginIDPWFunc());
             Click("DialogLoginError/btnClose");
             Assert.False(Shown("DialogLoginError"));
             AssertNoErrors();

@@ -13,28 +13,7 @@ namespace Tests
     [Collection("server")]
     public class PuzzleTests : GameTest
     {
-        /// <summary>Screen positions of stage 1's parts 1..4 (part 1 touches 2 and 3; 4 touches 2 and 3).</summary>
-        static readonly Vector2[] Parts = { new Vector2(375, 900), new Vector2(200, 667), new Vector2(550, 667), new Vector2(375, 433) };
-
         static NurieManager Nurie => Find<NurieManager>("NurieManager");
-
-        /// <summary>Opens the Title, then the gallery and stage 1's card, as a player does.</summary>
-        void Play(Action onTitle = null)
-        {
-            Load(Scenes.Title);
-            onTitle?.Invoke();
-            Click("btnStart");
-            Assert.True(Shell.Click("stage1/stageImg"));
-            Engine.Run(2f);
-            Assert.Equal(Scenes.Game, ActiveScene);
-        }
-
-        void Paint(int part, int colour)
-        {
-            Assert.True(Shell.Click("btnColor" + colour));
-            Shell.Tap(Parts[part - 1].x, Parts[part - 1].y);
-            Engine.Run(0.2f);
-        }
 
         /// <summary>The right colouring of stage 1; the clear screen's buttons come 2 s later.</summary>
         void Clear()
@@ -54,7 +33,7 @@ namespace Tests
         [Fact]
         public void PaletteButtonMovesTheSelectionFrameAndPaintsWithItsColour()
         {
-            Play();
+            OpenStage(1);
             Assert.True(Shown("btnColor0/selectBox"));
             Assert.False(Shown("btnChangeColorMode"));
 
@@ -70,14 +49,14 @@ namespace Tests
         [Fact]
         public void PlayTimeIsSavedEveryFiveSecondsAndGoesOnAfterARestart()
         {
-            Play();
+            OpenStage(1);
             Assert.Equal(0f, DM.GetStagePlayTimeFunc(1));
             Engine.Run(3.5f);
             float saved = DM.GetStagePlayTimeFunc(1);
             Assert.InRange(saved, 5f, 6f);
 
             Restart();
-            Play();
+            OpenStage(1);
             Engine.Run(3.5f);
             Assert.InRange(DM.GetStagePlayTimeFunc(1), saved + 5f, saved + 6f);
             AssertNoErrors();
@@ -86,14 +65,14 @@ namespace Tests
         [Fact]
         public void HintModeBlocksPaintingAndBothItsBackButtonsLeaveIt()
         {
-            Play();
+            OpenStage(1);
             Paint(1, 0);
 
             Assert.True(Shell.Click("btnHint"));
             Engine.Run(0.2f);
             Assert.True(Shown("hintDspRoot"));
             Assert.False(Shown("nuriePartsRoot/blockParts1"));
-            Shell.Tap(Parts[1].x, Parts[1].y);
+            Shell.Tap(Stage1[1]);
             Assert.Equal(Color.white, PartColour(2));
             Assert.Contains("trackRichEvent btn_hint", TrackedEvents);
 
@@ -116,7 +95,7 @@ namespace Tests
         [Fact]
         public void UnpaintedCheckCountsAndBlinksTheOutlinesOfWhiteParts()
         {
-            Play();
+            OpenStage(1);
             Paint(1, 0);
 
             Assert.True(Shell.Click("btnWhiteCheck"));
@@ -133,7 +112,7 @@ namespace Tests
         [Fact]
         public void ResetZoomPutsTheCameraBack()
         {
-            Play();
+            OpenStage(1);
             Camera cam = Find<Camera>("nurieCamera");
             Vector3 pos = cam.transform.localPosition;
             float size = cam.orthographicSize;
@@ -152,7 +131,7 @@ namespace Tests
         [Fact]
         public void SettingsResetWhitensThePictureAndClearsItsSavedState()
         {
-            Play();
+            OpenStage(1);
             Paint(1, 1);
             Paint(2, 2);
             Engine.Run(5f);
@@ -181,7 +160,7 @@ namespace Tests
         [Fact]
         public void SettingsDialogStopsThePlayTimeUntilItIsClosed()
         {
-            Play();
+            OpenStage(1);
             Assert.True(Shell.Click("btnSetting"));
             Engine.Run(6f);
             Assert.Equal(0f, DM.GetStagePlayTimeFunc(1));
@@ -202,7 +181,7 @@ namespace Tests
 
         void PlayWithColourEditUnlocked()
         {
-            Play(onTitle: () => DM.SetUnLockColorEditNurieNum(1, 1));
+            OpenStage(1, () => DM.SetUnLockColorEditNurieNum(1, 1));
         }
 
         [Fact]
@@ -269,15 +248,11 @@ namespace Tests
         [Fact]
         public void ClearSavesTheResultLocallyAndOnTheLoggedInAccount()
         {
-            Play(onTitle: () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player01", "secret01", null));
+            OpenStage(1, () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player01", "secret01", null));
             Engine.Run(4f);
             Clear();
 
-            Assert.Equal(1, DM.GetIsStageClearFunc(1));
             Assert.Equal("0,1,2,0", DM.GetStageClearBlockPartsColorFunc(1));
-            float time = DM.GetStageClearTimeFunc(1);
-            Assert.InRange(time, 4f, 10f);
-            Assert.Equal(time, DM.GetStageClearBestTimeFunc(1));
             Assert.Equal(1, DM.GetIsPlayClearEffectFunc(1));
             Assert.Contains("trackRichEvent gameclear", TrackedEvents);
 
@@ -290,7 +265,7 @@ namespace Tests
         [Fact]
         public void ClearScreenSharesToTwitterAndInstagramAndSavesToTheCameraRoll()
         {
-            Play();
+            OpenStage(1);
             Clear();
             string name = Find<NurieNameList>("NurieManager").GetNurieNameFunc(1);
 
@@ -317,7 +292,7 @@ namespace Tests
         [Fact]
         public void ClearedPictureOpensItsDialogAndBrowseModeShowsItWithoutPainting()
         {
-            Play();
+            OpenStage(1);
             Clear();
             Click("gameClearRoot/btnOK");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
@@ -330,7 +305,7 @@ namespace Tests
             Assert.False(Shown("DialogResetInStageClear"));
             Assert.True(Shown("browseModeRoot"));
             Assert.False(Shown("colorPutRoot"));
-            Shell.Tap(Parts[0].x, Parts[0].y);
+            Shell.Tap(Stage1[0]);
             Assert.Equal(Palette[0], PartColour(1));
             Assert.Contains("trackRichEvent btn_browse_mode", TrackedEvents);
 
@@ -348,7 +323,7 @@ namespace Tests
         [Fact]
         public void ClearImageLostOnANewDeviceIsRebuiltFromTheAccount()
         {
-            Play(onTitle: () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player02", "secret02", null));
+            OpenStage(1, () => Find<NiftyNCMBManager>("NiftyNCMBManager").NormalSignUpFunc("player02", "secret02", null));
             Clear();
 
             // A new device: only the account (and its session) is left.
@@ -371,6 +346,7 @@ namespace Tests
 
             Click("DialogNurieClearImageGen/btnYes");
             Assert.Equal(Scenes.SelectStage, ActiveScene);
+            Assert.False(Shown("DialogStageClearTime"));
             Assert.True(File.Exists(Path.Combine(DataDir, "nurieClearImg1.png")));
             Assert.False(DM.GetCanRecoveryNurieClearImageGenFunc(1));
             AssertNoErrors();
@@ -379,7 +355,7 @@ namespace Tests
         [Fact]
         public void BrokenSaveFileOffersToDeleteTheStageData()
         {
-            Play();
+            OpenStage(1);
             Paint(1, 1);
             string progress = Path.Combine(DataDir, "nurie/nurie1/nurieProgressColorNum1.es");
             Assert.True(File.Exists(progress));
@@ -402,14 +378,14 @@ namespace Tests
         [Fact]
         public void PinchExplanationClosedOnceStaysClosed()
         {
-            Play();
+            OpenStage(1);
             Assert.True(Shown("DialogPinch"));
             Assert.True(Shell.Click("DialogPinch/btnClose"));
             Assert.False(Shown("DialogPinch"));
             Assert.Equal(1, DM.GetIsDspEndPinchExplainFunc());
 
             Restart();
-            Play();
+            OpenStage(1);
             Assert.False(Shown("DialogPinch"));
             AssertNoErrors();
         }

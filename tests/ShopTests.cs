@@ -84,7 +84,7 @@ namespace Tests
             DM.SetTotalInkNumFunc(3);
             Click("btnStart");
             Engine.Run(6f);
-            Assert.Equal("2", TextAt("bgCanvas/btnAdMovie/cntText"));
+            Assert.Equal(2, DM.GetCntNumFunc("CanAdMovieCnt"));
             // Its refill clock is set from the server's time (seconds since 1970, read as Japan time).
             DateTime japan = DateTime.UtcNow.AddHours(9);
             Assert.InRange(DM.GetCheckDateTimeFunc("CanAdMovieCnt"), japan.AddMinutes(-5), japan.AddMinutes(5));
@@ -93,7 +93,7 @@ namespace Tests
             Assert.True(Shown("bgCanvas/DialogRoot/DialogShowAdMovie"));
             Click("DialogShowAdMovie/btnYes");
             Assert.Equal(4, DM.GetTotalInkNumFunc());
-            Assert.Equal("1", TextAt("bgCanvas/btnAdMovie/cntText"));
+            Assert.Equal(1, DM.GetCntNumFunc("CanAdMovieCnt"));
             Assert.Contains(UnityEngine.Analytics.Analytics.Log, l => l.Contains("reward_ad_movie"));
 
             // Closing the reward shows the stars, the new count and, the first time, the ink explanation.
@@ -105,12 +105,12 @@ namespace Tests
 
             // The views left stay counted down (refills come with server time).
             Engine.Run(6f);
-            Assert.Equal("1", TextAt("bgCanvas/btnAdMovie/cntText"));
+            Assert.Equal(1, DM.GetCntNumFunc("CanAdMovieCnt"));
             Click("DialogInkExplain/btnNo");
             Click("bgCanvas/btnAdMovie");
             Click("DialogShowAdMovie/btnYes");
             Engine.Run(6f);
-            Assert.Equal("0", TextAt("bgCanvas/btnAdMovie/cntText"));
+            Assert.Equal(0, DM.GetCntNumFunc("CanAdMovieCnt"));
             Assert.Equal(5, DM.GetTotalInkNumFunc());
             Click("bgCanvas/btnAdMovie");
             Assert.False(Shown("bgCanvas/DialogRoot/DialogShowAdMovie"));

@@ -14,9 +14,6 @@ namespace Tests
         const string Colors = "ToolCanvas/colorEditModeRoot/colorPutRoot/Scroll View/Viewport/Content/";
         const string Parts = "nurieRoot/nuriePartsRoot/";
 
-        /// <summary>Screen positions of stage 1's parts 1..4 (neighbours: 1-2, 1-3, 2-3, 2-4, 3-4).</summary>
-        static readonly string[] Stage1 = { "375 900", "200 667", "550 667", "375 433" };
-
         readonly StringWriter output = new StringWriter();
 
         /// <summary>A typed command as the user enters it; fails when the host could not carry it out.</summary>
@@ -29,16 +26,8 @@ namespace Tests
                 || said.Contains("bad arguments"), line + ": " + said);
         }
 
-        /// <summary>Title, Start, then a tap on the stage's card in the gallery.</summary>
-        void OpenStage(int n)
-        {
-            Load(Scenes.Title);
-            Do("click btnStart");
-            Do("click stage" + n + "/stageImg");
-            Do("wait 2");
-        }
-
-        void Paint(params int[] colors)
+        /// <summary>Stage 1's parts 1, 2, ... painted in turn with these colours, by typed commands.</summary>
+        void PaintParts(params int[] colors)
         {
             for (int i = 0; i < colors.Length; i++)
             {
@@ -84,7 +73,7 @@ namespace Tests
         public void PaintingSavesProgressAndARestartBringsItBack()
         {
             OpenStage(1);
-            Paint(1, 2);
+            PaintParts(1, 2);
             Assert.Equal(new[] { 1, 2, -1, -1 }, Saved(1));
 
             Restart();
@@ -99,7 +88,7 @@ namespace Tests
         public void UndoTakesBackTheLastPaint()
         {
             OpenStage(1);
-            Paint(1, 2);
+            PaintParts(1, 2);
 
             Do("click btnUndo");
 
@@ -118,7 +107,7 @@ namespace Tests
         public void NeighboursOfOneColourDoNotClearAndTheHintShowsJustThem()
         {
             OpenStage(1);
-            Paint(0, 0, 1, 2);
+            PaintParts(0, 0, 1, 2);
 
             Assert.False(Find<NurieManager>("NurieManager").IsGameClear);
             Assert.Null(GameObject.Find("ToolCanvas/gameClearRoot"));
@@ -137,7 +126,7 @@ namespace Tests
         {
             OpenStage(1);
             Do("wait 3");
-            Paint(0, 1, 2, 0);
+            PaintParts(0, 1, 2, 0);
 
             Assert.True(Find<NurieManager>("NurieManager").IsGameClear);
             Assert.NotNull(GameObject.Find("ToolCanvas/gameClearRoot"));
@@ -191,7 +180,7 @@ namespace Tests
         public void ASlowerReplayAfterResetKeepsTheBestTime()
         {
             OpenStage(1);
-            Paint(0, 1, 2, 0);
+            PaintParts(0, 1, 2, 0);
             float best = DM.GetStageClearBestTimeFunc(1);
             Do("wait 3");
             Do("click btnOK");
@@ -206,7 +195,7 @@ namespace Tests
             Assert.Equal(0, DM.GetIsStageClearFunc(1));
             Assert.Equal(Color.white, PartColour(3));
             Do("wait 20");
-            Paint(0, 1, 2, 0);
+            PaintParts(0, 1, 2, 0);
 
             var data = DM;
             float time = data.GetStageClearTimeFunc(1);

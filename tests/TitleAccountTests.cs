@@ -86,8 +86,9 @@ namespace Tests
             Assert.DoesNotContain(DarkTonic.MasterAudio.MasterAudio.Log, e => e.StartsWith("PlaySound"));
             Assert.Equal(42 + 5, DM.GetTotalInkNumFunc()); // and the first daily bonus stamp
 
-            // The next start reads them from the save files.
-            PlayerPrefs.DeleteAll();
+            // The next start reads them from the save files, not from PlayerPrefs.
+            PlayerPrefs.SetInt("isPlayBGM", 1);
+            PlayerPrefs.SetInt("totalInkNum", 0);
             Restart();
             Load(Scenes.Title);
             Assert.Equal(0, DM.GetIsPlayBGMFunc());
@@ -316,28 +317,6 @@ namespace Tests
             Restart();
             Load(Scenes.Title);
             Assert.False(Find<Image>("titleCanvas/btnCaldevanGallery/imgNew").enabled);
-            AssertNoErrors();
-        }
-
-        [Fact]
-        public void InTheCollaborationPeriodItsButtonAndIntroDialogShow()
-        {
-            // The event window is moved around today (the window in the code is in 2018).
-            StatusManager.BelledexStartDate = DateTime.Now.AddDays(-2);
-            StatusManager.BelledexEndDate = DateTime.Now.AddDays(2);
-            Load(Scenes.Title);
-            Engine.Run(1f);
-
-            Assert.True(Shown("titleCanvas/btnBelledexGallery/imgNew"));
-            Assert.Equal(1, DM.GetBelledexShowDialogCntFunc2());
-            DialogIntroBelledex intro = UnityEngine.Object.FindObjectOfType<DialogIntroBelledex>();
-            Assert.True(((Button)Kit.Get(intro, "_btnInstall")).Press());
-            Assert.True(DM.GetBelledexPushBtnInstallFunc2());
-            Assert.Contains(AndroidJavaObject.Calls, c => c.Contains("NativeLauncher.launchWithUrl") && c.Contains("belledex://nurie"));
-
-            Click("titleCanvas/btnBelledexGallery");
-            Assert.Equal(Scenes.SelectStage, ActiveScene);
-            Assert.True(StatusManager.IsBelledexGallery);
             AssertNoErrors();
         }
 

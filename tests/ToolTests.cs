@@ -1,4 +1,4 @@
-// Issue 10: the stage generator (GenNurie scene), the Game scene built from its data, and the debug tools of a development build.
+// Issue 10: the stage generator (GenNurie scene) and the debug tools of a development build.
 using System;
 using System.IO;
 using System.Linq;
@@ -27,7 +27,6 @@ namespace Tests
         public override void Dispose()
         {
             Screen.Reset();
-            Scenes.GameFromGenData = false;
             Scenes.WithDebugRoot = false;
             Environment.CurrentDirectory = savedCwd;
             base.Dispose();
@@ -58,7 +57,7 @@ namespace Tests
         }
 
         [Fact]
-        public void GeneratorWritesTheStageFilesAndTheGameBuildsThePictureFromThem()
+        public void GeneratorWritesTheStageFiles()
         {
             WriteOutline();
             Screen.SetSize(W, W);
@@ -76,34 +75,6 @@ namespace Tests
             Assert.Equal("blockParts1:0,0/blockParts2:0,21/blockParts3:32,21/blockParts4:0,43\n", File.ReadAllText(GenOut("nurieBlockPartsPosData1.txt")));
             Assert.StartsWith("lineblockParts1:0,0/1,0/", File.ReadAllText(GenOut("nurieAroundBlockPartsDotPos1.txt")));
             Assert.All(Enumerable.Range(1, 4), k => Assert.True(File.Exists(GenOut("blockParts" + k + ".png"))));
-            AssertNoErrors();
-
-            // The developer puts the generator's output and the outline into the bundle source folder; the Game scene
-            // (NurieSetParts without asset bundles) builds the picture from them; contacts and colours come from the server.
-            string images = Path.Combine(Assets, "AssetBundleSources/game/nurieData/release201704/nurie1/images");
-            Directory.CreateDirectory(images);
-            foreach (string f in Directory.GetFiles(Path.GetDirectoryName(GenOut("x"))))
-            {
-                File.Copy(f, Path.Combine(images, Path.GetFileName(f)));
-            }
-            File.Copy(Path.Combine(Assets, "Resources/game/nurie/genData/nurie1/nurie1_waku" + W + "x" + W + ".png"), Path.Combine(images, "nurie1_waku.png"));
-            Screen.Reset();
-            Scenes.GameFromGenData = true;
-            Load(Scenes.Game);
-            Engine.Run(1f);
-
-            Transform root = GameObject.Find("nurieRoot/nuriePartsRoot").transform;
-            Transform[] parts = Enumerable.Range(1, 4).Select(k => root.Find("blockParts" + k)).ToArray();
-            Assert.All(parts, p => Assert.True(p != null && p.CompareTag("NurieParts") && p.GetComponent<MeshCollider>() != null));
-            var decal = (Texture2D)parts[0].GetComponent<Renderer>().sharedMaterial.GetTexture("_DecalTex");
-            Assert.Equal((W, 22), (decal.width, decal.height));
-            Vector3 p1 = parts[0].localPosition, p2 = parts[1].localPosition, p3 = parts[2].localPosition, p4 = parts[3].localPosition;
-            Assert.True(p2.x < p3.x && p1.y < p2.y && p2.y == p3.y && p3.y < p4.y, "layout " + p1 + p2 + p3 + p4);
-            Transform lines = root.Find("blockPartsWakuRoot");
-            Assert.Equal(4, lines.childCount);
-            var waku = (Texture2D)root.Find("nurie1_waku").GetComponent<Renderer>().sharedMaterial.GetTexture("_DecalTex");
-            Assert.Equal((W, W), (waku.width, waku.height));
-            Assert.Equal(new[] { 2, 3 }, parts[0].GetComponent<GameBlockPartsInfo>().GetContactBlockPartsArrFunc());
             AssertNoErrors();
         }
 
@@ -282,7 +253,6 @@ namespace Tests
             Assert.Equal(StatusManager.LanguageStr, DM.GetLanguageFunc());
             Click(Debug + "DebugBtnSetFPS");
             Assert.Equal(60, Application.targetFrameRate);
-            Click(Debug + "DEBUGConsumeIAP");
             AssertNoErrors();
         }
 

@@ -13,18 +13,15 @@ namespace BitBenderGames
     {
         private float camZoomMax = 10f;
 
-        // How often the camera's boundaries were recomputed (ResetCameraBoundaries).
-        internal int BoundaryResets;
-
         public float CamZoomMax
         {
             get { return camZoomMax; }
             set { camZoomMax = value; }
         }
 
+        // No gestures here, so no boundaries to recompute.
         public void ResetCameraBoundaries()
         {
-            BoundaryResets++;
         }
     }
 }

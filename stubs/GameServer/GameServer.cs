@@ -23,13 +23,10 @@ namespace GameServer
         private readonly TextWriter log;
         private Task loop;
 
-        public int Port { get; }
-
         public string Root => root;
 
         public NurieGameServer(int port, string wwwRoot, TextWriter log = null)
         {
-            Port = port;
             root = Path.GetFullPath(wwwRoot);
             this.log = log;
             listener.Prefixes.Add("http://127.0.0.1:" + port.ToString(CultureInfo.InvariantCulture) + "/");
@@ -194,40 +191,14 @@ namespace GameServer
 
     public static class Program
     {
-        private const string Usage = "usage: GameServer [PORT] [--port PORT] [--root WWW_FOLDER]\n"
-            + "  Serves WWW_FOLDER (default: the www/ folder beside the program) on http://127.0.0.1:PORT/.\n"
-            + "  PORT defaults to the port of NURIE_SERVER, else 8765. Stop with Ctrl+C.";
-
-        public static int Main(string[] args)
+        /// <summary>Serves the www/ folder beside the program on the port of NURIE_SERVER (default 8765). Stop with Ctrl+C.</summary>
+        public static int Main()
         {
             CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
             CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
             var port = NurieGameServer.PortFromEnvironment();
             var root = NurieGameServer.DefaultRoot();
-            for (var i = 0; i < args.Length; i++)
-            {
-                var arg = args[i];
-                if ((arg == "--port" || arg == "-p") && i + 1 < args.Length)
-                {
-                    arg = args[++i];
-                }
-                else if (arg == "--root" && i + 1 < args.Length)
-                {
-                    root = args[++i];
-                    continue;
-                }
-                else if (arg == "--help" || arg == "-h")
-                {
-                    Console.WriteLine(Usage);
-                    return 0;
-                }
-                if (!int.TryParse(arg, NumberStyles.None, CultureInfo.InvariantCulture, out port) || port <= 0 || port > 65535)
-                {
-                    Console.Error.WriteLine(Usage);
-                    return 2;
-                }
-            }
             if (!Directory.Exists(root))
             {
                 Console.Error.WriteLine("GameServer: no folder " + root);

@@ -48,7 +48,6 @@ internal static class ServiceStandIn
         UM_ShareUtility.Log.Clear();
         UM_Camera.Log.Clear();
         MNPopup.Log.Clear();
-        MNPopup.LastShown = null;
     }
 }
 

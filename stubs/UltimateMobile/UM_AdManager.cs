@@ -101,7 +101,6 @@ public static class GoogleMobileAd
 {
     // Every rewarded-video request, in order.
     internal static readonly List<string> Log = new List<string>();
-    internal static int RewardedVideosShown { get; private set; }
 
     public static event Action<string, int> OnRewarded = delegate { };
     public static event Action OnRewardedVideoAdClosed = delegate { };
@@ -119,7 +118,6 @@ public static class GoogleMobileAd
         OnRewardedVideoAdClosed = delegate { };
         OnRewardedVideoAdFailedToLoad = delegate { };
         OnRewardedVideoAdLeftApplication = delegate { };
-        RewardedVideosShown = 0;
         Log.Clear();
     }
 
@@ -131,8 +129,7 @@ public static class GoogleMobileAd
     // The video plays to the end at once: OnRewarded then OnRewardedVideoAdClosed, on the next frame.
     public static void ShowRewardedVideo()
     {
-        RewardedVideosShown++;
-        ServiceStandIn.Record(Log, "AdMob", "ShowRewardedVideo #" + RewardedVideosShown);
+        ServiceStandIn.Record(Log, "AdMob", "ShowRewardedVideo");
         ServiceStandIn.NextFrame(() =>
         {
             OnRewarded("reward", 1);

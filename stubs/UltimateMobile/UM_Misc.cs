@@ -112,7 +112,6 @@ public class MNPopup
 {
     // Every popup shown, as "title|message|[button, ...]".
     internal static readonly List<string> Log = new List<string>();
-    internal static MNPopup LastShown;
 
     internal readonly string title;
     internal readonly string message;
@@ -131,20 +130,6 @@ public class MNPopup
 
     public void Show()
     {
-        LastShown = this;
         ServiceStandIn.Record(Log, "Popup", title + "|" + message + "|[" + string.Join(", ", actions.Select(a => a.Key)) + "]");
-    }
-
-    // Presses the button with that title, as the player would (for tests and the host).
-    internal void Press(string buttonTitle)
-    {
-        foreach (KeyValuePair<string, Action> action in actions)
-        {
-            if (action.Key == buttonTitle && action.Value != null)
-            {
-                action.Value();
-                return;
-            }
-        }
     }
 }

@@ -21,9 +21,6 @@ namespace UnityEngine
         /// <summary>URLs the game asked to open, in order (nothing is opened).</summary>
         internal static readonly List<string> OpenedUrls = new List<string>();
 
-        /// <summary>How often the game asked to quit (the process goes on).</summary>
-        internal static int QuitCount;
-
         // Device facts; the host or a test may change them.
         internal static string Version = "2.2.8";
         internal static SystemLanguage Language = SystemLanguage.Japanese;
@@ -61,7 +58,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            QuitCount++;
+            // The process goes on: the host decides when to end.
             Debug.Log("[Application] Quit");
         }
 

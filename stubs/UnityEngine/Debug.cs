@@ -27,9 +27,6 @@ namespace UnityEngine
         /// </summary>
         internal static event Action<string, string> Logged;
 
-        /// <summary>Debug.Break calls (Unity pauses the editor; nothing pauses here).</summary>
-        internal static int BreakCount;
-
         public static ILogger unityLogger { get { return logger; } }
 
         public static void Log(object message)
@@ -47,9 +44,9 @@ namespace UnityEngine
             Write("Error", message);
         }
 
+        // Unity pauses the editor; nothing pauses here.
         public static void Break()
         {
-            BreakCount++;
         }
 
         private static void Write(string type, object message)

@@ -1,12 +1,9 @@
-// Stand-in for Unity's UnityEngine.Mesh, MeshFilter and CombineInstance: meshes keep what was combined into them (no geometry).
-using System.Collections.Generic;
+// Stand-in for Unity's UnityEngine.Mesh, MeshFilter and CombineInstance: no geometry (nothing is drawn).
 
 namespace UnityEngine
 {
     public class Mesh : Object
     {
-        internal readonly List<CombineInstance> combined = new List<CombineInstance>();
-
         public Mesh()
         {
             name = string.Empty;
@@ -14,11 +11,6 @@ namespace UnityEngine
 
         public void CombineMeshes(CombineInstance[] combine)
         {
-            combined.Clear();
-            if (combine != null)
-            {
-                combined.AddRange(combine);
-            }
         }
     }
 

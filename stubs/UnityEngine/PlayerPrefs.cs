@@ -72,16 +72,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void DeleteAll()
-        {
-            lock (gate)
-            {
-                Current();
-                store = new Store();
-                dirty = true;
-            }
-        }
-
         private static void Save()
         {
             lock (gate)

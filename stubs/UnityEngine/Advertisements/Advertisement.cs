@@ -20,11 +20,9 @@ namespace UnityEngine.Advertisements
     {
         // Every request, in order ("Initialize ...", "Show rewardedVideo").
         internal static readonly List<string> Log = new List<string>();
-        internal static int ShownCount { get; private set; }
 
         internal static void ResetState()
         {
-            ShownCount = 0;
             Log.Clear();
         }
 
@@ -56,7 +54,6 @@ namespace UnityEngine.Advertisements
         // The video is watched to the end; the result callback gets Finished on the next frame.
         public static void Show(string placementId, ShowOptions options)
         {
-            ShownCount++;
             ServiceStandIn.Record(Log, "UnityAds", "Show " + placementId);
             Action<ShowResult> callback = options == null ? null : options.resultCallback;
             if (callback != null)
