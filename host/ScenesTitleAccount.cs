@@ -32,6 +32,7 @@ namespace NurieHost
             Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnTermsOfUse", dsRoot).gameObject), "_urlAndroid", TermsUrl);
             Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnPrivacyPolicy", dsRoot).gameObject), "_urlAndroid", PrivacyUrl);
             Kit.Add<BtnShowDialogAUSP>(LabelButton("btnAUSP", dsRoot).gameObject);
+            AuspDialogPrefab();
             var btnLanguage = Kit.Button("btnLanguage", dsRoot).gameObject;
             var lang = Kit.Add<BtnChangeLanguage>(btnLanguage);
             for (int i = 1; i <= 4; i++)
@@ -73,6 +74,8 @@ namespace NurieHost
             Kit.Set(jump, "_tweenAnimation", imgNew.AddComponent<DOTweenAnimation>());
             var btnCaldevan = SceneButton("btnCaldevanGallery", canvas, Title, SelectStage);
             Kit.Add<ImageCaldevanGalleryNewManager>(Kit.Image("imgNew", btnCaldevan).gameObject);
+            // The collaboration entry (to the special gallery, whose first pages are the collaboration stages): shown while one is unplayed.
+            Kit.Add<CheckPlayCollaboration>(SceneButton("btnStart2Collaboration", canvas, Title, SelectStage));
             Kit.Add<UrlReceiver>(Kit.Go("UrlReceiver"));
             UnlockBelledexDialogPrefab();
 
@@ -102,6 +105,20 @@ namespace NurieHost
                 prefab.AddComponent<CanvasScaler>();
                 var animeRoot = Kit.Ui("animeRoot", prefab);
                 var dialog = Kit.Add<DialogUnlockBelledexGallery>(prefab);
+                Kit.Set(dialog, "_animeRoot", animeRoot);
+                Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", animeRoot));
+            });
+        }
+
+        /// <summary>Resources "Dialog/DialogAUSP": the AUSP dialog the settings entry shows (its script is DialogAUSP).</summary>
+        static void AuspDialogPrefab()
+        {
+            RealPrefab("Dialog/DialogAUSP", prefab =>
+            {
+                prefab.AddComponent<Canvas>();
+                prefab.AddComponent<CanvasScaler>();
+                var animeRoot = Kit.Ui("animeRoot", prefab);
+                var dialog = Kit.Add<DialogAUSP>(prefab);
                 Kit.Set(dialog, "_animeRoot", animeRoot);
                 Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", animeRoot));
             });

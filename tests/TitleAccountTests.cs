@@ -293,12 +293,9 @@ namespace Tests
             Click(Setting + "btnAUSP");
 
             Assert.False(Shown("DialogTitleSetting"));
-            DialogAUSP dialog = UnityEngine.Object.FindObjectOfType<DialogAUSP>();
-            Assert.NotNull(dialog);
-            Assert.Equal(Vector3.one, ((GameObject)Kit.Get(dialog, "_animeRoot")).transform.localScale);
-            Assert.True(((Button)Kit.Get(dialog, "_btnClose")).Press());
-            Engine.Run(0.1f);
-            Assert.True(UnityEngine.Object.FindObjectOfType<DialogAUSP>() == null);
+            Assert.Equal(Vector3.one, GameObject.Find("DialogAUSP(Clone)/animeRoot").transform.localScale);
+            Click("DialogAUSP(Clone)/animeRoot/btnClose");
+            Assert.False(Shown("DialogAUSP(Clone)"));
             AssertNoErrors();
         }
 
@@ -316,6 +313,24 @@ namespace Tests
             Restart();
             Load(Scenes.Title);
             Assert.False(Find<Image>("titleCanvas/btnCaldevanGallery/imgNew").enabled);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void TheCollaborationEntryShowsWhileACollaborationStageIsUnplayed()
+        {
+            Load(Scenes.Title);
+            Click("titleCanvas/btnStart2Collaboration");
+            Assert.True(StatusManager.IsSpecialGallery);
+
+            DM.SetPlayCollaborationFunc(40006, 1);
+            Restart();
+            Load(Scenes.Title);
+            Assert.True(Shown("titleCanvas/btnStart2Collaboration"));
+            DM.SetPlayCollaborationFunc(30001, 1);
+            Restart();
+            Load(Scenes.Title);
+            Assert.False(Shown("titleCanvas/btnStart2Collaboration"));
             AssertNoErrors();
         }
 
