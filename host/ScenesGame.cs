@@ -41,10 +41,12 @@ namespace NurieHost
             var toolRoot = Kit.Ui("root", tool);
             Kit.Image("btnSetting", toolRoot).gameObject.AddComponent<BtnSetting>();
             SceneButton("btnBack", toolRoot, Game, SelectStage);
-            var btnUndo = Kit.Button("btnUndo", toolRoot).gameObject;
-            var btnHint = Kit.Button("btnHint", toolRoot).gameObject;
-            var btnWhiteCheck = Kit.Button("btnWhiteCheck", toolRoot).gameObject;
-            var btnResetPos = Kit.Button("btnResetScaleAndPos", toolRoot).gameObject;
+            // The bottom tool buttons (NurieManager and GameClearManager hide their root on a clear and in browse mode).
+            var bottom = Kit.Ui("bottomBtnRoot", tool);
+            var btnUndo = Kit.Button("btnUndo", bottom).gameObject;
+            var btnHint = Kit.Button("btnHint", bottom).gameObject;
+            var btnWhiteCheck = Kit.Button("btnWhiteCheck", bottom).gameObject;
+            var btnResetPos = Kit.Button("btnResetScaleAndPos", bottom).gameObject;
             var btnDebugClear = Kit.Button("btnDebugClearTest", toolRoot).gameObject;
             // Debug display (shown by ToolManager only in debug mode: names holding "debug").
             var debugRoot = Kit.Ui("debugRoot", toolRoot);
@@ -62,7 +64,6 @@ namespace NurieHost
             Kit.Image("toolBg", colorEditRoot);
             var btnChangeColorMode = Kit.Button("btnChangeColorMode", colorPutRoot);
 
-            var bottom = Kit.Ui("bottomBtnRoot", tool);
             var drawArea = Kit.Image("drawArea", tool).gameObject;
             DrawArea = drawArea.AddComponent<NurieDrawAreaCheck>();
             var nowLoading = Kit.Ui("nowLoading", tool);
@@ -131,7 +132,7 @@ namespace NurieHost
             Kit.Ui("selectPen", btnColorPrefab);
 
             // Scene managers found by name.
-            var particles = Kit.Add<ParticleManager>(Kit.Go("ParticleManager"));
+            Particles();
             var dialogManager = Kit.Add<DialogManager>(Kit.Go("DialogManager"));
             Kit.Set(dialogManager, "_dialogErrorGO", dialogError);
             Kit.Set(dialogManager, "_dialogResetDialogInStageClear", dialogReset);
@@ -264,6 +265,15 @@ namespace NurieHost
             Kit.Set(alpha, "myCam", nurieCam);
             Kit.Set(alpha, "toolCam", toolCam);
             Kit.Set(alpha, "_hintCntManager", hint);
+
+            // The rewarded-video button among the tools (its dialogs open on ToolCanvas), and the ink count whose
+            // explanation the reward's close asks for (the explanation shows only in Title and SelectStage).
+            AdMovie(toolRoot);
+            var ink = Kit.Button("inkManager", toolRoot).gameObject;
+            Kit.Set(Kit.Add<InkManager>(ink), "_inkText", Kit.Text("inkText", ink, "000"));
+            var dialogInk = Kit.Ui("DialogInkExplain", dialogs);
+            Kit.Buttons(Kit.Add<BtnDialogInkExplain>(dialogInk), dialogInk, "btnYes", "btnNo");
+            Kit.Set(Kit.Add<BtnShowDialogInkExplain>(ink), "_dialogInkExplainGO", dialogInk);
 
             // Accounts' cloud save (GameClearManager saves the clear through it when it is in the scene).
             Kit.Add<NiftyNCMBManager>(Kit.Go("NiftyNCMBManager"));

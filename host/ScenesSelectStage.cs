@@ -54,16 +54,16 @@ namespace NurieHost
             Kit.Set(dct, "_txtClearTime", Kit.Text("txtClearTime", clearTime));
             Kit.Set(dct, "_txtBestTime", Kit.Text("txtBestTime", clearTime));
 
-            var networkError = MessageDialog("DialogNetworkError", dialogRoot, false);
+            var networkError = Kit.Ui("DialogNetworkError", dialogRoot, false);
+            Kit.Text("Text", networkError);
+            var dne = Kit.Add<DialogNetworkError>(networkError);
+            Kit.Set(dne, "_btnClose", Kit.Button("btnClose", networkError).gameObject);
+            Kit.Set(dne, "_btnYes", Kit.Button("btnYes", networkError).gameObject);
             var nowLoading = Kit.Ui("nowLoading", canvas);
 
             AdMovie(canvas);
 
-            // Particle roots: the clear / colour-edit stars and the ad-movie reward stars (ParticleManager toggles their children).
-            var particleGo = Kit.Go("ParticleManager");
-            var particles = Kit.Add<ParticleManager>(particleGo);
-            Kit.Set(particles, "GameClearParticleRoot", ParticleRoot("GameClearParticleRoot", particleGo, "StarsBlue", "StarsYellow"));
-            Kit.Set(particles, "ShowAdMovieParticleRoot", ParticleRoot("ShowAdMovieParticleRoot", particleGo, "StarsInk"));
+            var particles = Particles();
 
             // The push opt-in prompt (shown after the clear-time dialog).
             var usePush = Kit.Ui("DialogUsePush", dialogRoot, false);
@@ -241,6 +241,17 @@ namespace NurieHost
                 var btn = Kit.Button("btnDailyAdMovie", sheet).gameObject;
                 Kit.Set(Kit.Add<DailyBonusBtnAdMovie>(btn), "_dailyBonusGO", sheet);
             });
+        }
+
+        /// <summary>ParticleManager with its particle roots: the clear / colour-edit stars and the ad-movie reward stars
+        /// (it toggles their children).</summary>
+        static ParticleManager Particles()
+        {
+            var particleGo = Kit.Go("ParticleManager");
+            var particles = Kit.Add<ParticleManager>(particleGo);
+            Kit.Set(particles, "GameClearParticleRoot", ParticleRoot("GameClearParticleRoot", particleGo, "StarsBlue", "StarsYellow"));
+            Kit.Set(particles, "ShowAdMovieParticleRoot", ParticleRoot("ShowAdMovieParticleRoot", particleGo, "StarsInk"));
+            return particles;
         }
 
         /// <summary>A particle root with its particle children (inactive until shown).</summary>

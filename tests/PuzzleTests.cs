@@ -1,5 +1,6 @@
 // Issue 9 (part): colour choice, play time, hint mode, unpainted check, zoom reset, settings reset, colour edit,
-// the clear's saved data and cloud save, share/camera roll, browse mode, clear-image rebuild, corrupt save, pinch overlay.
+// the clear's saved data and cloud save, share/camera roll, browse mode, clear-image rebuild, corrupt save, pinch overlay,
+// the clear's stars and hidden tools, the puzzle's video button.
 using System;
 using System.IO;
 using System.Linq;
@@ -411,6 +412,33 @@ namespace Tests
             Restart();
             Play();
             Assert.False(Shown("DialogPinch"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void AClearShowsTheStarsAndHidesTheBottomToolsSoUndoCannotRepaint()
+        {
+            Play();
+            Clear();
+            Assert.True(Shown("ParticleManager/GameClearParticleRoot/StarsBlue"));
+            Assert.False(Shown("ToolCanvas/bottomBtnRoot"));
+            Assert.False(Shell.Click("btnUndo"));
+            Assert.Equal(Palette[0], PartColour(4));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void ThePuzzlesVideoButtonGivesInk()
+        {
+            Play();
+            Engine.Run(6f);
+            int ink = DM.GetTotalInkNumFunc();
+            Click("ToolCanvas/root/btnAdMovie");
+            Click("ToolCanvas/DialogShowAdMovie/btnYes");
+            Assert.Equal(ink + 1, DM.GetTotalInkNumFunc());
+            Click("ToolCanvas/dialogGetInkFromAdMovie(Clone)/btnClose");
+            Assert.False(Shown("dialogGetInkFromAdMovie(Clone)"));
+            Assert.True(DM.GetIsFirstDialogInkExplainFunc());
             AssertNoErrors();
         }
     }
