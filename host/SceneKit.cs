@@ -141,6 +141,49 @@ namespace NurieHost
             return target;
         }
 
+        /// <summary>A localisation class on the object it localises. Each Text/Image field left to a placeholder gets the object's
+        /// own Text/Image named as the field without "_" (at any depth), else its placeholder takes that name, so `show` lists it.
+        /// Fields whose Text/Image has another name are wired after (Set).</summary>
+        public static T Localized<T>(GameObject go) where T : Component
+        {
+            T c = Add<T>(go);
+            foreach (FieldInfo f in typeof(T).GetFields(InstanceFields))
+            {
+                if (f.GetValue(c) is Graphic p && p != null && p.gameObject.placeholder && p.transform.parent == go.transform)
+                {
+                    string name = f.Name.TrimStart('_');
+                    Component own = Named(go.transform, name, f.FieldType);
+                    if (own != null)
+                    {
+                        Set(c, f.Name, own);
+                    }
+                    else
+                    {
+                        p.gameObject.name = name;
+                    }
+                }
+            }
+            return c;
+        }
+
+        static Component Named(Transform t, string name, Type type)
+        {
+            for (int i = 0; i < t.childCount; i++)
+            {
+                Transform child = t.GetChild(i);
+                Component c = child.name == name && !child.gameObject.placeholder ? child.GetComponent(type) : null;
+                if (c == null)
+                {
+                    c = Named(child, name, type);
+                }
+                if (c != null)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
         /// <summary>A prefab template outside every scene (Instantiate makes live copies).</summary>
         public static GameObject Asset(string name)
         {

@@ -71,6 +71,7 @@ namespace NurieHost
             var dialogInk = Kit.Ui("DialogInkExplain", dialogRoot);
             var inkDialog = Kit.Add<BtnDialogInkExplain>(dialogInk);
             Kit.Buttons(inkDialog, dialogInk, "btnYes", "btnNo");
+            Kit.Localized<DialogInkExplainLocalization>(dialogInk);
             var ink = Kit.Button("inkManager", canvas).gameObject;
             Kit.Set(Kit.Add<InkManager>(ink), "_inkText", Kit.Text("inkText", ink, "000"));
             Kit.Set(Kit.Add<BtnShowDialogInkExplain>(ink), "_dialogInkExplainGO", dialogInk);
@@ -120,6 +121,7 @@ namespace NurieHost
             var noAdsDialog = Kit.Add<DialogNoAdsExplain>(noAds);
             Kit.Set(noAdsDialog, "_purchaseManager", purchase);
             Kit.Buttons(noAdsDialog, noAds, "btnYes", "btnNo");
+            Kit.Localized<DialogNoAdsExplainLocalization>(noAds);
             Kit.Set(purchase, "_dialogNoAdsExplainGO", noAds);
             var btnPurchaseAd = Kit.Button("btnPurchaseAd", canvas).gameObject;
             Kit.Set(Kit.Add<BtnPurchaseAd>(btnPurchaseAd), "_dialogNoAdsExplain", noAds);
@@ -135,13 +137,20 @@ namespace NurieHost
             }
         }
 
-        /// <summary>The rewarded-video manager and its button (btnAdMovie with its count text).</summary>
+        /// <summary>The rewarded-video manager and its button (btnAdMovie with its count text), and the
+        /// Resources "Common/Dialog/DialogShowAdMovie" it instantiates (its Yes/No buttons and localisation).</summary>
         static void AdMovie(GameObject canvas)
         {
             var btn = Kit.Button("btnAdMovie", canvas).gameObject;
             Kit.Text("cntText", btn, "0");
             Kit.Add<BtnAdMovieToPresent>(btn);
             Kit.Add<AdMovieManager>(Kit.Go("AdMovieManager"));
+            PrefabContent("Common/Dialog/DialogShowAdMovie", "btnYes", dialog =>
+            {
+                Kit.Button("btnYes", dialog);
+                Kit.Button("btnNo", dialog);
+                Kit.Localized<DialogShowAdMovieLocalization>(dialog);
+            });
         }
 
         /// <summary>DEBUG_Root: the development build's debug tools on the Title (also switches to dev endpoints).</summary>

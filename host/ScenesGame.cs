@@ -73,6 +73,7 @@ namespace NurieHost
             var btnHintBack = Kit.Button("btnHintBack", hintRoot).gameObject;
             // NurieHintCntManager's own back button (it also hides the outlines), apart from BtnHintBack's.
             var btnHintModeBack = Kit.Button("btnHintModeBack", hintRoot);
+            Kit.Set(Kit.Localized<GameHintModeLocalizatoin>(hintRoot), "_btnBackHint", btnHintBack.GetComponent<Image>());
             var gameBgGray = Kit.Ui("gameBgGray", tool);
             var dialogRemainWhite = Kit.Ui("dialogRemainWhite", tool);
             var whiteRoot = Kit.Ui("whiteCheckDspRoot", tool);
@@ -88,6 +89,7 @@ namespace NurieHost
             var btnCameraRoll = Kit.Button("btnCameraRoll", clearRoot);
             var txtClear1 = Kit.Image("txtGameClear1", clearRoot);
             var txtClear2 = Kit.Image("txtGameClear2", clearRoot);
+            Kit.Localized<GameClearLocalization>(clearRoot);
             var illust = Kit.Ui("illustRequestRoot", clearRoot, false);
             var illustBG = Kit.Ui("illustRequestBG", illust);
             Kit.Button("btnRequest", illustBG);
@@ -99,6 +101,7 @@ namespace NurieHost
             Kit.Set(browse, "_btnCamRoll", Kit.Button("btnCameraRoll", browseRoot));
             Kit.Set(browse, "_btnShare", Kit.Button("btnShareTwitter", browseRoot));
             Kit.Set(browse, "_btnInsta", Kit.Button("btnInsta", browseRoot));
+            Kit.Set(Kit.Localized<BrowseModeLocalization>(browseRoot), "_btnCamRoll", browseRoot.transform.Find("btnCameraRoll").GetComponent<Image>());
 
             // Dialogs.
             var dialogs = Kit.Ui("DialogRoot", tool);
@@ -111,6 +114,7 @@ namespace NurieHost
             var btnResetInClear = Kit.Add<BtnNurieReset>(Kit.Button("btnNurieReset", dialogReset).gameObject);
             Kit.Add<BtnBrowse>(Kit.Button("btnBrowse", dialogReset).gameObject);
             Kit.Add<BtnCloseClearResetDialog>(Kit.Button("btnClose", dialogReset).gameObject);
+            Kit.Set(Kit.Localized<DialogGameNurieResetLocalization>(dialogReset), "_btnReset", btnResetInClear.GetComponent<Image>());
             var dialogImageGen = Kit.Ui("DialogNurieClearImageGen", dialogs, false);
             var imageGen = Kit.Add<DialogNurieClearImageGen>(dialogImageGen);
             Kit.Set(imageGen, "_btnYes", LabelButton("btnYes", dialogImageGen, "OK"));
@@ -118,8 +122,10 @@ namespace NurieHost
             Kit.Image("btnClose", dialogSetting).gameObject.AddComponent<BtnDialogClose>();
             Kit.Add<BtnNurieColorReset>(Kit.Button("btnNurieColorReset", dialogSetting).gameObject);
             var btnResetInSetting = Kit.Add<BtnNurieReset>(Kit.Button("btnNurieReset", dialogSetting).gameObject);
+            Kit.Set(Kit.Localized<DialogGameSettingLocalization>(dialogSetting), "_btnReset", btnResetInSetting.GetComponent<Image>());
             var dialogPinch = Kit.Ui("DialogPinch", dialogs, false);
             Kit.ButtonWith<BtnCloseDialogPinch>("btnClose", dialogPinch);
+            Kit.Localized<DialogPinchLocalization>(dialogPinch);
             var dialogLoadError = Kit.Ui("DialogLoadAssetError", dialogs);
 
             // The colour button prefab ToolManager instantiates (it adds the Button itself).
@@ -258,6 +264,7 @@ namespace NurieHost
             Kit.Set(debugClear, "_nurieManager", nm);
             Kit.Set(debugClear, "_blockPartsRootGO", partsRoot);
             Kit.Set(debugClear, "_gamePuzzleColorList", colors);
+            Kit.Set(Kit.Localized<GameLocalization>(tool), "_btnResetPosition", btnResetPos.GetComponent<Image>());
 
             // The picture camera's painting component.
             var alpha = Kit.Add<AlphaTest>(nurieCamGo);

@@ -40,6 +40,7 @@ namespace NurieHost
             var dialogInk = Kit.Ui("DialogInkExplain", dialogRoot);
             var inkDialog = Kit.Add<BtnDialogInkExplain>(dialogInk);
             Kit.Buttons(inkDialog, dialogInk, "btnYes", "btnNo");
+            Kit.Localized<DialogInkExplainLocalization>(dialogInk);
             Kit.Set(Kit.Add<BtnShowDialogInkExplain>(ink), "_dialogInkExplainGO", dialogInk);
 
             var review = Kit.Ui("DialogReview", dialogRoot);
@@ -47,12 +48,14 @@ namespace NurieHost
             var dr = Kit.Add<DialogReview>(review);
             Kit.Set(dr, "_btnYes", Kit.Image("btnYes", review).gameObject);
             Kit.Set(dr, "_btnNo", Kit.Image("btnNo", review).gameObject);
+            Kit.Localized<DialogReviewLocalization>(review);
 
             var clearTime = Kit.Ui("DialogStageClearTime", dialogRoot);
             var dct = Kit.Add<DialogStageClearTime>(clearTime);
             Kit.Set(dct, "_btnClose", Kit.Button("btnClose", clearTime));
             Kit.Set(dct, "_txtClearTime", Kit.Text("txtClearTime", clearTime));
             Kit.Set(dct, "_txtBestTime", Kit.Text("txtBestTime", clearTime));
+            Kit.Localized<DialogClearTimeLocalization>(clearTime);
 
             var networkError = MessageDialog("DialogNetworkError", dialogRoot, false);
             var nowLoading = Kit.Ui("nowLoading", canvas);
@@ -69,6 +72,7 @@ namespace NurieHost
             var usePush = Kit.Ui("DialogUsePush", dialogRoot, false);
             var dup = Kit.Add<DialogUsePush>(usePush);
             Kit.Buttons(dup, usePush, "btnYes", "btnNo");
+            Kit.Localized<DialogUsePushLocalization>(usePush);
             Kit.Set(Kit.Add<DialogUsePushManager>(Kit.Go("DialogUsePushManager")), "_dialogUsePushGO", usePush);
 
             // Accounts / cloud save (colour-edit unlock, premium ink unlock and the push prompt reach it here).
@@ -76,6 +80,7 @@ namespace NurieHost
 
             var managerGo = Kit.Go("StageSelectManager");
             var m = Kit.Add<StageSelectManager>(managerGo);
+            Kit.Localized<StageSelectLocalization>(managerGo);
             Kit.Set(m, "_bgCanvasRootGO", canvas);
             Kit.Set(m, "_dialogReview", review);
             Kit.Set(m, "_scrollViewGO", scroll);
@@ -107,21 +112,25 @@ namespace NurieHost
         {
             var shortage = Kit.Ui("dialogShortageInkNum", dialogRoot, false);
             Kit.Set(Kit.Add<DialogShortageInkNum>(shortage), "_btnClose", Kit.Button("btnClose", shortage));
+            Kit.Localized<DialogShortageInkNumLocalization>(shortage);
             Kit.Set(m, "_dialogShortageInkNumGO", shortage);
 
             var colorEdit = Kit.Ui("dialogUnlcokColorEdit", dialogRoot, false);
             var duce = Kit.Add<DialogUnlockColorEdit>(colorEdit);
             Kit.Set(duce, "_stageSelectManager", m);
             Kit.Buttons(duce, colorEdit, "btnYes", "btnNo");
+            Kit.Localized<DialogUnlockColorEditLocalization>(colorEdit);
             Kit.Set(m, "_dialogUnlcokColorEditGO", colorEdit);
 
             var colorEditEnd = Kit.Ui("dialogUnlcokColorEditEnd", dialogRoot, false);
             var end = Kit.Add<DialogUnLockColorEditEnd>(colorEditEnd);
             Kit.Buttons(end, colorEditEnd, "btnResetStart", "btnClose");
+            Kit.Localized<DialogUnLockColorEditEndLocalization>(colorEditEnd);
             Kit.Set(m, "_dialogUnlcokColorEditEndGO", colorEditEnd);
 
             var announce = Kit.Ui("dialogUnlcokColorEditAnnounce", dialogRoot, false);
             Kit.Set(Kit.Add<DialogUnlcokColorEditAnnounce>(announce), "_btnClose", Kit.Button("btnClose", announce));
+            Kit.Localized<DialogUnLockColorEditAnnounceLocalization>(announce);
             Kit.Set(m, "_dialogUnlcokColorEditAnnounceGO", announce);
 
             var adMovie = Kit.Ui("dialogAdMovieNurie", dialogRoot, false);
@@ -142,6 +151,7 @@ namespace NurieHost
             Kit.Buttons(dup, unlockRoot, "btnClose", "btnRestore");
             Kit.Set(dup, "_imgBG", Kit.Image("imgBG", unlockRoot));
             Kit.Set(dup, "_textExplain", Kit.Text("textExplain", unlockRoot));
+            Kit.Set(Kit.Localized<DialogUnLockPremiumGalleryLocalization>(unlock), "_textBtnUseInk", Kit.Get(dup, "_textBtnUseInk"));
             Kit.Set(m, "_dialogUnLockPremiumGallery", unlock);
 
             var success = PremiumSuccessDialog(premiumRoot, false);
@@ -154,6 +164,7 @@ namespace NurieHost
             Kit.Set(duic, "_textHasInkVal", Kit.Text("textHasInkVal", confirm));
             Kit.Set(duic, "_textLoginExplain", Kit.Text("textLoginExplain", confirm));
             Kit.Set(duic, "_textInkValExplain", Kit.Text("textInkValExplain", confirm));
+            Kit.Localized<DialogUseInkConfirmationLocalization>(confirm);
             Kit.Set(duic, "_dialogUnLockPremiumGallerySuccess", success);
             Kit.Set(duic, "_dialogLogin", Kit.Ui("DialogLogin", premiumRoot, false));
             Kit.Set(dup, "_dialogUseInkConfirmation", confirm);
@@ -161,6 +172,7 @@ namespace NurieHost
             var noAds = Kit.Ui("DialogNoAdsExplain", premiumRoot, false);
             var dnae = Kit.Add<DialogNoAdsExplain>(noAds);
             Kit.Buttons(dnae, noAds, "btnYes", "btnNo");
+            Kit.Localized<DialogNoAdsExplainLocalization>(noAds);
 
             var shortageInk = Kit.Ui("DialogShortageInk", premiumRoot, false);
             var shortageRoot = Kit.Ui("root", shortageInk);
@@ -170,6 +182,7 @@ namespace NurieHost
             Kit.Set(dsi, "_dialogUnLockPremiumGallery", unlock);
             Kit.Set(dsi, "_dialogNoAdsExplain", noAds);
             Kit.Set(dsi, "_imgBG", Kit.Image("imgBG", shortageRoot));
+            Kit.Set(Kit.Localized<DialogShortageInkLocalization>(shortageInk), "_textExplain2", shortageRoot.transform.Find("Text2").GetComponent<Text>());
             Kit.Set(dup, "_dialogShortageInk", shortageInk);
         }
 
@@ -182,7 +195,9 @@ namespace NurieHost
             Kit.Set(purchase, "_dialogRestoreCompleteGO", MessageDialog("DialogRestoreComplete", go));
             Kit.Set(purchase, "_dialogPurchasedGO", Kit.Ui("DialogPurchased", go));
 
-            Kit.Set(premiumGallery, "_dialogPurchaseFailed", MessageDialog("DialogPurchaseFailed", go));
+            var failed = MessageDialog("DialogPurchaseFailed", go);
+            Kit.Set(Kit.Localized<DialogPurchaseFailedLocalization>(failed), "_txtExplainCacheClear", failed.transform.Find("Text").GetComponent<Text>());
+            Kit.Set(premiumGallery, "_dialogPurchaseFailed", failed);
             Kit.Set(premiumGallery, "_dialogUnLockPremiumGallerySuccess", PremiumSuccessDialog(go, true));
         }
 
@@ -202,6 +217,7 @@ namespace NurieHost
             var dialog = Kit.Add<DialogUnLockPremiumGallerySuccess>(success);
             Kit.Set(dialog, "_textGalleryName", Kit.Text("textGalleryName", success));
             Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", success));
+            Kit.Localized<DialogUnLockPremiumGallerySuccessLocalization>(success);
             return success;
         }
 
@@ -281,6 +297,7 @@ namespace NurieHost
             Kit.Button("btnColorEdit", card);
             Kit.Image("brushImg", card);
             Kit.Image("txtChallengeImg", card);
+            Kit.Set(Kit.Localized<StageSetLocalizatoin>(card), "_txtChallenge", card.transform.Find("txtChallengeImg").GetComponent<Image>());
             return card;
         }
     }

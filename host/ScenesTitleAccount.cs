@@ -22,8 +22,10 @@ namespace NurieHost
             var cacheAfter = Kit.Ui("DialogCacheClearAfter", settingRoot, false);
             Kit.Text("Text", cacheAfter, "キャッシュを削除しました。");
             Kit.Set(Kit.Add<DialogCacheClearAfter>(cacheAfter), "_btnClose", Kit.Button("btnClose", cacheAfter));
+            Kit.Set(Kit.Localized<DialogCacheClearAfterLocalization>(cacheAfter), "_txtExplainCacheClear", cacheAfter.transform.Find("Text").GetComponent<Text>());
             var dcc = Kit.Add<DialogCacheClear>(cacheClear);
             Kit.Buttons(dcc, cacheClear, "btnYes", "btnNo");
+            Kit.Localized<DialogCacheClearLocalization>(cacheClear);
             Kit.Set(dcc, "_dialogCacheClearAfter", cacheAfter);
 
             // The settings dialog's other entries.
@@ -135,6 +137,7 @@ namespace NurieHost
             Kit.Set(da, "_dialogLogin", login);
             Kit.Set(da, "_dilaogSignUp", signUp);
             Kit.Set(da, "_dilaogLater", later);
+            Kit.Localized<DialogAccountLocalization>(account);
 
             var dl = Kit.Add<DialogLogin>(login);
             Kit.Set(dl, "_textId", Kit.Text("inputId", login));
@@ -143,6 +146,7 @@ namespace NurieHost
             Kit.Set(dl, "_dialogSignUpGO", signUp);
             Kit.Set(dl, "_dialogLoginFailedGO", loginFailed);
             Kit.Set(dl, "_dialogLoginSuccessGO", loginSuccess);
+            Kit.Localized<DialogLoginLocalization>(login);
 
             var ds = Kit.Add<DialogSignUp>(signUp);
             Kit.Set(ds, "_textId", Kit.Text("inputId", signUp));
@@ -150,28 +154,35 @@ namespace NurieHost
             Kit.Buttons(ds, signUp, "btnSignUp", "btnCancel");
             Kit.Set(ds, "_dialogSignUpFailed", signUpFailed);
             Kit.Set(ds, "_dialogSignUpSuccess", signUpSuccess);
+            Kit.Localized<DialogSignUpLocalization>(signUp);
 
             Kit.Set(Kit.Add<DialogLoginLater>(later), "_btnClose", Kit.Button("btnClose", later));
+            Kit.Localized<DialogLoginLaterLocalization>(later);
 
             var liRoot = Kit.Ui("root", loggedIn);
             var dli = Kit.Add<DialogLoggedIn>(loggedIn);
             Kit.Set(dli, "_textExplain", Kit.Text("Text", liRoot));
             Kit.Set(dli, "_btnClose", Kit.Button("btnClose", liRoot));
             Kit.Set(dli, "_targetGO", loggedIn);
+            Kit.Set(Kit.Localized<DialogLoggedInLocalization>(loggedIn), "_textExplain", Kit.Get(dli, "_textExplain"));
 
             var dlf = Kit.Add<DialogLoginFailed>(loginFailed);
             Kit.Set(dlf, "_text", Kit.Text("Text", loginFailed));
             Kit.Set(dlf, "_btnBack", Kit.Button("btnBack", loginFailed));
             Kit.Set(dlf, "_dialogLoginGO", login);
+            Kit.Set(Kit.Localized<DialogLoginFailedLocalization>(loginFailed), "_textExplain", Kit.Get(dlf, "_text"));
 
             var dsf = Kit.Add<DialogSignUpFailed>(signUpFailed);
             Kit.Set(dsf, "_text", Kit.Text("Text", signUpFailed));
             Kit.Set(dsf, "_btnBack", Kit.Button("btnBack", signUpFailed));
             Kit.Set(dsf, "_dialogSignUpGO", signUp);
+            Kit.Set(Kit.Localized<DialogSignUpFailedLocalization>(signUpFailed), "_textExplain", Kit.Get(dsf, "_text"));
 
             var dss = Kit.Add<DialogSignUpSuccess>(signUpSuccess);
             Kit.Set(dss, "_textExplain1", Kit.Text("textExplain1", signUpSuccess));
             Kit.Set(dss, "_btnClose", Kit.Button("btnClose", signUpSuccess));
+            Kit.Set(dss, "_textExplain2", Kit.Text("textExplain2", signUpSuccess));
+            Kit.Set(Kit.Localized<DialogSignUpSuccessLocalization>(signUpSuccess), "_textExplain", Kit.Get(dss, "_textExplain1"));
 
             var dls = Kit.Add<DialogLoginSuccess>(loginSuccess);
             Kit.Set(dls, "_textExplain1", Kit.Text("textExplain1", loginSuccess));
@@ -179,15 +190,23 @@ namespace NurieHost
             Kit.Buttons(dls, loginSuccess, "btnYes", "btnNo", "btnClose");
             Kit.Set(dls, "_dialogServerDataOverWriteYes", overYes);
             Kit.Set(dls, "_dialogServerDataOverWriteNo", overNo);
+            for (int i = 2; i <= 4; i++)
+            {
+                Kit.Set(dls, "_textExplain" + i, Kit.Text("textExplain" + i, loginSuccess));
+            }
+            Kit.Set(Kit.Localized<DialogLoginSuccessLocalization>(loginSuccess), "_textExplain", Kit.Get(dls, "_textExplain1"));
 
             Kit.Set(Kit.Add<DialogServerDataOverWriteYes>(overYes), "_btnClose", Kit.Button("btnClose", overYes));
+            Kit.Localized<DialogServerDataOverWriteYesLocalization>(overYes);
             var dno = Kit.Add<DialogServerDataOverWriteNo>(overNo);
             Kit.Buttons(dno, overNo, "btnYes", "btnNo");
             Kit.Set(dno, "_dialogLoginSuccessGO", loginSuccess);
+            Kit.Localized<DialogServerDataOverWriteNoLocalization>(overNo);
 
             var dle = Kit.Add<DialogLoginError>(loginError);
             Kit.Set(dle, "_textExplain", Kit.Text("Text", loginError));
             Kit.Set(dle, "_btnClose", Kit.Button("btnClose", loginError));
+            Kit.Localized<DialogLoginErrorLocalization>(loginError);
             var dlo = Kit.Add<DialogLogout>(logout);
             Kit.Set(dlo, "_textExplain", Kit.Text("Text", logout));
             Kit.Set(dlo, "_btnClose", Kit.Button("btnClose", logout));

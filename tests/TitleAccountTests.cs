@@ -227,6 +227,33 @@ namespace Tests
         }
 
         [Fact]
+        public void DialogsShowTheTextsTheirLocalisationSetsInJapaneseThenInEnglish()
+        {
+            Load(Scenes.Title);
+            Click("btnTitleSetting");
+            Click(Setting + "btnAccount");
+            Assert.Contains("DialogAccount/textLogin1: ログイン", Shell.Show());
+            Click("DialogAccount/btnLogin");
+            Assert.Contains("DialogLogin/textIDPlaceholder: IDを入力してください", Shell.Show());
+            Click("DialogLogin/btnClose");
+
+            Click("btnTitleSetting");
+            Click(Setting + "btnLanguage");
+            Click("btnTitleSetting");
+            Click(Setting + "btnAccount");
+            Assert.Contains("DialogAccount/textLogin1: Login", Shell.Show());
+            Click("DialogAccount/btnLogin");
+            Assert.Contains("DialogLogin/textIDPlaceholder: Enter id.", Shell.Show());
+
+            // A dialog localised at its start, in the gallery.
+            Click("DialogLogin/btnClose");
+            Click("btnStart");
+            Click("inkManager");
+            Assert.Contains("DialogInkExplain/txtExplainCacheClear: Rainbow color ink has been cleared", Shell.Show());
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void CacheClearAsksThenClearsTheDownloadedBundles()
         {
             Load(Scenes.Title);
