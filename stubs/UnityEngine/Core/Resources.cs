@@ -114,7 +114,8 @@ namespace UnityEngine
                 string file = FilePath(path) + ".png";
                 if (!File.Exists(file))
                 {
-                    return Engine.BlankAsset(typeof(Texture2D), name);
+                    // A missing texture is null, as in Unity.
+                    return null;
                 }
                 Texture2D texture = new Texture2D(2, 2);
                 texture.LoadImage(File.ReadAllBytes(file));
@@ -124,6 +125,10 @@ namespace UnityEngine
             if (type == typeof(Sprite))
             {
                 Texture2D texture = (Texture2D)Load(path, typeof(Texture2D));
+                if (texture == null)
+                {
+                    return Engine.BlankAsset(typeof(Sprite), name);
+                }
                 Sprite sprite = Sprite.Create(texture, new Rect(0f, 0f, texture.width, texture.height), new Vector2(0.5f, 0.5f));
                 sprite.name = name;
                 return sprite;
