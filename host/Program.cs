@@ -25,7 +25,7 @@ namespace NurieHost
                 else if (a == "--help" || a == "-h")
                 {
                     Console.WriteLine("usage: Host [--debug] [SCENE]   scenes: " + string.Join(", ", Scenes.All));
-                    Console.WriteLine("commands: click PATH | type PATH TEXT | tap X Y | wait SECONDS | show | tree | quit");
+                    Console.WriteLine("commands: " + Shell.Commands);
                     return 0;
                 }
                 else

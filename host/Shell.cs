@@ -1,4 +1,4 @@
-// The host's typed commands (click, type, tap, wait, show, tree, quit) over the running game.
+// The host's typed commands (click, type, tap, drag, wait, resume, openurl, show, tree, quit) over the running game.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -15,6 +15,12 @@ namespace NurieHost
     {
         /// <summary>Simulated time run after each command.</summary>
         public const float AfterCommandSeconds = 1f;
+
+        /// <summary>The commands, for help lines.</summary>
+        public const string Commands = "click PATH, type PATH TEXT|#RRGGBB, tap X Y [right], drag X1 Y1 X2 Y2, wait SECONDS, resume, openurl URL, show, tree, quit";
+
+        /// <summary>Frames a drag takes to move from its start to its end.</summary>
+        const int DragFrames = 5;
 
         readonly TextWriter _out;
 
@@ -57,8 +63,19 @@ namespace NurieHost
                     case "tap":
                         Tap(rest);
                         break;
+                    case "drag":
+                        Drag(rest);
+                        break;
                     case "wait":
                         Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
+                        break;
+                    case "resume":
+                        // The phone sends the app to the background and brings it back.
+                        Engine.SendApplicationPause(true);
+                        Engine.SendApplicationPause(false);
+                        break;
+                    case "openurl":
+                        OpenUrl(rest);
                         break;
                     case "show":
                         _out.Write(Show());
@@ -67,7 +84,7 @@ namespace NurieHost
                         _out.Write(Tree());
                         return true;
                     default:
-                        _out.WriteLine("unknown command: " + cmd + " (click PATH, type PATH TEXT, tap X Y, wait SECONDS, show, tree, quit)");
+                        _out.WriteLine("unknown command: " + cmd + " (" + Commands + ")");
                         return true;
                 }
             }
@@ -121,7 +138,8 @@ namespace NurieHost
             return false;
         }
 
-        /// <summary>type PATH TEXT: sets the Text at PATH (or its child Text), as typing into its input field.</summary>
+        /// <summary>type PATH TEXT: sets the Text at PATH (or its child Text), as typing into its input field;
+        /// type PATH #RRGGBB on a colour picker drags it to that colour.</summary>
         public bool Type(string rest)
         {
             string[] p = rest.Split(new[] { ' ' }, 2);
@@ -130,6 +148,12 @@ namespace NurieHost
             {
                 _out.WriteLine("no active object: " + p[0]);
                 return false;
+            }
+            AdvancedColorPicker.ColorPicker picker = go.components.OfType<AdvancedColorPicker.ColorPicker>().FirstOrDefault();
+            if (picker != null)
+            {
+                PickColour(picker, p.Length > 1 ? p[1] : "");
+                return true;
             }
             Text text = go.components.OfType<Text>().FirstOrDefault()
                 ?? go.GetComponentsInChildren<Text>().FirstOrDefault();
@@ -142,27 +166,60 @@ namespace NurieHost
             return true;
         }
 
-        /// <summary>tap X Y: pointer down at X,Y, then up on a later frame; the drawing area gets its pointer events.</summary>
+        /// <summary>tap X Y [right]: pointer down at X,Y, then up on a later frame (the right button: mouse button 1);
+        /// the drawing area gets its pointer events.</summary>
         public void Tap(string rest)
         {
             string[] p = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             float x = float.Parse(p[0], CultureInfo.InvariantCulture);
             float y = float.Parse(p[1], CultureInfo.InvariantCulture);
-            Tap(x, y);
+            if (p.Length > 2 && p[2] != "right")
+            {
+                throw new FormatException();
+            }
+            Tap(x, y, p.Length > 2 ? 1 : 0);
         }
 
-        public static void Tap(float x, float y)
+        public static void Tap(float x, float y, int button = 0)
         {
-            var pos = new Vector3(x, y, 0);
+            Touch(button, new Vector3(x, y, 0));
+        }
+
+        /// <summary>drag X1 Y1 X2 Y2: one finger down at X1,Y1, moved to X2,Y2 over a few frames, then lifted.</summary>
+        public void Drag(string rest)
+        {
+            float[] n = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries).Select(s => float.Parse(s, CultureInfo.InvariantCulture)).ToArray();
+            if (n.Length != 4)
+            {
+                throw new FormatException();
+            }
+            var points = new Vector3[DragFrames + 1];
+            for (int i = 0; i <= DragFrames; i++)
+            {
+                float t = (float)i / DragFrames;
+                points[i] = new Vector3(n[0] + (n[2] - n[0]) * t, n[1] + (n[3] - n[1]) * t, 0);
+            }
+            Touch(0, points);
+        }
+
+        /// <summary>Button down at the first point, moved through the others a frame each, up at the last; the drawing area
+        /// gets its pointer events (a click only when the pointer did not move).</summary>
+        static void Touch(int button, params Vector3[] points)
+        {
             NurieDrawAreaCheck area = DrawArea();
-            Input.SetMouse(pos, true);
+            Input.SetMouse(points[0], true, button);
             if (area != null)
             {
                 area.InAreaFunc();
             }
             Engine.Step();
-            Input.SetMouse(pos, false);
-            if (area != null)
+            for (int i = 1; i < points.Length; i++)
+            {
+                Input.SetMouse(points[i], true, button);
+                Engine.Step();
+            }
+            Input.SetMouse(points[points.Length - 1], false, button);
+            if (area != null && points.Length == 1)
             {
                 area.OnClickFunc();
             }
@@ -171,6 +228,35 @@ namespace NurieHost
             {
                 area.OnExitPointerFunc();
             }
+        }
+
+        /// <summary>A finger down on the picker, the picker moved to the colour "#RRGGBB" while held, then lifted.</summary>
+        static void PickColour(AdvancedColorPicker.ColorPicker picker, string hex)
+        {
+            if (hex.Length != 7 || hex[0] != '#')
+            {
+                throw new FormatException();
+            }
+            int rgb = int.Parse(hex.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+            Input.SetMouse(Input.mousePosition, true);
+            Engine.Step();
+            picker.CurrentColor = new Color((rgb >> 16 & 255) / 255f, (rgb >> 8 & 255) / 255f, (rgb & 255) / 255f, 1f);
+            Engine.Step();
+            Input.SetMouse(Input.mousePosition, false);
+            Engine.Step();
+        }
+
+        /// <summary>openurl URL: what Android's URL plugin does when another app opens the game's scheme
+        /// (UnitySendMessage to the UrlReceiver object's OnOpenUrl).</summary>
+        void OpenUrl(string url)
+        {
+            GameObject go = GameObject.Find("UrlReceiver");
+            if (go == null)
+            {
+                _out.WriteLine("no active object: UrlReceiver");
+                return;
+            }
+            Engine.SendMessage(go, "OnOpenUrl", url);
         }
 
         static NurieDrawAreaCheck DrawArea()

@@ -152,14 +152,12 @@ namespace Tests
             SignUp(Id, Pw);
             // The session ends outside the game (e.g. expired on the server).
             NCMBUser.LogOutAsync();
-            Engine.SendApplicationPause(false);
-            Engine.Run(1f);
+            Shell.Execute("resume");
             Assert.Equal(Id, NCMBUser.CurrentUser.UserName);
 
             DM.SetAutoNormalLoginIDPWFunc(Id, "changed123");
             NCMBUser.LogOutAsync();
-            Engine.SendApplicationPause(false);
-            Engine.Run(1f);
+            Shell.Execute("resume");
             Assert.Null(NCMBUser.CurrentUser);
             Assert.Equal("E401002\nIDまたはパスワードが正しくありません。", TextAt("DialogLoginError/Text"));
             Assert.Equal(new[] { "", "" }, DM.GetAutoNormalLoginIDPWFunc());

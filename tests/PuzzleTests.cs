@@ -139,7 +139,8 @@ namespace Tests
             float size = cam.orthographicSize;
             // Where a pinch and a pan left the camera.
             cam.orthographicSize = size / 2;
-            cam.transform.localPosition = pos + new Vector3(0.3f, -0.2f, 0);
+            Shell.Execute("drag 300 300 400 250");
+            Assert.NotEqual(pos, cam.transform.localPosition);
 
             Assert.True(Shell.Click("btnResetScaleAndPos"));
 
@@ -193,11 +194,10 @@ namespace Tests
             AssertNoErrors();
         }
 
-        /// <summary>Moves the colour picker to a colour and lets go (the edit mode commits on release).</summary>
-        static void PickColour(Color c)
+        /// <summary>Drags the colour picker to a colour and lets go (the edit mode commits on release).</summary>
+        void PickColour(string hex)
         {
-            Find<AdvancedColorPicker.ColorPicker>("colorEditRoot/ColorPicker").CurrentColor = c;
-            Shell.Tap(100, 200);
+            Assert.True(Shell.Type("colorEditRoot/ColorPicker " + hex));
         }
 
         void PlayWithColourEditUnlocked()
@@ -216,7 +216,7 @@ namespace Tests
             Assert.True(Find<ToolManager>("NurieManager").IsColorEditMode);
             Assert.True(Shell.Click("colorEditRoot/btnEditColor1"));
             Assert.True(Shown("btnEditColor1/selectBox"));
-            PickColour(red);
+            PickColour("#FF0000");
             Assert.Equal(red, Find<Image>("btnEditColor1/front").color);
             Assert.Equal(red, PartColour(2));
             Assert.Equal(Color.white, PartColour(1));
@@ -249,7 +249,7 @@ namespace Tests
             Color original = Palette[0];
 
             Assert.True(Shell.Click("btnChangeColorMode"));
-            PickColour(Blue);
+            PickColour("#0000FF");
             Assert.Equal(Blue, PartColour(1));
             Assert.True(Shell.Click("colorEditRoot/btnCancelColor"));
             Assert.False(Find<ToolManager>("NurieManager").IsColorEditMode);
@@ -258,7 +258,7 @@ namespace Tests
             Assert.False(DM.GetIsEditColorFunc(1));
 
             Assert.True(Shell.Click("btnChangeColorMode"));
-            PickColour(Blue);
+            PickColour("#0000FF");
             Assert.True(Shell.Click("colorEditRoot/btnResetColor"));
             Assert.True(Find<ToolManager>("NurieManager").IsColorEditMode);
             Assert.Equal(original, Palette[0]);

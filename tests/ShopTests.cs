@@ -225,6 +225,10 @@ namespace Tests
         {
             Load(Scenes.Title);
             DM.SetDailyBonusSheetNumFunc(65);
+            // Back from the background, the Title checks its sheet button again.
+            Assert.True(Shown("titleCanvas/btnDailyBonus"));
+            Shell.Execute("resume");
+            Assert.False(Shown("titleCanvas/btnDailyBonus"));
             DM.SetLastPlayAppDateFunc(DateTime.Now.AddDays(-1));
             int ink = DM.GetTotalInkNumFunc();
 

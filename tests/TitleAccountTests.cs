@@ -60,8 +60,7 @@ namespace Tests
                 Load(Scenes.Title);
                 Click("titleCanvas/DialogVerUp/btnClose");
                 Assert.False(Shown("titleCanvas/DialogVerUp"));
-                Engine.SendApplicationPause(false);
-                Engine.Run(1f);
+                Shell.Execute("resume");
                 Assert.True(Shown("titleCanvas/DialogVerUp"));
 
                 Restart();
@@ -397,13 +396,7 @@ namespace Tests
             AssertNoErrors();
         }
 
-        /// <summary>What Android's UrlReceiver.java sends when another app opens the game's URL scheme.</summary>
-        static void OpenUrl(string data)
-        {
-            UrlReceiver receiver = UnityEngine.Object.FindObjectOfType<UrlReceiver>();
-            typeof(UrlReceiver).GetMethod("OnOpenUrl", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(receiver, new object[] { data });
-            Engine.Run(1f);
-        }
+        /// <summary>The host's `openurl`: what Android's UrlReceiver.java sends when another app opens the game's URL scheme.</summary>
+        void OpenUrl(string data) => Shell.Execute("openurl " + data);
     }
 }

@@ -122,6 +122,18 @@ namespace Tests
         }
 
         [Fact]
+        public void WithoutItsPictureTheGeneratorWritesNothingAndAsksForTheTexture()
+        {
+            Screen.SetSize(W, W);
+            Load(Scenes.GenNurie);
+
+            Click("btnGenNurieData");
+            Assert.False(File.Exists(GenOut("nurieDotData1.txt")));
+            Assert.Equal("テクスチャ更新終了後\n再度生成ボタンを\n押してください。", TextAt("dialogNormal/Text"));
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void GeneratorChecksTheMinimumAreaAndDumpsTheScreen()
         {
             var logged = new System.Collections.Generic.List<string>();
@@ -142,10 +154,7 @@ namespace Tests
             Assert.Null(GameObject.Find("Canvas/btnRoot"));
 
             // A right click shows the tool buttons again; the screen dump goes to the folder beside the project.
-            Input.SetMouseButton(1, true);
-            Engine.Step();
-            Input.SetMouseButton(1, false);
-            Engine.Step();
+            Shell.Execute("tap 10 10 right");
             string dump = Path.Combine(Root, "nurieData/nurie1/nurieData1.png");
             Directory.CreateDirectory(Path.GetDirectoryName(dump));
             Click("btnSaveToDotPng");

@@ -32,11 +32,11 @@ namespace UnityEngine
             return button >= 0 && button < Buttons && up[button];
         }
 
-        /// <summary>Moves the pointer and holds or releases the left button (button 0).</summary>
-        internal static void SetMouse(Vector3 pos, bool isHeld)
+        /// <summary>Moves the pointer and holds or releases a button (the left one, 0, unless said).</summary>
+        internal static void SetMouse(Vector3 pos, bool isHeld, int button = 0)
         {
             mouse = pos;
-            SetMouseButton(0, isHeld);
+            SetMouseButton(button, isHeld);
         }
 
         /// <summary>Holds or releases a mouse button (0 left, 1 right, 2 middle).</summary>

@@ -92,6 +92,29 @@ namespace UnityEngine
             }
         }
 
+        // A message with one argument to every script on the object, as a native plugin's UnitySendMessage.
+        internal static void SendMessage(GameObject go, string message, object arg)
+        {
+            foreach (Component c in go.components.ToArray())
+            {
+                MethodInfo method = c is MonoBehaviour && !c.destroyed
+                    ? c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { arg.GetType() }, null)
+                    : null;
+                if (method == null)
+                {
+                    continue;
+                }
+                try
+                {
+                    method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, new[] { arg }, null);
+                }
+                catch (Exception e)
+                {
+                    Report(e);
+                }
+            }
+        }
+
         private static void LoadPendingScene()
         {
             string name = pendingScene;
