@@ -361,6 +361,7 @@ namespace Tests
             AssertNoErrors();
         }
 
+        [Fact]
         public void TheCollaborationDeepLinkUnlocksItsGalleryOnce()
         {
             Load(Scenes.Title);
