@@ -97,20 +97,9 @@ namespace UnityEngine
         {
             foreach (Component c in go.components.ToArray())
             {
-                MethodInfo method = c is MonoBehaviour && !c.destroyed
-                    ? c.GetType().GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { arg.GetType() }, null)
-                    : null;
-                if (method == null)
+                if (!c.destroyed)
                 {
-                    continue;
-                }
-                try
-                {
-                    method.Invoke(c, BindingFlags.DoNotWrapExceptions, null, new[] { arg }, null);
-                }
-                catch (Exception e)
-                {
-                    Report(e);
+                    Send(c, message, arg);
                 }
             }
         }
@@ -372,8 +361,9 @@ namespace UnityEngine
 
         private static readonly Dictionary<Type, Dictionary<string, MethodInfo>> messages = new Dictionary<Type, Dictionary<string, MethodInfo>>();
 
-        // A Unity message declared on the script or a base class below MonoBehaviour, of any visibility.
-        private static MethodInfo FindMessage(Type type, string name)
+        // A Unity message declared on the script or a base class below MonoBehaviour, of any visibility, taking these argument types
+        // (one signature a name).
+        private static MethodInfo FindMessage(Type type, string name, params Type[] args)
         {
             Dictionary<string, MethodInfo> byName;
             if (!messages.TryGetValue(type, out byName))
@@ -384,7 +374,6 @@ namespace UnityEngine
             MethodInfo method;
             if (!byName.TryGetValue(name, out method))
             {
-                Type[] args = name == "OnApplicationPause" ? new[] { typeof(bool) } : Type.EmptyTypes;
                 for (Type t = type; method == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
                 {
                     method = t.GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, null, args, null);
@@ -397,7 +386,7 @@ namespace UnityEngine
         private static void Send(Component c, string message, params object[] args)
         {
             MonoBehaviour mb = c as MonoBehaviour;
-            MethodInfo method = mb == null ? null : FindMessage(mb.GetType(), message);
+            MethodInfo method = mb == null ? null : FindMessage(mb.GetType(), message, Type.GetTypeArray(args));
             if (method == null)
             {
                 return;
