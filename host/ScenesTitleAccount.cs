@@ -34,7 +34,8 @@ namespace NurieHost
             Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnTermsOfUse", dsRoot).gameObject), "_urlAndroid", TermsUrl);
             Kit.Set(Kit.Add<BtnJumpURL>(LabelButton("btnPrivacyPolicy", dsRoot).gameObject), "_urlAndroid", PrivacyUrl);
             Kit.Add<BtnShowDialogAUSP>(LabelButton("btnAUSP", dsRoot).gameObject);
-            AuspDialogPrefab();
+            // Resources "Dialog/DialogAUSP": the dialog that entry shows.
+            PoppingDialogPrefab<DialogAUSP>("Dialog/DialogAUSP");
             var btnLanguage = Kit.Button("btnLanguage", dsRoot).gameObject;
             var lang = Kit.Add<BtnChangeLanguage>(btnLanguage);
             for (int i = 1; i <= 4; i++)
@@ -79,7 +80,8 @@ namespace NurieHost
             // The collaboration entry (to the special gallery, whose first pages are the collaboration stages): shown while one is unplayed.
             Kit.Add<CheckPlayCollaboration>(SceneButton("btnStart2Collaboration", canvas, Title, SelectStage));
             Kit.Add<UrlReceiver>(Kit.Go("UrlReceiver"));
-            UnlockBelledexDialogPrefab();
+            // Resources "Belledex/DialogUnlockBelledex": the dialog the collaboration deep link shows.
+            PoppingDialogPrefab<DialogUnlockBelledexGallery>("Belledex/DialogUnlockBelledex");
 
             // The canvas fits its scaler to the screen's shape.
             canvas.AddComponent<CanvasScaler>();
@@ -98,29 +100,15 @@ namespace NurieHost
             }
         }
 
-        /// <summary>Resources "Belledex/DialogUnlockBelledex": the dialog the collaboration deep link shows (its script is DialogUnlockBelledexGallery).</summary>
-        static void UnlockBelledexDialogPrefab()
+        /// <summary>A dialog prefab on its own canvas whose script pops its animeRoot in and closes on animeRoot/btnClose.</summary>
+        static void PoppingDialogPrefab<T>(string path) where T : Component
         {
-            RealPrefab("Belledex/DialogUnlockBelledex", prefab =>
+            RealPrefab(path, prefab =>
             {
                 prefab.AddComponent<Canvas>();
                 prefab.AddComponent<CanvasScaler>();
                 var animeRoot = Kit.Ui("animeRoot", prefab);
-                var dialog = Kit.Add<DialogUnlockBelledexGallery>(prefab);
-                Kit.Set(dialog, "_animeRoot", animeRoot);
-                Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", animeRoot));
-            });
-        }
-
-        /// <summary>Resources "Dialog/DialogAUSP": the AUSP dialog the settings entry shows (its script is DialogAUSP).</summary>
-        static void AuspDialogPrefab()
-        {
-            RealPrefab("Dialog/DialogAUSP", prefab =>
-            {
-                prefab.AddComponent<Canvas>();
-                prefab.AddComponent<CanvasScaler>();
-                var animeRoot = Kit.Ui("animeRoot", prefab);
-                var dialog = Kit.Add<DialogAUSP>(prefab);
+                var dialog = Kit.Add<T>(prefab);
                 Kit.Set(dialog, "_animeRoot", animeRoot);
                 Kit.Set(dialog, "_btnClose", Kit.Button("btnClose", animeRoot));
             });
