@@ -117,7 +117,6 @@ public class AdManager : MonoBehaviour
     void HandleOnInterstitialClosed()
     {
         Debug.Log("Interstitial Ad was closed");
-        UM_AdManager.OnInterstitialClosed -= HandleOnInterstitialClosed;
         UM_AdManager.LoadInterstitialAd();
     }
 

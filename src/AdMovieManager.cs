@@ -66,7 +66,11 @@ public class AdMovieManager : MonoBehaviour
         Debug.Log("AdMovieInitFunc IsAdMovieInited : " + IsAdMovieInited);
         if (Advertisement.isSupported)
         {
+#if UNITY_IOS
+            Advertisement.Initialize(_unityAdsID_IOS, false);
+#else
             Advertisement.Initialize(_unityAdsID_Android, false);
+#endif
             while (!Advertisement.isInitialized)
             {
                 yield return null;
@@ -316,6 +320,12 @@ public class AdMovieManager : MonoBehaviour
                 yield break;
             }
             yield return null;
+        }
+
+        if (www.error != null)
+        {
+            // 通信エラー
+            yield break;
         }
 
         int hourNum = 9;

@@ -28,11 +28,11 @@ public class BtnDspDailyBonusSheet : MonoBehaviour
         yield return new WaitForEndOfFrame();yield return new WaitForEndOfFrame();yield return new WaitForEndOfFrame();
         DataManager dataManager=GameObject.Find("DataManager").GetComponent<DataManager>();
         int nowSheetNum=dataManager.GetDailyBonusSheetNumFunc();
-        DailyBonusManager dailyBonusManager=GameObject.Find("DailyBonusManager").GetComponent<DailyBonusManager>();
         while(!GameObject.Find("DailyBonusManager"))
         {
             yield return null;
         }
+        DailyBonusManager dailyBonusManager=GameObject.Find("DailyBonusManager").GetComponent<DailyBonusManager>();
         if(nowSheetNum > dailyBonusManager.MaxSheetNum-1)
         {
             this.gameObject.SetActive(false);

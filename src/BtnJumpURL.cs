@@ -23,11 +23,19 @@ public class BtnJumpURL : MonoBehaviour
             string url = string.Empty;
 
             // URLに飛ぶ
+#if UNITY_IOS
+            Application.OpenURL(_urlIOS);
+            SA.Analytics.Google.Manager.Client.SendEventHit("btnClick", "btnRecomend", "iOS", 1, false);
+
+            os = "iOS";
+            url = _urlIOS;
+#else
             Application.OpenURL(_urlAndroid);
             SA.Analytics.Google.Manager.Client.SendEventHit("btnClick", "btnRecomend", "Android", 1, false);
 
             os = "Android";
             url = _urlAndroid;
+#endif
 
             // 解析ログ送信
             AllAnalyticsManager allAnalyticsManager = GameObject.Find("AllAnalyticsManager").GetComponent<AllAnalyticsManager>();

@@ -258,6 +258,8 @@ public class DailyBonusBtnAdMovie : MonoBehaviour
                 break;
             case ShowResult.Skipped:
                 Debug.Log("The ad was skipped before reaching the end.");
+                // 映像再生背景削除
+                Destroy(_blackBGGO);
                 break;
             case ShowResult.Failed:
                 Debug.LogError("The ad failed to be shown.");

@@ -117,6 +117,48 @@ namespace Tests
             AssertNoErrors();
         }
 
+        /// <summary>The player skips the next Unity Ads video, as only a test may have it (the stand-in plays it to the end otherwise).</summary>
+        static void SkipNextVideoForTest()
+        {
+            typeof(UnityEngine.Advertisements.Advertisement)
+                .GetField("skipNextForTests", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, true);
+        }
+
+        [Fact]
+        public void ASkippedDailyBonusVideoTakesItsBlackBackgroundAwayAndGivesNoInk()
+        {
+            Load(Scenes.Title);
+            DM.SetLastInkShowAdMovieDateFunc(DateTime.Now.AddDays(-2));
+            Click("dailyBonusSheet/btnClose");
+            Click("btnDailyBonus");
+            Engine.Run(2f);
+
+            SkipNextVideoForTest();
+            Assert.True(Shell.Click("dailyBonusSheet/btnDailyAdMovie"));
+            Assert.True(Shown("titleCanvas/blackBG(Clone)"));
+            Engine.Run(Shell.AfterCommandSeconds);
+            Assert.False(Shown("titleCanvas/blackBG(Clone)"));
+            Assert.True(Shown("titleCanvas/dailyBonusSheet"));
+            Assert.Equal(5, DM.GetTotalInkNumFunc());
+            Assert.Equal(0, DM.GetCntViewDayAdMovieFunc());
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void EveryClosedInterstitialLoadsTheNextOne()
+        {
+            Load(Scenes.Title);
+            for (int visit = 1; visit <= 6; visit++)
+            {
+                Click("btnStart");
+                Click("btnBack");
+            }
+            Assert.Equal(2, UM_AdManager.InterstitialsShown);
+            // One load at the start, then one after each close.
+            Assert.Equal(3, UM_AdManager.Log.FindAll(l => l == "LoadInterstitialAd").Count);
+            AssertNoErrors();
+        }
+
         /// <summary>Marks a store product paid, as only a test may (the billing stand-in answers unpaid otherwise).</summary>
         static void MarkPaidForTest(string productId)
         {

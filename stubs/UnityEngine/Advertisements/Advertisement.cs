@@ -1,4 +1,4 @@
-// Stand-in for Unity Ads (old static UnityEngine.Advertisements API): always supported, initialized and ready; a shown video finishes.
+// Stand-in for Unity Ads (old static UnityEngine.Advertisements API): always supported, initialized and ready; a shown video finishes (or, when a test says so, the player skips it).
 using System;
 using System.Collections.Generic;
 
@@ -21,9 +21,13 @@ namespace UnityEngine.Advertisements
         // Every request, in order ("Initialize ...", "Show rewardedVideo").
         internal static readonly List<string> Log = new List<string>();
 
+        // The player skips the next shown video. Only test code sets this, through reflection; nothing else writes it.
+        private static bool skipNextForTests;
+
         internal static void ResetState()
         {
             Log.Clear();
+            skipNextForTests = false;
         }
 
         public static bool isSupported
@@ -51,14 +55,16 @@ namespace UnityEngine.Advertisements
             return true;
         }
 
-        // The video is watched to the end; the result callback gets Finished on the next frame.
+        // The video is watched to the end (or skipped); the result callback gets Finished (or Skipped) on the next frame.
         public static void Show(string placementId, ShowOptions options)
         {
             ServiceStandIn.Record(Log, "UnityAds", "Show " + placementId);
+            ShowResult result = skipNextForTests ? ShowResult.Skipped : ShowResult.Finished;
+            skipNextForTests = false;
             Action<ShowResult> callback = options == null ? null : options.resultCallback;
             if (callback != null)
             {
-                ServiceStandIn.NextFrame(() => callback(ShowResult.Finished));
+                ServiceStandIn.NextFrame(() => callback(result));
             }
         }
     }
