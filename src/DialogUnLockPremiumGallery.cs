@@ -203,6 +203,14 @@ public class DialogUnLockPremiumGallery : MonoBehaviour
         // This Transform, found by path, supplies the label and the enabled state, while the
         // serialized _btnPurchase receives the listener.
         Transform btnPurchase = transform.Find("root/btnPurchase");
+        // 前回の読み込み待ち・失敗で止めたボタンを戻し、アプリを閉じるボタンは消す
+        btnPurchase.gameObject.SetActive(true);
+        btnPurchase.GetComponent<Button>().enabled = true;
+        Transform btnAppQuitTF = transform.Find("root/btnAppQuit");
+        if(btnAppQuitTF)
+        {
+            Destroy(btnAppQuitTF.gameObject);
+        }
         _btnPurchase.GetComponent<Button>().onClick.RemoveAllListeners();
         _btnPurchase.GetComponent<Button>().onClick.AddListener(() =>
             {
@@ -323,6 +331,12 @@ public class DialogUnLockPremiumGallery : MonoBehaviour
                 yield break;
             }
             yield return new WaitForSeconds(0.7f);
+            // 読み込まれたら、はじめから表示し直す
+            if(UM_InAppPurchaseManager.InAppProducts.Exists(p => p.id == ("premiumGallery" + galleryNum)))
+            {
+                StartCoroutine(InitFunc());
+                yield break;
+            }
         }
     }
 

@@ -1,9 +1,9 @@
 /*
  * Confirms spending ink to unlock the premium gallery level named by the Product handed in from
- * the unlock dialog. OnEnable refreshes the cost text on every activation. Start runs once: it
- * fills in the gallery name and balance, wires up Yes and No, and shows a login prompt when no
- * NCMB user is logged in. Yes reads the level from the product id, deducts the ink, records the
- * level as cleared, opens the success dialog and starts a cloud save.
+ * the unlock dialog. OnEnable refreshes the cost, gallery name and balance texts on every
+ * activation. Start runs once: it fills in the gallery name and balance, wires up Yes and No, and
+ * shows a login prompt when no NCMB user is logged in. Yes reads the level from the product id,
+ * deducts the ink, records the level as cleared, opens the success dialog and starts a cloud save.
  */
 using System;
 using UnityEngine;
@@ -59,14 +59,20 @@ public class DialogUseInkConfirmation : MonoBehaviour
     private StageSelectManager _stageSelectManager;
 
     /// <summary>
-    /// Runs on every activation, unlike Start, so the cost text stays current each time the dialog
-    /// reopens.
+    /// Runs on every activation, unlike Start, so the cost, gallery name and balance texts stay
+    /// current each time the dialog reopens.
     /// </summary>
     void OnEnable()
     {
         _stageSelectManager = GameObject.Find("StageSelectManager").GetComponent<StageSelectManager>();
         int consumeInkVal = _stageSelectManager.GetUnlockPremiumGalleryConsumeInkValFunc();
         _textInkValExplain.text = "を" + consumeInkVal + "個使用して";
+        _textGalleryName.text = Product.DisplayName + "を";
+        GameObject dataManagerGO = GameObject.Find("DataManager");
+        if(dataManagerGO)
+        {
+            _textHasInkVal.text = "所持：" + dataManagerGO.GetComponent<DataManager>().GetTotalInkNumFunc() + "個";
+        }
     }
 
     void Start()

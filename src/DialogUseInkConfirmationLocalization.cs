@@ -18,7 +18,7 @@ public class DialogUseInkConfirmationLocalization : MonoBehaviour
 
     StageSelectManager _stageSelectManager;
 
-    private void Start() {
+    private void OnEnable() {
         // Retrieve object
         if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString()) {
             StopAllCoroutines();

@@ -197,6 +197,85 @@ namespace Tests
             AssertNoErrors();
         }
 
+        [Fact]
+        public void TheUnlockDialogShowsTheProductOnceTheStoreHasItAndIsWholeAgainWhenReopened()
+        {
+            Load(Scenes.Title);
+            Click("btnStartPremium");
+            const string dialog = "bgCanvas/DialogRoot/PremiumGalleryRoot/DialogUnLockPremiumGallery/root/";
+            // The store has not yet listed premiumGallery1 when the dialog opens.
+            var products = UM_InAppPurchaseManager.InAppProducts;
+            int at = products.FindIndex(p => p.id == "premiumGallery1");
+            UM_InAppProduct product = products[at];
+            products.RemoveAt(at);
+            try
+            {
+                Click("bgCanvas/bottom/btnPurchaseBig");
+                Assert.Equal("課金アイテムを読み込み中", TextAt(dialog + "textExplain"));
+                products.Insert(at, product);
+                Engine.Run(2f);
+                Assert.Equal("Premium Gallery 1を\n解禁しますか？", TextAt(dialog + "textExplain"));
+                Assert.Equal("¥240", TextAt(dialog + "btnPurchase/Text"));
+                Click(dialog + "btnPurchase");
+                Assert.Contains("Purchase premiumGallery1 -> failed 1", UM_InAppPurchaseManager.Log);
+
+                // Not listed within five seconds: the failure and the quit button. Reopened once it is listed,
+                // the dialog offers the purchase again.
+                Click("ManagerRootGO/PurchaseManager/DialogPurchaseFailed/btnClose");
+                Click(dialog + "btnClose");
+                products.RemoveAt(at);
+                Click("bgCanvas/bottom/btnPurchaseBig");
+                Engine.Run(6f);
+                Assert.False(Shown(dialog + "btnPurchase"));
+                Assert.True(Shown(dialog + "btnAppQuit"));
+                Click(dialog + "btnClose");
+                products.Insert(at, product);
+                Click("bgCanvas/bottom/btnPurchaseBig");
+                Assert.False(Shown(dialog + "btnAppQuit"));
+                Assert.Equal("¥240", TextAt(dialog + "btnPurchase/Text"));
+                Click(dialog + "btnPurchase");
+                Assert.Equal(2, UM_InAppPurchaseManager.Log.FindAll(l => l == "Purchase premiumGallery1 -> failed 1").Count);
+                Assert.Equal(0, DM.GetUnLockPremiumGalleryNum(1));
+            }
+            finally
+            {
+                if (!products.Contains(product))
+                {
+                    products.Insert(at, product);
+                }
+            }
+        }
+
+        [Fact]
+        public void TheInkConfirmationNamesTheLevelAndBalanceOfEachOpening()
+        {
+            Load(Scenes.Title);
+            DM.SetTotalInkNumFunc(300);
+            Click("btnStartPremium");
+            Engine.Run(6f);
+            Click("bgCanvas/bottom/btnPurchaseBig");
+            Click("DialogUnLockPremiumGallery/root/btnUseInk");
+            Assert.Equal("Premium Gallery 1を", TextAt("DialogUseInkConfirmation/textGalleryName"));
+            Assert.Equal("所持：300個", TextAt("DialogUseInkConfirmation/textHasInkVal"));
+            Click("DialogUseInkConfirmation/btnNo");
+
+            // A rewarded video adds an ink; then the second level's page offers the second product.
+            Click("bgCanvas/btnAdMovie");
+            Click("DialogShowAdMovie/btnYes");
+            Click("dialogGetInkFromAdMovie(Clone)/btnClose");
+            Click("DialogInkExplain/btnNo");
+            Click("btnGallery2");
+            Click("bgCanvas/bottom/btnPurchaseBig");
+            Click("DialogUnLockPremiumGallery/root/btnUseInk");
+            Assert.Equal("Premium Gallery 2を", TextAt("DialogUseInkConfirmation/textGalleryName"));
+            Assert.Equal("所持：301個", TextAt("DialogUseInkConfirmation/textHasInkVal"));
+            Click("DialogUseInkConfirmation/btnYes");
+            Assert.Equal(1, DM.GetUnLockPremiumGalleryNum(2));
+            Assert.Equal(0, DM.GetUnLockPremiumGalleryNum(1));
+            Assert.Equal(151, DM.GetTotalInkNumFunc());
+            AssertNoErrors();
+        }
+
         /// <summary>Back in the gallery right after a clear (the flags a clear in the Game scene leaves), as from the Game's back button.</summary>
         void ReturnAfterClear(int stage, float clearTime, float bestTime)
         {
