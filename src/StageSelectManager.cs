@@ -794,7 +794,8 @@ public class StageSelectManager : MonoBehaviour
 			float scaleVal = (640f/(Screen.width*1f));
 			int wh = (int)Mathf.Round(640*scaleVal);
 
-			Sprite texture_sprite = Sprite.Create(www.texture, new Rect(0,0,www.texture.width,www.texture.height), Vector2.zero );
+			Texture2D wwwTexture = www.texture;
+			Sprite texture_sprite = Sprite.Create(wwwTexture, new Rect(0,0,wwwTexture.width,wwwTexture.height), Vector2.zero );
 			stageImg.GetComponent<Image>().sprite = texture_sprite;
 
 			Destroy(www.texture);
