@@ -54,7 +54,7 @@ public class DialogNurieStatusFileBroken : MonoBehaviour
     {
         if (StatusManager.NowScene != "Game")
         {
-            DestroyImmediate(gameObject);
+            Destroy(gameObject);
             return;
         }
 

@@ -220,14 +220,18 @@ namespace UnityEngine
             }
         }
 
+        // Objects whose activation or deactivation runs now: as in Unity, DestroyImmediate refuses them.
+        private static readonly HashSet<GameObject> switching = new HashSet<GameObject>();
+
         // go has become active in the hierarchy: Awake (first time) and OnEnable down its active subtree.
         private static void Activate(GameObject go)
         {
+            switching.Add(go);
             foreach (Component c in go.components.ToArray())
             {
                 if (!go.activeInHierarchy)
                 {
-                    return;
+                    break;
                 }
                 if (!c.destroyed)
                 {
@@ -241,6 +245,7 @@ namespace UnityEngine
                     Activate(child.gameObject);
                 }
             }
+            switching.Remove(go);
         }
 
         private static void Wake(Component c)
@@ -265,6 +270,7 @@ namespace UnityEngine
         // go has left the active hierarchy: OnDisable down the subtree that was active; its coroutines stop.
         private static void Deactivate(GameObject go)
         {
+            switching.Add(go);
             foreach (Component c in go.components.ToArray())
             {
                 Disable(c);
@@ -276,6 +282,7 @@ namespace UnityEngine
                     Deactivate(child.gameObject);
                 }
             }
+            switching.Remove(go);
         }
 
         private static void Disable(Component c)

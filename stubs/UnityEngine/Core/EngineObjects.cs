@@ -283,6 +283,11 @@ namespace UnityEngine
             Component component = obj as Component;
             if (go != null)
             {
+                if (switching.Contains(go))
+                {
+                    Debug.LogError("Cannot destroy GameObject while it is being activated or deactivated.");
+                    return;
+                }
                 if (go.activeInHierarchy)
                 {
                     Deactivate(go);
