@@ -65,7 +65,8 @@ public class DialogManager : MonoBehaviour
 		}
 
 
-		//buttonにクリックイベント
+		//前のダイアログで登録した処理を外してから、buttonにクリックイベント
+		_button.onClick.RemoveAllListeners();
 		_button.onClick.AddListener(()=>
 			{
 				if(action != null)
