@@ -113,16 +113,19 @@ public class NurieLoadAssetBundle : MonoBehaviour
 		if (!string.IsNullOrEmpty(www.error))
 		{
 			Debug.LogError("TEST: BuiltBundles ERORR");
+			DspDialogErrorFunc();
 			_dialogManger.SetTextFunc("通信エラーのため\nギャラリー画面に戻ります。");
 			yield break;
 		}
 
 		var bundle = www.assetBundle;
-		var assetGO = Instantiate(bundle.LoadAsset(assetStr)) as GameObject;
+		var asset = bundle.LoadAsset(assetStr);
+		var assetGO = asset == null ? null : Instantiate(asset) as GameObject;
 
 		if (assetGO == null)
 		{
 			Debug.LogError("TEST: BuiltBundles ERORR" + assetGO);
+			bundle.Unload(false);
 			DspDialogErrorFunc();
 			yield break;
 		}

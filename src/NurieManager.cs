@@ -234,6 +234,7 @@ public class NurieManager : MonoBehaviour
 			if (assetGO == null) {
 				// error
 				Debug.LogError ("TEST: BuiltBundles ERORR bundleName : " + "nurieBlockPartsInfo" + NurieNum);
+				AssetNurieInfoData.assetBundle.Unload (false);
 				ShowDialogErrorFunc ();
 
 				yield break;
@@ -244,6 +245,7 @@ public class NurieManager : MonoBehaviour
 			if (assetGO == null) {
 				// error
 				Debug.LogError ("TEST: BuiltBundles ERORR bundleName : " + "nuriePuzzleColor" + NurieNum);
+				AssetNurieInfoData.assetBundle.Unload (false);
 				ShowDialogErrorFunc ();
 
 				yield break;
@@ -257,6 +259,11 @@ public class NurieManager : MonoBehaviour
 		Debug.LogWarning ("ResourcesLoadWaitFunc endTime : " + endTime);
 		float elapseTime = endTime - startTime;
 		Debug.LogWarning ("ResourcesLoadWaitFunc elapseTime : " + elapseTime);
+
+		// 読み込みに失敗してエラーダイアログを出した場合は塗り絵を作らない
+		if (_dialogErrorGO.activeSelf) {
+			yield break;
+		}
 
 		yield return StartCoroutine (_nurieSetParts.SetNurieFunc ());
 
@@ -283,6 +290,7 @@ public class NurieManager : MonoBehaviour
 			+ loadDataName + NurieNum + ".txt?"
 			+ System.DateTime.Now.Millisecond + UnityEngine.Random.Range (0, 100));
 
+		_loadWaitDeltaTime = 0;
 		while (!www.isDone) {
 			print ("www.progress : " + Mathf.CeilToInt (www.progress * 100));
 			_loadWaitDeltaTime += Time.deltaTime;
@@ -382,7 +390,10 @@ public class NurieManager : MonoBehaviour
 
 		var btnModeChange = _dialogErrorGO.transform.Find ("btnYes");
 		// ボタンクリック時の処理呼び出し
-		Button btnModeChangeButton = btnModeChange.gameObject.AddComponent<Button> ();
+		Button btnModeChangeButton = btnModeChange.gameObject.GetComponent<Button> ();
+		if (!btnModeChangeButton) {
+			btnModeChangeButton = btnModeChange.gameObject.AddComponent<Button> ();
+		}
 		btnModeChangeButton.onClick.AddListener (() => {
 
 			StatusManager.OldScene = "Game";
@@ -820,6 +831,9 @@ public class NurieManager : MonoBehaviour
 		_blinkLineCnt = 0;
 		_isBlinkLine = false;
 
+		if (_blinkLineGOArr == null) {
+			return;
+		}
 		for (int i = 0; i < _blinkLineGOArr.Length; ++i) {
 			_blinkLineGOArr [i].SetActive (false);
 		}

@@ -177,6 +177,36 @@ namespace Tests
         }
 
         [Fact]
+        public void AStageWhosePictureTheServerLacksShowsTheErrorDialogWithItsReturnButtons()
+        {
+            // Stage 6: the server has its texts but no picture bundle.
+            OpenStage(6);
+
+            Assert.NotNull(GameObject.Find("ToolCanvas/DialogRoot/DialogError"));
+            Assert.Null(GameObject.Find("ToolCanvas/nowLoading"));
+            Do("click DialogError/btnYes");
+            Do("wait 1");
+
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void APictureBundleWithoutTheStagesPictureShowsTheErrorDialog()
+        {
+            // Stage 4: its picture bundle holds no "nurieGO4".
+            OpenStage(4);
+
+            Assert.NotNull(GameObject.Find("ToolCanvas/DialogRoot/DialogError"));
+            Assert.Null(GameObject.Find("ToolCanvas/nowLoading"));
+            Do("click DialogError/btnClose");
+            Do("wait 1");
+
+            Assert.Equal(Scenes.SelectStage, ActiveScene);
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void ASlowerReplayAfterResetKeepsTheBestTime()
         {
             OpenStage(1);
