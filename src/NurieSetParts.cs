@@ -203,7 +203,7 @@ public class NurieSetParts : MonoBehaviour
         char[] splitStr = new char[1] { '\n' };
         char[] splitColorStr = new char[1] { ',' };
         var colorListStrArr = textData.Split(splitStr);
-        for (int i = 0; i < colorListStrArr.Length; i++)
+        for (int i = 0; i < colorArr.Length; i++)
         {
             colorArr[i] = new float[3];
             string[] rgbStr = colorListStrArr[i].Split(splitColorStr);

@@ -207,6 +207,18 @@ namespace Tests
         }
 
         [Fact]
+        public void AColourListEndingWithANewlineGivesTheStagesFourColours()
+        {
+            // Stage 5: its colour list ends with a line break.
+            OpenStage(5);
+
+            Assert.Equal(new Color(155 / 255f, 89 / 255f, 182 / 255f), Palette[3]);
+            Assert.Null(GameObject.Find(Colors + "btnColor4"));
+            Assert.True(NurieManager.IsCanTouchBlockParts);
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void ASlowerReplayAfterResetKeepsTheBestTime()
         {
             OpenStage(1);
