@@ -147,7 +147,7 @@ public class GameClearManager : MonoBehaviour
 
 			_dataManager.SetIsPlayClearEffectFunc(_nurieNum, 1);
 
-			int bestTime = (int)_dataManager.GetStageClearBestTimeFunc(_nurieNum);
+			float bestTime = _dataManager.GetStageClearBestTimeFunc(_nurieNum);
 
 			StatusManager.TmpStageClearTime = playTime;
 			StatusManager.TmpStageClearBestTime = bestTime;
@@ -480,7 +480,7 @@ public class GameClearManager : MonoBehaviour
 		{
 			string popUpHeatderStr = "画像を保存しました。";
 
-			if (StatusManager.LanguageStr != Application.systemLanguage.ToString())
+			if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())
 			{
 				popUpHeatderStr = "Image Saved";
 			}
@@ -500,7 +500,7 @@ public class GameClearManager : MonoBehaviour
 			string popUpHeatderStr = string.Empty;
 			string popUpBodyStr = "Picturesフォルダを\nご確認ください";
 
-			if (StatusManager.LanguageStr != Application.systemLanguage.ToString())
+			if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())
 			{
 				popUpHeatderStr = string.Empty;
 				popUpBodyStr = "Image Save Failed";

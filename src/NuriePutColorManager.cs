@@ -212,7 +212,7 @@ public class NuriePutColorManager : MonoBehaviour {
 				color = colorArr[num];
 				if (color == _defaultColorArr[_selectBgColorNum]) {
 					float defaultColorDivNum = 254/255f;
-					Color tmpColor = new Color(defaultColorDivNum, defaultColorDivNum, defaultColorDivNum, 255);
+					Color tmpColor = new Color(defaultColorDivNum, defaultColorDivNum, defaultColorDivNum, 1);
 					color = tmpColor;
 				}
 			}

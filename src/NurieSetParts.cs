@@ -184,8 +184,8 @@ public class NurieSetParts : MonoBehaviour
         {
             string[] posXYStr = _posStrArr[i].Split(splitStr2);
             string[] nameStr = posXYStr[0].Split(splitStr3);
-            float posX = float.Parse(nameStr[1]);
-            float posY = float.Parse(posXYStr[1]);
+            float posX = float.Parse(nameStr[1], System.Globalization.CultureInfo.InvariantCulture);
+            float posY = float.Parse(posXYStr[1], System.Globalization.CultureInfo.InvariantCulture);
             _posVec2Arr[i] = new Vector2(posX, posY);
 
             _innerBlockPartsPropArr[i] = new InnerBlockPartsProp();

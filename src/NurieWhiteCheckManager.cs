@@ -18,6 +18,7 @@ public class NurieWhiteCheckManager : MonoBehaviour
 
     private NurieManager _nurieManager;
     private NurieLineManager _nurieLineManager;
+    private Font _defFont;
 
 	// Use this for initialization
 	void Start () {
@@ -54,7 +55,11 @@ public class NurieWhiteCheckManager : MonoBehaviour
         // moves the label to y = -264.
         if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())
         {
-            _whiteBlockCntText.font = Font.CreateDynamicFontFromOSFont("defFont", 24);
+            if (!_defFont)
+            {
+                _defFont = Font.CreateDynamicFontFromOSFont("defFont", 24);
+            }
+            _whiteBlockCntText.font = _defFont;
 
             _whiteBlockCntText.text = "There are " +whiteBlockCnt+" unpainted areas.";
 
