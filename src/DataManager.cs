@@ -1,5 +1,6 @@
 using UnityEngine;
 using System;
+using System.Globalization;
 
 public class DataManager : MonoBehaviour {
 
@@ -35,6 +36,9 @@ public class DataManager : MonoBehaviour {
 		ES2.Save(saveNum, fileName + ".es?tag=" + partsNumStr);
 	}
 	int LoadES2IntOfTagFunc (string fileName, string partsNumStr, int defNum){
+		if (ES2.Exists (fileName + ".es?tag=" + partsNumStr)) {
+			return ES2.Load<int> (fileName + ".es?tag=" + partsNumStr);
+		}
 		int saveNum2 = PlayerPrefs.GetInt (fileName + partsNumStr, defNum); //下のストリングが見つからないままデフォルトデータが帰ってくるため
 		string[] str2 = fileName.Split ('/');
 		if (str2.Length != 0) {
@@ -188,41 +192,45 @@ public class DataManager : MonoBehaviour {
 	//最後にアプリを開いた日時
 	public void SetLastPlayAppDateFunc(DateTime dateTime){
 		Debug.Log ("SetLastPlayAppDateFunc : " + dateTime);
-		SaveES2StringFunc ("lastPlayAppDateTime", dateTime.ToString());
+		SaveES2StringFunc ("lastPlayAppDateTime", dateTime.ToString("o"));
 	}
 	public DateTime GetLastPlayAppDateFunc(){
-		string str = LoadES2StringFunc ("lastPlayAppDateTime", DateTime.Now.ToString());
-		return Convert.ToDateTime (str);
+		string str = LoadES2StringFunc ("lastPlayAppDateTime", DateTime.Now.ToString("o"));
+		DateTime dateTime;
+		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
 	}
 	//ストーリーでインクを使う画面を見るために広告が表示された日時
 	public void SetLastInkShowAdMovieDateFunc(DateTime dateTime){
 		Debug.Log ("SetLastPlayAppDateFunc : " + dateTime);
-		SaveES2StringFunc ("lastInkShowAdMovieDateTime", dateTime.ToString());
+		SaveES2StringFunc ("lastInkShowAdMovieDateTime", dateTime.ToString("o"));
 	}
 	public DateTime GetLastInkShowAdMovieDateFunc(){
-		string str = LoadES2StringFunc ("lastInkShowAdMovieDateTime", DateTime.Now.ToString());
-		return Convert.ToDateTime (str);
+		string str = LoadES2StringFunc ("lastInkShowAdMovieDateTime", DateTime.Now.ToString("o"));
+		DateTime dateTime;
+		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
 	}
 
 
 
 	//ぬりえが初めて保存された日時を記録，初回の時は LogManager の checkDateTime で記録されるため、値を保存するだけ
 	public void SetSaveForServerDateTimeFunc(DateTime dateTime){
-		SaveES2StringFunc ("saveForServerDateTime", dateTime.ToString());
+		SaveES2StringFunc ("saveForServerDateTime", dateTime.ToString("o"));
 	}
 	public DateTime GetSaveForServerDateTimeFunc(){
-		string str = LoadES2StringFunc ("saveForServerDateTime", DateTime.MinValue.ToString());//初回の時は DateTime.MinValue が初期値
-		return Convert.ToDateTime (str);
+		string str = LoadES2StringFunc ("saveForServerDateTime", DateTime.MinValue.ToString("o"));//初回の時は DateTime.MinValue が初期値
+		DateTime dateTime;
+		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
 	}
 
 
 	//ログサーバへの送信用：最後にログを送信した日付
 	public void SetCheckDateTimeFunc(string checkName, DateTime dateTime){
-		SaveES2StringFunc ("checkDateTime" + checkName, dateTime.ToString());
+		SaveES2StringFunc ("checkDateTime" + checkName, dateTime.ToString("o"));
 	}
 	public DateTime GetCheckDateTimeFunc(string checkName){
-		string str = LoadES2StringFunc ("checkDateTime" + checkName, DateTime.MinValue.ToString());//初回の時は DateTime.MinValue が初期値
-		return Convert.ToDateTime (str);
+		string str = LoadES2StringFunc ("checkDateTime" + checkName, DateTime.MinValue.ToString("o"));//初回の時は DateTime.MinValue が初期値
+		DateTime dateTime;
+		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
 	}
 	//各ユーザーサーバの集計の取得数の記録を保存（例：平仮名ガチャの登録ユーザーが表示が済んでいるかどうかのフラグなど）
 	public void SetCntNumFunc(string cntName, int num){
@@ -475,7 +483,7 @@ public class DataManager : MonoBehaviour {
 	public int GetTotalInkNumFunc(){
 		int inkNum = LoadES2IntFunc ("totalInkNum", 0);
 		if (inkNum > 99999) {
-			inkNum = 9999;
+			inkNum = 99999;
 		}
 		return inkNum;
 	}
@@ -593,7 +601,7 @@ public class DataManager : MonoBehaviour {
 		string colNumFileName = "nurie/nurie"+nurieNum+"/nurieProgressColorNum" + nurieNum+".es";
 		string convertKey = "convertProgressColorPlayerPrefasToES2.es" + "?tag="+nurieNum;
 		bool isConvertES2 = false;
-		if (ES2.Exists (convertKey) && ES2.Exists (colFileName)) {
+		if (ES2.Exists (convertKey) && ES2.Exists (colFileName) && ES2.Exists (colNumFileName)) {
 			isConvertES2 = ES2.Load<bool> (convertKey);
 		}
 
@@ -623,6 +631,9 @@ public class DataManager : MonoBehaviour {
 			//2. ES2フォルダで保存：色の保存
             if(isSaveColorArr){
 			    ES2.Save<Color> (colArr, colFileName);
+            } else if (ES2.Exists (colFileName)) {
+			    //色を保存しない変換では色のファイルを消し、色を保存する次の変換で全パーツ分を作り直す
+			    ES2.Delete (colFileName);
             }
 			//d2. 色数のファイルがあったら削除してから、ぬりえフォルダに色数を保存
 			if (ES2.Exists (colNumFileName)) {

@@ -44,6 +44,31 @@ namespace Tests
         }
 
         [Fact]
+        public void TheLastPlayDateReadsTheSameAfterTheDeviceLocaleChanges()
+        {
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            try
+            {
+                // Saved under a Korean date format ("2026-12-18 오후 4:43:38"), read after the device switched to English.
+                var korean = (System.Globalization.CultureInfo)System.Globalization.CultureInfo.InvariantCulture.Clone();
+                korean.DateTimeFormat.ShortDatePattern = "yyyy-MM-dd";
+                korean.DateTimeFormat.LongTimePattern = "tt h:mm:ss";
+                korean.DateTimeFormat.AMDesignator = "오전";
+                korean.DateTimeFormat.PMDesignator = "오후";
+                System.Globalization.CultureInfo.CurrentCulture = korean;
+                Load(Scenes.Title);
+                Engine.Run(2f);
+                System.Globalization.CultureInfo.CurrentCulture = System.Globalization.CultureInfo.InvariantCulture;
+                Assert.Equal(DateTime.Now.Date, DM.GetLastPlayAppDateFunc().Date);
+                AssertNoErrors();
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void TheDailyBonusVideoGivesInkAndTheThirdViewClosesItUntilTheNextServerDay()
         {
             Load(Scenes.Title);
