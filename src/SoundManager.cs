@@ -108,6 +108,8 @@ public class SoundManager : MonoBehaviour
         // jinglebus内の音を再生しているとギブアップサウンドが再生されない
         MasterAudio.StopBus("BGM");
 
+        CurrentBGMName = string.Empty;
+
         // se再生
         var result = MasterAudio.PlaySound(_gameClearJingle.name);
 

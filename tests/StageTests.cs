@@ -85,6 +85,23 @@ namespace Tests
         }
 
         [Fact]
+        public void ALostColourNumberFileIsWrittenAgainAndTheStageOpens()
+        {
+            OpenStage(1);
+            PaintParts(1, 2);
+            File.Delete(Path.Combine(DataDir, "nurie/nurie1/nurieProgressColorNum1.es"));
+
+            Restart();
+            OpenStage(1);
+
+            // The painting went with the file: the stage opens white, with a full file again.
+            Assert.Equal(Scenes.Game, ActiveScene);
+            Assert.Equal(new[] { -1, -1, -1, -1 }, Painted());
+            Assert.Equal(new[] { -1, -1, -1, -1 }, Saved(1));
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void UndoTakesBackTheLastPaint()
         {
             OpenStage(1);
@@ -154,6 +171,19 @@ namespace Tests
             Assert.NotNull(GameObject.Find("stage1/stageBG2"));
             Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), TextAt("stage1/bestTimeText"));
             Assert.Equal(System.TimeSpan.FromSeconds((int)time).ToString(), TextAt("DialogStageClearTime/txtClearTime"));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void AfterTheClearJingleTheGameMusicStartsAgainWhenAsked()
+        {
+            OpenStage(1);
+            PaintParts(0, 1, 2, 0);
+            Assert.Equal("PlaySound _gameClearJingle", DarkTonic.MasterAudio.MasterAudio.Log.Last());
+
+            Find<SoundManager>("SoundManager").ChangeBGMFunc();
+
+            Assert.Equal("PlaySound _gameBGM", DarkTonic.MasterAudio.MasterAudio.Log.Last());
             AssertNoErrors();
         }
 
