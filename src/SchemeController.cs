@@ -19,6 +19,7 @@ public class SchemeController : MonoBehaviour
 	public static void PageOpen(string url, System.Action<string> endCallback)
 	{
 		s_EndCallback = endCallback;
+		s_IsReceived = false;
 
 		// 管理用のGameObject参照がnullの場合、リソースをロードし、生成
 		if (m_UrlReciverObj == null)
@@ -106,7 +107,7 @@ public class SchemeController : MonoBehaviour
 		} // foreach
 
 		// key:ある値 , value:コレクションからkeyに一致する値 でまとめる
-		var dic = nv.Keys.Cast<string>().ToDictionary(n => n, m => nv[m]);
+		var dic = nv.Keys.Cast<string>().Where(n => n != null).ToDictionary(n => n, m => nv[m]);
 
 		return dic;
 	} // ParseQueryString

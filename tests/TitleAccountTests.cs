@@ -378,6 +378,21 @@ namespace Tests
         }
 
         [Fact]
+        public void EveryPageOpenGetsTheOtherAppsAnswer()
+        {
+            Load(Scenes.Title);
+            var answers = new System.Collections.Generic.List<string>();
+
+            SchemeController.PageOpen("otherapp://ask", answers.Add);
+            SchemeController.UrlReceive("nuriepuzzle://answer?Name=Hana&Age=7");
+            SchemeController.PageOpen("otherapp://ask", answers.Add);
+            SchemeController.UrlReceive("nuriepuzzle://answer?Name=Mio&Age=9");
+
+            Assert.Equal(new[] { "Name: Hana\nAge: 7", "Name: Mio\nAge: 9" }, answers);
+            AssertNoErrors();
+        }
+
+        [Fact]
         public void TheTitleCanvasMatchesWidthOnTallScreensAndHeightOnWideOnes()
         {
             try
