@@ -177,7 +177,7 @@ public class DialogSignUp : MonoBehaviour
 
 				                if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())
 				                {
-				                    strExplain += "New registration failed";
+				                    strExplain = e.ErrorCode + "New registration failed";
 				                }
                 }
                 

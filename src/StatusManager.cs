@@ -249,11 +249,11 @@ public class StatusManager : MonoBehaviour
 
 
 
-			// Each version is folded into one number. For example, app 1.2.3 gives 123 and server
-			// 1.3.0 gives 130, so 123 < 130 shows the dialog; because the middle part rose from 2
-			// to 3, it is also a forced update.
-			int appVerNum = (oldToshiVal * 100) + (oldIchiVal * 10) + (oldHasuVal);
-			int newVerNum = (newToshiVal * 100) + (newIchiVal * 10) + (newHasuVal);
+			// Each version is folded into one number, two digits a part. For example, app 1.2.3 gives
+			// 10203 and server 1.3.0 gives 10300, so 10203 < 10300 shows the dialog; because the middle
+			// part rose from 2 to 3, it is also a forced update.
+			int appVerNum = (oldToshiVal * 10000) + (oldIchiVal * 100) + (oldHasuVal);
+			int newVerNum = (newToshiVal * 10000) + (newIchiVal * 100) + (newHasuVal);
 
 			//バージョンが違ったらダイアログ表示
 			if (appVerNum < newVerNum)
@@ -304,9 +304,9 @@ public class StatusManager : MonoBehaviour
 
 				//タイトルテキストの変更
 				dialogGO.transform.Find("Text").GetComponent<Text>().text = "新しいバージョンがリリースされました。\nバージョンアップしてください。";
-				// Japanese text is the default; English is shown whenever the stored language
-				// differs from the device's system language.
-				if (LanguageStr != Application.systemLanguage.ToString())
+				// Japanese text is the default; English is shown whenever the stored language is
+				// not Japanese.
+				if (LanguageStr != SystemLanguage.Japanese.ToString())
 				{
 					dialogGO.transform.Find("Text").GetComponent<Text>().text = "A new version has been released.\nPlease upgrade your version.";
 				}

@@ -113,8 +113,8 @@ public class TwitterManager : MonoBehaviour
 		//キャッシュから画像情報を引っ張る
 		string date = "?" + System.DateTime.Now.Second;
 		// Adds the current second as a query string; for example, at second 7 the path ends in
-		// "tmpTwitterComposePng.png?7".
-		string imagePath = "file://" + _imageUrl + date;
+		// "tmpTwitterComposePng.png?7". Without a texture there is no image path.
+		string imagePath = (_imageUrl == null) ? null : "file://" + _imageUrl + date;
 		// A failed compose also logs out, so the next TweetFunc call goes through login again.
 		TwitterKit.Unity.Twitter.Compose (TwitterKit.Unity.Twitter.Session, imagePath, msg, new string[]{hashTag}, 
 			tweetId => Debug.Log("Tweet Success, tweetId=" + tweetId), error => {Debug.Log("Tweet Failed "+error.message); TwitterKit.Unity.Twitter.LogOut();}, 

@@ -50,7 +50,7 @@ public class VersionCheckManager : MonoBehaviour
             {
                 appStoreVerStringArr[i]="0";
             }
-            appStoreVerStringArr[i]=appStoreVerStringArr[i].PadRight(3,'0');
+            appStoreVerStringArr[i]=appStoreVerStringArr[i].PadLeft(3,'0');
             appAppStoreVersStr+=appStoreVerStringArr[i];
         }
 
@@ -67,7 +67,7 @@ public class VersionCheckManager : MonoBehaviour
             {
                 myDeviceVerStringArr[i]="0";
             }
-            myDeviceVerStringArr[i]=myDeviceVerStringArr[i].PadRight(3,'0');
+            myDeviceVerStringArr[i]=myDeviceVerStringArr[i].PadLeft(3,'0');
             myDeviceVerStr+=myDeviceVerStringArr[i];
         }
 
@@ -98,7 +98,7 @@ public class VersionCheckManager : MonoBehaviour
                 {
                     processingVersionArr[j]="0";
                 }
-                processingVersionArr[j]=processingVersionArr[j].PadRight(3,'0');
+                processingVersionArr[j]=processingVersionArr[j].PadLeft(3,'0');
                 processingVersionStr+=processingVersionArr[j];
             }
             int processingVersion=Convert.ToInt32(processingVersionStr);
