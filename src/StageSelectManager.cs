@@ -393,7 +393,7 @@ public class StageSelectManager : MonoBehaviour
 			_galleryName = "premiumGellery";
 		}
 
-		if(StatusManager.IsPremiumGallery)
+		if(StatusManager.IsCaldevanGallery)
 		{
 			_galleryName = "caldevanGellery";
 		}
