@@ -330,7 +330,7 @@ public class AdMovieManager : MonoBehaviour
 
         int hourNum = 9;
 
-        if (StatusManager.LanguageStr != Application.systemLanguage.ToString())
+        if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())
         {
             hourNum = 0;
         }

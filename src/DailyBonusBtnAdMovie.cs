@@ -138,7 +138,7 @@ public class DailyBonusBtnAdMovie : MonoBehaviour
         Debug.Log("www.text : " + www.text);
 
         var hourNum = 9;
-        if (StatusManager.LanguageStr != Application.systemLanguage.ToString())
+        if (StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())
         {
             hourNum = 0;
         }
