@@ -189,6 +189,11 @@ public class DataManager : MonoBehaviour {
 	}
 
 
+	//保存した日時の文字列を読む：ラウンドトリップ形式で読めなければ、以前の形式で保存した文字列として読む
+	DateTime ParseSavedDateFunc(string str){
+		DateTime dateTime;
+		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
+	}
 	//最後にアプリを開いた日時
 	public void SetLastPlayAppDateFunc(DateTime dateTime){
 		Debug.Log ("SetLastPlayAppDateFunc : " + dateTime);
@@ -196,8 +201,7 @@ public class DataManager : MonoBehaviour {
 	}
 	public DateTime GetLastPlayAppDateFunc(){
 		string str = LoadES2StringFunc ("lastPlayAppDateTime", DateTime.Now.ToString("o"));
-		DateTime dateTime;
-		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
+		return ParseSavedDateFunc (str);
 	}
 	//ストーリーでインクを使う画面を見るために広告が表示された日時
 	public void SetLastInkShowAdMovieDateFunc(DateTime dateTime){
@@ -206,8 +210,7 @@ public class DataManager : MonoBehaviour {
 	}
 	public DateTime GetLastInkShowAdMovieDateFunc(){
 		string str = LoadES2StringFunc ("lastInkShowAdMovieDateTime", DateTime.Now.ToString("o"));
-		DateTime dateTime;
-		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
+		return ParseSavedDateFunc (str);
 	}
 
 
@@ -218,8 +221,7 @@ public class DataManager : MonoBehaviour {
 	}
 	public DateTime GetSaveForServerDateTimeFunc(){
 		string str = LoadES2StringFunc ("saveForServerDateTime", DateTime.MinValue.ToString("o"));//初回の時は DateTime.MinValue が初期値
-		DateTime dateTime;
-		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
+		return ParseSavedDateFunc (str);
 	}
 
 
@@ -229,8 +231,7 @@ public class DataManager : MonoBehaviour {
 	}
 	public DateTime GetCheckDateTimeFunc(string checkName){
 		string str = LoadES2StringFunc ("checkDateTime" + checkName, DateTime.MinValue.ToString("o"));//初回の時は DateTime.MinValue が初期値
-		DateTime dateTime;
-		return DateTime.TryParseExact (str, "o", CultureInfo.InvariantCulture, DateTimeStyles.RoundtripKind, out dateTime) ? dateTime : Convert.ToDateTime (str);
+		return ParseSavedDateFunc (str);
 	}
 	//各ユーザーサーバの集計の取得数の記録を保存（例：平仮名ガチャの登録ユーザーが表示が済んでいるかどうかのフラグなど）
 	public void SetCntNumFunc(string cntName, int num){
