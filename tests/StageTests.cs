@@ -207,32 +207,20 @@ namespace Tests
         }
 
         [Fact]
-        public void AStageWhosePictureTheServerLacksShowsTheErrorDialogWithItsReturnButtons()
+        public void AStageWhosePictureCannotBeLoadedShowsTheErrorDialogWithItsReturnButtons()
         {
-            // Stage 6: the server has its texts but no picture bundle.
-            OpenStage(6);
+            // Stage 6: the server has its texts but no picture bundle. Stage 4: its picture bundle holds no "nurieGO4".
+            foreach (var (stage, button) in new[] { (6, "btnYes"), (4, "btnClose") })
+            {
+                OpenStage(stage);
 
-            Assert.NotNull(GameObject.Find("ToolCanvas/DialogRoot/DialogError"));
-            Assert.Null(GameObject.Find("ToolCanvas/nowLoading"));
-            Do("click DialogError/btnYes");
-            Do("wait 1");
+                Assert.NotNull(GameObject.Find("ToolCanvas/DialogRoot/DialogError"));
+                Assert.Null(GameObject.Find("ToolCanvas/nowLoading"));
+                Do("click DialogError/" + button);
+                Do("wait 1");
 
-            Assert.Equal(Scenes.SelectStage, ActiveScene);
-            AssertNoErrors();
-        }
-
-        [Fact]
-        public void APictureBundleWithoutTheStagesPictureShowsTheErrorDialog()
-        {
-            // Stage 4: its picture bundle holds no "nurieGO4".
-            OpenStage(4);
-
-            Assert.NotNull(GameObject.Find("ToolCanvas/DialogRoot/DialogError"));
-            Assert.Null(GameObject.Find("ToolCanvas/nowLoading"));
-            Do("click DialogError/btnClose");
-            Do("wait 1");
-
-            Assert.Equal(Scenes.SelectStage, ActiveScene);
+                Assert.Equal(Scenes.SelectStage, ActiveScene);
+            }
             AssertNoErrors();
         }
 
