@@ -203,7 +203,7 @@ public class BlockPartsClass : MonoBehaviour
         }
 
         //上端は除外
-        if (cehckDotNumY == Screen.width - 1)
+        if (cehckDotNumY == Screen.height - 1)
         {
             return false;
         }

@@ -167,7 +167,7 @@ public class BtnDebugClearTest : MonoBehaviour {
             for (int i = 0; i < _blockPartsGOArr.Length; i++) {
                 Debug.Log("_blockPartsSetColorNumArr[" + i + "] : " + _blockPartsSetColorNumArr[i]);
 
-                Color color = _colorArr[_blockPartsSetColorNumArr[i]];
+                Color color = _blockPartsSetColorNumArr[i] < 0 ? Color.white : _colorArr[_blockPartsSetColorNumArr[i]];
                 _blockPartsGOArr[i].GetComponent<Renderer>().sharedMaterial.SetColor("_DecalColor", color);
             }
             Debug.Break();
@@ -244,7 +244,7 @@ public class BtnDebugClearTest : MonoBehaviour {
                     }
 
                     if (tIntArr.Length != 0) {
-                        _blockNum = tIntArr.Min();
+                        _blockNum = tIntArr.Min() - 1;
                         ResetColorArrFunc(_blockNum + 1);
                         CheckCorrectFunc();
                         return;

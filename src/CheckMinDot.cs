@@ -35,7 +35,8 @@ public class CheckMinDot : MonoBehaviour
 
         prefabPath = prefabPath.Replace("Assets/Resources/", string.Empty);
         Debug.Log("prefabPath : " + prefabPath);
-        GameObject dotPrefabsTmpGO = Instantiate(Resources.Load(prefabPath)) as GameObject;
+        Object dotPrefab = Resources.Load(prefabPath);
+        GameObject dotPrefabsTmpGO = dotPrefab != null ? Instantiate(dotPrefab) as GameObject : null;
 
         // ドットルートの子要素を削除する
         if (_dotRootMinCheck.transform.childCount != 0)

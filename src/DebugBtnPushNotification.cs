@@ -47,6 +47,6 @@ public class DebugBtnPushNotification : MonoBehaviour
         }
 
         bool usePush = _dataManager.GetUsePushFunc();
-        _text.text = (usePush) ? "true" : "false";
+        _text.text = "DEBUG\npush notifi\n" + ((usePush) ? "true" : "false");
     }
 }

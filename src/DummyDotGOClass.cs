@@ -32,7 +32,7 @@ public class DummyDotGOClass
         CheckUDLRNumArr[2] = DotNum - 1;  //左側（右下がりの斜め線）を見る
         CheckUDLRNumArr[3] = CheckPutUDLRYnum * width + CheckPutUDLRXnum + 1; //右側（右下がりの斜め線）を見る
         //斜め線もチェック
-        CheckUDLRNumArr[4] = CheckUDLRNumArr[1] + width;
+        CheckUDLRNumArr[4] = CheckUDLRNumArr[0] + width;
         CheckUDLRNumArr[5] = (CheckPutUDLRYnum - 2) * width + CheckPutUDLRXnum;
         CheckUDLRNumArr[6] = DotNum - 2;  //左側（右下がりの斜め線）を見る
         CheckUDLRNumArr[7] = CheckPutUDLRYnum * width + CheckPutUDLRXnum + 2; //右側（右下がりの斜め線）を見る

@@ -743,7 +743,7 @@ public class GenNurieBlock : MonoBehaviour
                             _dotArr[tmpUDLRNumVal].BlockPartsNum = _dotArr[tmpCheckDummyDotArr[i].DotNum].BlockPartsNum;
                             _dotArr[tmpUDLRNumVal].SetCheckUDLRNumArrFunc();
 
-                            _blockPartsBelongDotArr[blockPartsNum] = _dotArr;//チェック用 
+                            _blockPartsBelongDotArr[blockPartsNum - 1] = _dotArr;//チェック用 
                             _placementDotNumArr[tmpUDLRNumVal] = true;//配置済みドットの格納
 
                             for (int m = 0; m < _step4PutDummyDotArr.Length; m++)
@@ -1067,7 +1067,7 @@ public class GenNurieBlock : MonoBehaviour
                 if (startDotNum >= nextCheckDotNum)
                 {
                     targetBlockPartsNum = _blockPartsBelongDotArr[i][j].BlockPartsNum - 1;
-                    for (int k = 0; k < _screenW; k++)
+                    for (int k = 0; k < _screenW - (startDotNum % _screenW); k++)
                     {
                         _waitFrameCnt++;
                         if (_waitFrameCnt > 1200)
@@ -1177,9 +1177,10 @@ public class GenNurieBlock : MonoBehaviour
             _checkEndUDLRArr = _dotArr[checkDotNum].CheckEndUDLRArr;
         }
 
+        _checkEndUDLRCnt = 0;
         for (int i = 0; i < _checkEndUDLRArr.Length; i++)
         {
-            _checkEndUDLRCnt++;
+            if (_checkEndUDLRArr[i]) _checkEndUDLRCnt++;
         }
 
         if (_checkEndUDLRCnt == _checkPutUDLRDotArr.Length)

@@ -25,7 +25,7 @@ public class GenNurieManager : MonoBehaviour
         _sqList = _sequenceList.GetSeqenceListFnc();
         if (_sqList != null)
         {
-            _allStartTime = System.DateTime.Now;
+            if (_currentSqNum == 0) _allStartTime = System.DateTime.Now;
             if (action != null)
             {
                 action();
@@ -58,6 +58,7 @@ public class GenNurieManager : MonoBehaviour
         {
             Debug.LogWarning("all gen end");
             Debug.LogWarning("elapse : " + (DateTime.Now - _allStartTime));
+            _currentSqNum = 0;
         }
         else
         {

@@ -22,7 +22,7 @@ public class SequenceListClass : MonoBehaviour
         string setInputGenNurieNumStr = _genSequanceTxtNumStr.text;
         //入力がない
         Debug.Log("targetStr : " + setInputGenNurieNumStr);
-        Regex reg = new Regex(@"^-*[0-9,\.-]+$"); //文字列[0~9.]が数値
+        Regex reg = new Regex(@"^[0-9]+(-[0-9]+)?(,[0-9]+(-[0-9]+)?)*$"); //数値と(,)(-)区切りの並び
 
         if (!reg.IsMatch(setInputGenNurieNumStr))
         {

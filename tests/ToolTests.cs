@@ -37,15 +37,15 @@ namespace Tests
         string GenOut(string file) => Path.Combine(Assets, "Resources/game/nurie/nurieData/nurie1", file);
 
         /// <summary>The outline picture: W x W, transparent parts split by black lines into a bottom band (part 1),
-        /// a left and a right middle part (2, 3) and a top band (4): the adjacency of stage 1 on the server.</summary>
-        void WriteOutline(bool withTinyPart = false)
+        /// a left and a right middle part (2, 3) and a top band (4): the adjacency of stage 1 on the server; or the frame alone (one part).</summary>
+        void WriteOutline(bool withTinyPart = false, bool onePart = false)
         {
             var tex = new Texture2D(W, W);
             for (int y = 0; y < W; y++)
             {
                 for (int x = 0; x < W; x++)
                 {
-                    bool line = x == 0 || y == 0 || x == W - 1 || y == W - 1 || y == 20 || y == 21 || y == 42 || y == 43 || ((x == 31 || x == 32) && y > 21 && y < 42);
+                    bool line = x == 0 || y == 0 || x == W - 1 || y == W - 1 || (!onePart && (y == 20 || y == 21 || y == 42 || y == 43 || ((x == 31 || x == 32) && y > 21 && y < 42)));
                     bool ring = withTinyPart && Math.Abs(x - 10) <= 1 && Math.Abs(y - 10) <= 1 && !(x == 10 && y == 10);
                     tex.SetPixel(x, y, line || ring ? Color.black : Color.clear);
                 }
@@ -75,6 +75,20 @@ namespace Tests
             Assert.Equal("blockParts1:0,0/blockParts2:0,21/blockParts3:32,21/blockParts4:0,43\n", File.ReadAllText(GenOut("nurieBlockPartsPosData1.txt")));
             Assert.StartsWith("lineblockParts1:0,0/1,0/", File.ReadAllText(GenOut("nurieAroundBlockPartsDotPos1.txt")));
             Assert.All(Enumerable.Range(1, 4), k => Assert.True(File.Exists(GenOut("blockParts" + k + ".png"))));
+            AssertNoErrors();
+        }
+
+        [Fact]
+        public void GeneratorWritesTheStageFilesOfAPictureWithOnePart()
+        {
+            WriteOutline(onePart: true);
+            Screen.SetSize(W, W);
+            Load(Scenes.GenNurie);
+
+            Click("btnGenNurieDataSequance");
+            Engine.Run(2f);
+            Assert.Equal("blockParts1:0,0\n", File.ReadAllText(GenOut("nurieBlockPartsPosData1.txt")));
+            Assert.True(File.Exists(GenOut("blockParts1.png")));
             AssertNoErrors();
         }
 
