@@ -25,12 +25,6 @@ namespace Tests
             base.Dispose();
         }
 
-        void OpenAccount()
-        {
-            Click("btnTitleSetting");
-            Click(Setting + "btnAccount");
-        }
-
         void SignUp(string id, string pw)
         {
             OpenAccount();

@@ -7,10 +7,17 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>Helpers shared by the Title and account tests: the settings dialog's path and typing through the host's Shell.</summary>
+    /// <summary>Helpers shared by the Title and account tests: the settings dialog's path, opening the account dialog
+    /// and typing through the host's Shell.</summary>
     public abstract class TitleJobTest : GameTest
     {
         protected const string Setting = "titleCanvas/TitleSettingRoot/DialogTitleSetting/root/";
+
+        protected void OpenAccount()
+        {
+            Click("btnTitleSetting");
+            Click(Setting + "btnAccount");
+        }
 
         protected void Type(string path, string text)
         {
@@ -229,21 +236,22 @@ namespace Tests
         [Fact]
         public void DialogsShowTheTextsTheirLocalisationSetsInJapaneseThenInEnglish()
         {
+            // The account dialog and the login dialog it opens, from the Title's settings.
+            void AccountAndLoginSay(string login, string idPlaceholder)
+            {
+                OpenAccount();
+                Assert.Contains("DialogAccount/textLogin1: " + login, Shell.Show());
+                Click("DialogAccount/btnLogin");
+                Assert.Contains("DialogLogin/textIDPlaceholder: " + idPlaceholder, Shell.Show());
+            }
+
             Load(Scenes.Title);
-            Click("btnTitleSetting");
-            Click(Setting + "btnAccount");
-            Assert.Contains("DialogAccount/textLogin1: ログイン", Shell.Show());
-            Click("DialogAccount/btnLogin");
-            Assert.Contains("DialogLogin/textIDPlaceholder: IDを入力してください", Shell.Show());
+            AccountAndLoginSay("ログイン", "IDを入力してください");
             Click("DialogLogin/btnClose");
 
             Click("btnTitleSetting");
             Click(Setting + "btnLanguage");
-            Click("btnTitleSetting");
-            Click(Setting + "btnAccount");
-            Assert.Contains("DialogAccount/textLogin1: Login", Shell.Show());
-            Click("DialogAccount/btnLogin");
-            Assert.Contains("DialogLogin/textIDPlaceholder: Enter id.", Shell.Show());
+            AccountAndLoginSay("Login", "Enter id.");
 
             // A dialog localised at its start, in the gallery.
             Click("DialogLogin/btnClose");
