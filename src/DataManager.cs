@@ -19,14 +19,14 @@ public class DataManager : MonoBehaviour {
 			return ES2.Load<int>(fileName + ".es");
 		} else {
 			//☆21.01.12版 ES2化以前に保存したデータは PlayerPrefsにしかないため、一度だけ読み込んでデータ移行する
-			int saveNum2 = PlayerPrefs.GetInt (fileName, defNum);
+			int prefsNum = PlayerPrefs.GetInt (fileName, defNum);
 			//onlineNuriePlayingStatus4_6 のように時間が入るものは、スラッシュで分割
-			string[] str2 = fileName.Split ('/');
-			if (str2.Length != 0) {
-				saveNum2 = PlayerPrefs.GetInt (str2 [str2.Length - 1], defNum);
+			string[] keyParts = fileName.Split ('/');
+			if (keyParts.Length != 0) {
+				prefsNum = PlayerPrefs.GetInt (keyParts [keyParts.Length - 1], defNum);
 			}
-			SaveES2IntFunc (fileName, saveNum2);
-			return saveNum2;
+			SaveES2IntFunc (fileName, prefsNum);
+			return prefsNum;
 		}
 	}
 	//------------------------------------------------------------------------
@@ -39,12 +39,12 @@ public class DataManager : MonoBehaviour {
 		if (ES2.Exists (fileName + ".es?tag=" + partsNumStr)) {
 			return ES2.Load<int> (fileName + ".es?tag=" + partsNumStr);
 		}
-		int saveNum2 = PlayerPrefs.GetInt (fileName + partsNumStr, defNum); //下のストリングが見つからないままデフォルトデータが帰ってくるため
-		string[] str2 = fileName.Split ('/');
-		if (str2.Length != 0) {
-			saveNum2 = PlayerPrefs.GetInt (str2[str2.Length-1] + partsNumStr, defNum);
+		int prefsNum = PlayerPrefs.GetInt (fileName + partsNumStr, defNum); //下のストリングが見つからないままデフォルトデータが帰ってくるため
+		string[] keyParts = fileName.Split ('/');
+		if (keyParts.Length != 0) {
+			prefsNum = PlayerPrefs.GetInt (keyParts[keyParts.Length-1] + partsNumStr, defNum);
 		}
-		return saveNum2;
+		return prefsNum;
 	}
 	//------------------------------------------------------------------------
 	//	パーツ毎にカラーを保存
@@ -57,9 +57,9 @@ public class DataManager : MonoBehaviour {
 			return ES2.Load<Color> (fileName + ".es?tag=" + partsNumStr);
 		} else {
 			string str = PlayerPrefs.GetString (fileName + partsNumStr, defColorStr);
-			string[] str2 = fileName.Split ('/');
-			if (str2.Length != 0) {
-				str = PlayerPrefs.GetString (str2 [str2.Length - 1] + partsNumStr, defColorStr);
+			string[] keyParts = fileName.Split ('/');
+			if (keyParts.Length != 0) {
+				str = PlayerPrefs.GetString (keyParts [keyParts.Length - 1] + partsNumStr, defColorStr);
 			}
 			string[] s = str.Split (',');
 			float a = 0;
@@ -83,13 +83,13 @@ public class DataManager : MonoBehaviour {
 			return ES2.Load<string> (fileName + ".es");
 		} else {
 			//☆21.01.12版 ES2化以前に保存したデータはPlayerPrefsにしかないため、一度だけ読み込んでデータ移行する
-			string saveStr2 = PlayerPrefs.GetString (fileName, defStr);
-			string[] str2 = fileName.Split ('/');
-			if (str2.Length != 0) {
-				saveStr2 = PlayerPrefs.GetString (str2 [str2.Length - 1], defStr);
+			string prefsStr = PlayerPrefs.GetString (fileName, defStr);
+			string[] keyParts = fileName.Split ('/');
+			if (keyParts.Length != 0) {
+				prefsStr = PlayerPrefs.GetString (keyParts [keyParts.Length - 1], defStr);
 			}
-			SaveES2StringFunc (fileName, saveStr2);
-			return saveStr2;
+			SaveES2StringFunc (fileName, prefsStr);
+			return prefsStr;
 		}
 	}
 	//------------------------------------------------------------------------
@@ -103,13 +103,13 @@ public class DataManager : MonoBehaviour {
 			return ES2.Load<float>(fileName + ".es");
 		} else {
 			//☆21.01.12版 ES2化以前に保存したデータはPlayerPrefsにしかないため、一度だけ読み込んでデータ移行する
-			float saveFloat2 = PlayerPrefs.GetFloat (fileName, defFloat);
-			string[] str2 = fileName.Split ('/');
-			if (str2.Length != 0) {
-				saveFloat2 = PlayerPrefs.GetFloat (str2 [str2.Length - 1], defFloat);
+			float prefsFloat = PlayerPrefs.GetFloat (fileName, defFloat);
+			string[] keyParts = fileName.Split ('/');
+			if (keyParts.Length != 0) {
+				prefsFloat = PlayerPrefs.GetFloat (keyParts [keyParts.Length - 1], defFloat);
 			}
-			SaveES2FloatFunc (fileName, saveFloat2);
-			return saveFloat2;
+			SaveES2FloatFunc (fileName, prefsFloat);
+			return prefsFloat;
 		}
 	}
 
@@ -658,14 +658,14 @@ public class DataManager : MonoBehaviour {
 	public int ReadIntFunc(string fileName, int defNum){
 		if (!ES2.Exists (fileName)) {
             //☆21.01.07版 ES2化以前に保存したデータはPlayerPrefsにしかないため、一度だけ読み込む
-			int saveNum2 = PlayerPrefs.GetInt (fileName, defNum);
+			int prefsNum = PlayerPrefs.GetInt (fileName, defNum);
 			//onlineNuriePlayingStatus4_6 のように時間が入るものは、スラッシュで分割
-			string[] str2 = fileName.Split ('/');
-			if (str2.Length != 0) {
-				saveNum2 = PlayerPrefs.GetInt (str2 [str2.Length - 1], defNum);
+			string[] keyParts = fileName.Split ('/');
+			if (keyParts.Length != 0) {
+				prefsNum = PlayerPrefs.GetInt (keyParts [keyParts.Length - 1], defNum);
 			}
-			SaveES2IntFunc (fileName, saveNum2);
-			return saveNum2;
+			SaveES2IntFunc (fileName, prefsNum);
+			return prefsNum;
 		} else {
 			using( ES2Reader reader = ES2Reader.Create(fileName) ){
 				int num = reader.Read<int>();
