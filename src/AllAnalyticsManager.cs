@@ -94,7 +94,7 @@ public class AllAnalyticsManager : MonoBehaviour
         // カスタムイベント実行
         AppsFlyer.trackRichEvent(eventName ,dic);
 
-        UnityAnalyticsFunc(eventName.ToString() , dic);
+        UnityAnalyticsFunc(eventName , dic);
     }
 
     private void UnityAnalyticsFunc(string eventName , Dictionary<string,string> dic)

@@ -52,7 +52,7 @@ public class BelledexIntroManager : MonoBehaviour
 	public void ShowDialogIntroBelledexFunc(){
         if(GameObject.Find("DialogIntroBelledex")) return;
 		//ダイアログ生成
-		GameObject dialogIntroBelledex = (GameObject)Instantiate(Resources.Load<GameObject>("Belledex/DialogIntroBelledex"));
+		GameObject dialogIntroBelledex = Instantiate(Resources.Load<GameObject>("Belledex/DialogIntroBelledex"));
 		// The fixed name lets the Find check at the start of this method skip creating a second
 		// copy.
 		dialogIntroBelledex.name = "DialogIntroBelledex";

@@ -37,7 +37,7 @@ public class BtnShowSimpleSetting : MonoBehaviour
 		//縁あり画像が適用されている画像か？ならば縁ありプレミアム画像に差し替え
 		if(StatusManager.IsPremiumGallery)
 		{
-			image.sprite = (Sprite)Resources.Load<Sprite>("Common/btn/btnSettingPremium");
+			image.sprite = Resources.Load<Sprite>("Common/btn/btnSettingPremium");
 		}
 	}
 }

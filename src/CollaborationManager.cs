@@ -35,7 +35,7 @@ public class CollaborationManager : MonoBehaviour
             if(CollaborationNurieNumArr.Contains(lastPlayStageNum))
             {
                 GameObject dialogRootGO = GameObject.Find("bgCanvas/DialogRoot");
-                GameObject dialogCollaboration = (GameObject)Instantiate(Resources.Load<GameObject>("Dialog/DialogCollaboration" + lastPlayStageNum));
+                GameObject dialogCollaboration = Instantiate(Resources.Load<GameObject>("Dialog/DialogCollaboration" + lastPlayStageNum));
                 dialogCollaboration.SetActive(true);
                 Debug.Log("dialogCollaboration : " + dialogCollaboration);
                 dialogCollaboration.transform.SetParent(dialogRootGO.transform);

@@ -19,12 +19,12 @@ public class SetCanvas : MonoBehaviour
         RectTransform dotRootRectTrans = _dotRootGo.GetComponent<RectTransform>();
         //map Pos 636 : -288
         dotRootRectTrans.localPosition = new Vector3((float)-Screen.width / 2 , (float)-Screen.width/2);
-        dotRootRectTrans.sizeDelta = new Vector2((float)Screen.width, (float)Screen.width);
+        dotRootRectTrans.sizeDelta = new Vector2(Screen.width, Screen.width);
 
         CanvasScaler uiCanvasScaler = GetComponent<CanvasScaler>();
-        uiCanvasScaler.referenceResolution = new Vector2((float)Screen.width ,(float)Screen.width);
+        uiCanvasScaler.referenceResolution = new Vector2(Screen.width ,Screen.width);
 
-        _wakuGO.transform.localScale = new Vector3((float)Screen.width, (float)Screen.width, (float)Screen.width);
+        _wakuGO.transform.localScale = new Vector3(Screen.width, Screen.width, Screen.width);
     }
 
     // Update is called once per frame

@@ -289,7 +289,7 @@ public class StatusManager : MonoBehaviour
 
 
 				//ダイアログプレハブの指定
-				GameObject dialogGO = Instantiate(Resources.Load<GameObject>("DialogErrorPrefab")) as GameObject;
+				GameObject dialogGO = Instantiate(Resources.Load<GameObject>("DialogErrorPrefab"));
 
 				dialogGO.SetActive(true);
 				dialogGO.transform.SetParent(tmpObj.transform);
