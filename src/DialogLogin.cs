@@ -40,30 +40,30 @@ public class DialogLogin : MonoBehaviour {
 
 	private void NormalLogingFunc(string id, string pw) {
 		bool isCorrectText = true;
-		string debugStrID = string.Empty;
+		string textID = string.Empty;
 		if(id.Length < 8 || id.Length > 12) {
 			Debug.Log("id : " + id);
 			isCorrectText = false;
-			debugStrID = "・ID";
+			textID = "・ID";
 		}
-		string debugStrPW = string.Empty;
+		string textPW = string.Empty;
 		if(pw.Length < 8 || pw.Length > 12) {
 			Debug.Log("pw length : " + pw.Length);
 			if(!isCorrectText) {
-				debugStrPW = "と";
+				textPW = "と";
 			}
 			isCorrectText = false;
-			debugStrPW += "パスワード";
+			textPW += "パスワード";
 		}
 
 		Debug.Log("isCorrectText : " + isCorrectText);
 		if(!isCorrectText) {
-			string debugStr = "入力された値が正しくありません。\n\n" + debugStrID + debugStrPW + "の文字数が適切ではありません。\n8～12文字内で入力してください。";
+			string strExplain = "入力された値が正しくありません。\n\n" + textID + textPW + "の文字数が適切ではありません。\n8～12文字内で入力してください。";
 			if(StatusManager.LanguageStr != SystemLanguage.Japanese.ToString()) {
-				debugStr = "The entered value is incorrect.\n\nPlease enter within 8 to 12 characters.";
+				strExplain = "The entered value is incorrect.\n\nPlease enter within 8 to 12 characters.";
 			}
 			_dialogLoginFailedGO.SetActive(true);
-			_dialogLoginFailedGO.GetComponent<DialogLoginFailed>().SetTextFunc(debugStr);
+			_dialogLoginFailedGO.GetComponent<DialogLoginFailed>().SetTextFunc(strExplain);
 			return;
 		}
 		_niftyNCMBManager = GameObject.Find("NiftyNCMBManager").GetComponent<NiftyNCMBManager>();
@@ -76,22 +76,22 @@ public class DialogLogin : MonoBehaviour {
 			Debug.Log("id : " + id);
 			Debug.Log("pw length : " + pw.Length);
 			_dialogLoginFailedGO.SetActive(true);
-			string debugStr = "入力された値が正しくありません。\n\n";
+			string strExplain = "入力された値が正しくありません。\n\n";
 			if(!isCorrectStringID){
-				debugStr += "・ID";
+				strExplain += "・ID";
 			}
 			if(!isCorrectStringID && !isCorrectStringPW){
-				debugStr += "と";
+				strExplain += "と";
 			}
 			if(!isCorrectStringPW){
-				debugStr += "パスワード";
+				strExplain += "パスワード";
 			}
-			debugStr += "の文字が適切ではありません。\n半角英数文字で入力してください。";
+			strExplain += "の文字が適切ではありません。\n半角英数文字で入力してください。";
 			if(StatusManager.LanguageStr != SystemLanguage.Japanese.ToString()) {
-				debugStr = "The entered value is incorrect.\n\n";
-				debugStr += "Please enter within 8 to 12 characters.";
+				strExplain = "The entered value is incorrect.\n\n";
+				strExplain += "Please enter within 8 to 12 characters.";
 			}
-			_dialogLoginFailedGO.GetComponent<DialogLoginFailed>().SetTextFunc(debugStr);
+			_dialogLoginFailedGO.GetComponent<DialogLoginFailed>().SetTextFunc(strExplain);
 			return;
 		}
 		_niftyNCMBManager.NormalLoginFunc(id, pw, (NCMBException e) =>{
@@ -103,11 +103,11 @@ public class DialogLogin : MonoBehaviour {
 					_debugText.text = e.ErrorCode;
 				}
 				_dialogLoginFailedGO.SetActive(true);
-				string debugStr = "入力された値が正しくありません。";
+				string strExplain = "入力された値が正しくありません。";
 				if(StatusManager.LanguageStr != SystemLanguage.Japanese.ToString()) {
-					debugStr = "Input value is incorrect";
+					strExplain = "Input value is incorrect";
 				}
-				_dialogLoginFailedGO.GetComponent<DialogLoginFailed>().SetTextFunc(debugStr);
+				_dialogLoginFailedGO.GetComponent<DialogLoginFailed>().SetTextFunc(strExplain);
 				return;
 			}
 			else{

@@ -17,13 +17,13 @@ public class DialogLoginError : MonoBehaviour {
 	public void ShowErrorDialogFunc(string errorCode){
 		Debug.Log("ShowErrorDialogFunc");
 		gameObject.SetActive(true);
-		string debugStr = errorCode;
+		string strExplain = errorCode;
 		if(errorCode == "E401002"){
-			debugStr += "\nIDまたはパスワードが正しくありません。";
+			strExplain += "\nIDまたはパスワードが正しくありません。";
 			if(StatusManager.LanguageStr != SystemLanguage.Japanese.ToString())  {
-				debugStr = "The ID or password is incorrect.";
+				strExplain = "The ID or password is incorrect.";
 			}
 		}
-		_textExplain.text = debugStr;
+		_textExplain.text = strExplain;
 	}
 }
