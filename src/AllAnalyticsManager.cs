@@ -101,14 +101,14 @@ public class AllAnalyticsManager : MonoBehaviour
     {   
         
         // string to object 
-        Dictionary<string,object> dic2 = new Dictionary<string,object>();
+        Dictionary<string,object> objectDic = new Dictionary<string,object>();
         foreach (KeyValuePair<string, string> item in dic)
         {
-            dic2.Add(item.Key , item.Value);
+            objectDic.Add(item.Key , item.Value);
         }
 
         // カスタムイベント実行
-        UnityEngine.Analytics.Analytics.CustomEvent(eventName ,dic2);
+        UnityEngine.Analytics.Analytics.CustomEvent(eventName ,objectDic);
     }
 
 }

@@ -38,11 +38,11 @@ public class BtnSetSE : MonoBehaviour
 			this.GetComponent<Image>().sprite = _btnOff;
 		}
 
-		Button _btn = this.GetComponent<Button>();
+		Button btn = this.GetComponent<Button>();
 
 
 		//buttonにクリックイベント
-		_btn.onClick.AddListener(()=>
+		btn.onClick.AddListener(()=>
 			{
 				if(!_soundManager)
 				{
@@ -52,7 +52,7 @@ public class BtnSetSE : MonoBehaviour
 				_soundManager.SetIsSEFunc();
 
 				//on off
-				string str = "";
+				string seState = "";
 				if(this.GetComponent<Image>().sprite == _btnOn)
 				{
 					if(StatusManager.NowScene != null)
@@ -60,7 +60,7 @@ public class BtnSetSE : MonoBehaviour
 						Manager.Client.SendEventHit("btnClick", "btnSeOff", StatusManager.NowScene, 1, false);
 					}
 					this.GetComponent<Image>().sprite = _btnOff;
-					str = "off";
+					seState = "off";
 				}else
 				{
 					if(StatusManager.NowScene != null)
@@ -68,12 +68,12 @@ public class BtnSetSE : MonoBehaviour
 						Manager.Client.SendEventHit("btnClick", "btnSeOn", StatusManager.NowScene, 1, false);
 					}
 					this.GetComponent<Image>().sprite = _btnOn;
-					str = "on";
+					seState = "on";
 				}
 
 				AllAnalyticsManager allAnalyticsManager = GameObject.Find ("AllAnalyticsManager").GetComponent<AllAnalyticsManager>();
 				Dictionary<string, string> eventParam = new Dictionary<string, string> ();
-				eventParam.Add("set_state", str);
+				eventParam.Add("set_state", seState);
 				eventParam.Add("has_ink", _dataManager.GetTotalInkNumFunc().ToString());
 				allAnalyticsManager.CustomEventFunc("se_set", eventParam);
 			});

@@ -51,8 +51,8 @@ public class TitleManager : MonoBehaviour
         StatusManager.NowScene               = "Title";
         StatusManager.IsSpecialGallery=false;
         // データマネージャーを参照できるようにする
-        GameObject GARManagerObj = GameObject.Find ("DataManager");
-        _dataManager = GARManagerObj.GetComponent<DataManager>();
+        GameObject dataManagerObj = GameObject.Find ("DataManager");
+        _dataManager = dataManagerObj.GetComponent<DataManager>();
 
         // サウンドマネージャーを参照できるようにする
         GameObject SoundManagerObj = GameObject.Find ("SoundManager");

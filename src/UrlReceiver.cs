@@ -69,11 +69,11 @@ public class UrlReceiver : MonoBehaviour
 		// ギャラリー達成・解放フラグをONに変更する
 		dataManager.SetBelledexUnlockGalleryFunc2(true);
 
-		var getInkDialogPref = Resources.Load<GameObject>("Belledex/DialogUnlockBelledex");
-		var dialogGetInkGO = Instantiate(getInkDialogPref);
+		var unlockDialogPref = Resources.Load<GameObject>("Belledex/DialogUnlockBelledex");
+		var dialogUnlockGO = Instantiate(unlockDialogPref);
 
-		dialogGetInkGO.transform.localPosition = Vector3.zero;
-		dialogGetInkGO.transform.localScale = Vector3.one;
-		dialogGetInkGO.SetActive(true);
+		dialogUnlockGO.transform.localPosition = Vector3.zero;
+		dialogUnlockGO.transform.localScale = Vector3.one;
+		dialogUnlockGO.SetActive(true);
 	}
 }
