@@ -15,8 +15,8 @@ public class BtnShowSimpleSetting : MonoBehaviour
 	{
 		_settingRootGO.SetActive(false);
 
-		Button _btn = this.GetComponent<Button>();
-		_btn.onClick.AddListener(()=>
+		Button btn = this.GetComponent<Button>();
+		btn.onClick.AddListener(()=>
 			{
 				_settingRootGO.SetActive(true);
 				//SE

@@ -70,11 +70,11 @@ public class DialogUsePush : MonoBehaviour
         while (!_niftyNcmbManager)
         {
 
-            var _niftyNcmbManagerGO = GameObject.Find("NiftyNCMBManager");
+            var niftyNcmbManagerGO = GameObject.Find("NiftyNCMBManager");
 
-            if (_niftyNcmbManagerGO)
+            if (niftyNcmbManagerGO)
             {
-                _niftyNcmbManager = _niftyNcmbManagerGO.GetComponent<NiftyNCMBManager>();
+                _niftyNcmbManager = niftyNcmbManagerGO.GetComponent<NiftyNCMBManager>();
             }
 
             yield return null;
