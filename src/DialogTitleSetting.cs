@@ -138,7 +138,7 @@ public class DialogTitleSetting : MonoBehaviour {
 
         this._textCompBtnPush = this._btnPush.transform.Find("Text").GetComponent<Text>();
         this._pushStr = "通知";
-        string str = "        ON";
+        string pushStateStr = "        ON";
 
 				if(StatusManager.LanguageStr != SystemLanguage.Japanese.ToString()){
 						this._pushStr = "Notification";
@@ -147,10 +147,10 @@ public class DialogTitleSetting : MonoBehaviour {
 
         if (!this._dataManager.GetUsePushFunc())
         {
-            str = "        OFF";
+            pushStateStr = "        OFF";
         }
 
-        this._textCompBtnPush.text = this._pushStr + str;
+        this._textCompBtnPush.text = this._pushStr + pushStateStr;
     }
 
 }
