@@ -652,7 +652,7 @@ public class StageSelectManager : MonoBehaviour
 					xPos = 320;
 				}
 
-				GameObject stageGO = Instantiate(_stagePrefabGO) as GameObject;
+				GameObject stageGO = Instantiate(_stagePrefabGO);
 				stageGO.transform.parent = _stageSetRoot.transform;
 				stageGO.transform.localScale = Vector3.one;
 				stageGO.transform.localPosition = new Vector3(xPos,-398,0);
@@ -849,10 +849,10 @@ public class StageSelectManager : MonoBehaviour
 
 		string txtImgStr = "stageSelect/nurie/nurie" + nurieNum + "/txtStageName" + nurieNum + langOpstion;
 
-		ResourceRequest resReq2 = Resources.LoadAsync<Sprite>(txtImgStr);
-		while(!resReq2.isDone)	yield return 0;
+		ResourceRequest txtImgResReq = Resources.LoadAsync<Sprite>(txtImgStr);
+		while(!txtImgResReq.isDone)	yield return 0;
 		
-		stageNameGO.GetComponent<Image>().sprite = resReq2.asset as Sprite;
+		stageNameGO.GetComponent<Image>().sprite = txtImgResReq.asset as Sprite;
 		stageNameGO.GetComponent<Image>().SetNativeSize();
 
 		//動画で解禁かつ未解禁
