@@ -51,8 +51,7 @@ public class BtnGameLevel : MonoBehaviour
     public void SetWakuPosFunc(GameObject wakuGO)
     {
         Debug.Log("SetWakuPosFunc transform.localPosition.x : " + transform.localPosition.x);
-        var fun_toBack = wakuGO;
-        fun_toBack.transform.position = new Vector3(transform.position.x, fun_toBack.transform.position.y, fun_toBack.transform.position.z);
+        wakuGO.transform.position = new Vector3(transform.position.x, wakuGO.transform.position.y, wakuGO.transform.position.z);
     }
 
     public void SetGameLevelFunc(int gameLevel)

@@ -29,8 +29,8 @@ public class InkManager : MonoBehaviour {
 				_dataManager = go.GetComponent<DataManager> ();
 			}
 		}
-		int colorInkFHeadAndPropellerNum = _dataManager.GetTotalInkNumFunc();
-		_inkText.text = string.Format("{0:D3}", colorInkFHeadAndPropellerNum);
+		int nowInkNum = _dataManager.GetTotalInkNumFunc();
+		_inkText.text = string.Format("{0:D3}", nowInkNum);
 	}
 
 	public int GetInkNumFunc(){
