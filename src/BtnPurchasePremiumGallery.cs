@@ -29,8 +29,8 @@ public class BtnPurchasePremiumGallery : MonoBehaviour
         Transform t_btnNextGallery = btn.transform.Find("Text");
 
         // 位置調整
-        btn.transform.transform.localPosition = pos;
-        btn.transform.transform.localScale = Vector3.one;
+        btn.transform.localPosition = pos;
+        btn.transform.localScale = Vector3.one;
 
         // 子要素設定
         string nextGalleryName = string.Empty;
