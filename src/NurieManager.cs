@@ -594,49 +594,49 @@ public class NurieManager : MonoBehaviour
 	public void ResetOnlyDataFromFileBrokenFunc ()
 	{
 		// 塗りあがる途中のデータ
-		string str1 = "nurie/nurie" + NurieNum + "/nurieProgressColorNum" + NurieNum + ".es";
-		if (ES2.Exists (str1)) {
-			ES2.Delete (str1);
+		string progressColorNumPathStr = "nurie/nurie" + NurieNum + "/nurieProgressColorNum" + NurieNum + ".es";
+		if (ES2.Exists (progressColorNumPathStr)) {
+			ES2.Delete (progressColorNumPathStr);
 		}
-		string str2 = "nurie/nurie" + NurieNum + "/nurieProgressColor" + NurieNum + ".es";
-		if (ES2.Exists (str2)) {
-			ES2.Delete (str2);
+		string progressColorPathStr = "nurie/nurie" + NurieNum + "/nurieProgressColor" + NurieNum + ".es";
+		if (ES2.Exists (progressColorPathStr)) {
+			ES2.Delete (progressColorPathStr);
 		}
 
 		// 再生時間
-		string str3 = "nurie/nurie" + NurieNum + "/StagePlayTime_" + NurieNum + ".es";
-		if (ES2.Exists (str3)) {
-			ES2.Delete (str3);
+		string playTimePathStr = "nurie/nurie" + NurieNum + "/StagePlayTime_" + NurieNum + ".es";
+		if (ES2.Exists (playTimePathStr)) {
+			ES2.Delete (playTimePathStr);
 		}
 
 		// 背景色
-		string str4 = "nurie/nurie" + NurieNum + "/nurieBgColorNum" + NurieNum + ".es";
-		if (ES2.Exists (str4)) {
-			ES2.Delete (str4);
+		string bgColorNumPathStr = "nurie/nurie" + NurieNum + "/nurieBgColorNum" + NurieNum + ".es";
+		if (ES2.Exists (bgColorNumPathStr)) {
+			ES2.Delete (bgColorNumPathStr);
 		}
 
 		// 旧バージョンの色番号化対応のフラグ
-		string str5 = "nurie/nurie" + NurieNum + "/isConvertColoToColorNumEndFunc" + NurieNum + ".es";
-		if (ES2.Exists (str5)) {
-			ES2.Delete (str5);
+		string convertColorNumEndPathStr = "nurie/nurie" + NurieNum + "/isConvertColoToColorNumEndFunc" + NurieNum + ".es";
+		if (ES2.Exists (convertColorNumEndPathStr)) {
+			ES2.Delete (convertColorNumEndPathStr);
 		}
 
 		// クリアしたかどうかのフラグ
-		string str6 = "nurie/nurie" + NurieNum + "/isStageClear_" + NurieNum + ".es";
-		if (ES2.Exists (str6)) {
-			ES2.Delete (str6);
+		string stageClearPathStr = "nurie/nurie" + NurieNum + "/isStageClear_" + NurieNum + ".es";
+		if (ES2.Exists (stageClearPathStr)) {
+			ES2.Delete (stageClearPathStr);
 		}
 
 		// 途中かどうかのフラグ
-		string str7 = "nurie/nurie" + NurieNum + "/nuriePlayingStatus" + NurieNum + ".es";
-		if (ES2.Exists (str7)) {
-			ES2.Delete (str7);
+		string playingStatusPathStr = "nurie/nurie" + NurieNum + "/nuriePlayingStatus" + NurieNum + ".es";
+		if (ES2.Exists (playingStatusPathStr)) {
+			ES2.Delete (playingStatusPathStr);
 		}
 
 		// 完成画像生成やり直しかのフラグ
-		string str8 = "nurie/nurie" + NurieNum + "/recoveryNurieClearImageGen" + NurieNum + ".es";
-		if (ES2.Exists (str8)) {
-			ES2.Delete (str8);
+		string recoveryClearImageGenPathStr = "nurie/nurie" + NurieNum + "/recoveryNurieClearImageGen" + NurieNum + ".es";
+		if (ES2.Exists (recoveryClearImageGenPathStr)) {
+			ES2.Delete (recoveryClearImageGenPathStr);
 		}
 	}
 
