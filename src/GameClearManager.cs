@@ -560,7 +560,7 @@ public class GameClearManager : MonoBehaviour
 		float adjustW = 0;
 		float adjustH = 0;
 
-		int wh =(int) Mathf.Floor((float)Screen.width * scaleVal);
+		int wh =(int) Mathf.Floor(Screen.width * scaleVal);
 
 		if (wh > Screen.width) wh = Screen.width;
 

@@ -181,7 +181,7 @@ public class NurieManager : MonoBehaviour
 	{
 		IsCanTouchBlockParts = false;
 
-		GameObject dialogGO = (GameObject)Instantiate (Resources.Load<GameObject> ("Dialog/CanvasDialogNurieStatusFileBroken"));
+		GameObject dialogGO = Instantiate (Resources.Load<GameObject> ("Dialog/CanvasDialogNurieStatusFileBroken"));
 		dialogGO.transform.localPosition = Vector3.zero;
 		dialogGO.transform.localScale = Vector3.one;
 		dialogGO.SetActive (true);

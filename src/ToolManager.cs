@@ -114,7 +114,7 @@ public class ToolManager : MonoBehaviour {
 				tmpX -= 50;
 			}
 			int tmpY = -86;
-			GameObject btnColorTmpGO = (GameObject)Instantiate (_btnColorPrefab);
+			GameObject btnColorTmpGO = Instantiate (_btnColorPrefab);
 			btnColorTmpGO.transform.SetParent (_btnColorParent.transform);
 			btnColorTmpGO.transform.localPosition = new Vector3 (tmpX, tmpY, 0);
 			btnColorTmpGO.transform.localScale = Vector3.one;
