@@ -137,9 +137,9 @@ public class NurieLoadAssetBundle : MonoBehaviour
 
 		// Iterates backward because moving a child out of assetGO shifts the indices of the
 		// children after it.
-		for (int MaxChildCount = assetGO.transform.childCount - 1; MaxChildCount >= 0; MaxChildCount--)
+		for (int childIndex = assetGO.transform.childCount - 1; childIndex >= 0; childIndex--)
 		{
-			var child = assetGO.transform.GetChild(MaxChildCount).gameObject;
+			var child = assetGO.transform.GetChild(childIndex).gameObject;
 			if (child.name.IndexOf("blockPartsWakuRoot") != -1)
 			{
 				var go = new GameObject("blockPartsWakuRoot");
@@ -147,21 +147,21 @@ public class NurieLoadAssetBundle : MonoBehaviour
 				go.transform.localPosition = _nuriePartsParent.transform.localPosition;
 				go.transform.localScale = _nuriePartsParent.transform.localScale;
 
-				for (var MyChildCount = child.transform.childCount - 1; MyChildCount >= 0; MyChildCount--)
+				for (var lineIndex = child.transform.childCount - 1; lineIndex >= 0; lineIndex--)
 				{
-					var child1 = child.transform.GetChild(MyChildCount).gameObject;
+					var lineChild = child.transform.GetChild(lineIndex).gameObject;
 					// An outline named "lineX" is matched by name to the scene object "X". Only
 					// its x, y and scale are copied, so whether that part was already moved does
 					// not change the result.
-					var lineName = child1.name.Replace("line", string.Empty);
+					var lineName = lineChild.name.Replace("line", string.Empty);
 
 					var goSet = GameObject.Find(lineName);
-					child1.transform.SetParent(go.transform);
+					lineChild.transform.SetParent(go.transform);
 					// Each line gets its own depth: index 0 sits at z 30000 and index 2 at 29000.
-					child1.transform.localPosition = new Vector3(goSet.transform.localPosition.x,goSet.transform.localPosition.y,30000f-((float)MyChildCount*500));
-					child1.transform.localScale = goSet.transform.localScale;
-					Destroy(child1.GetComponent<MeshCollider>());
-					SetAssetTextureFunc(child1,true);
+					lineChild.transform.localPosition = new Vector3(goSet.transform.localPosition.x,goSet.transform.localPosition.y,30000f-(lineIndex*500));
+					lineChild.transform.localScale = goSet.transform.localScale;
+					Destroy(lineChild.GetComponent<MeshCollider>());
+					SetAssetTextureFunc(lineChild,true);
 				}
 				Destroy(child);
 
