@@ -42,22 +42,22 @@ public class NurieJudegeManager : MonoBehaviour {
 
 		bool isLoadPrefab = _nurieSetParts.GetIsLoadPrefabFunc();
 
-		string[] fileNameArr = new string[]{};
+		string[] blockInfoLineArr = new string[]{};
 		for (var i = 0; i < splitArr.Length; i++) {
 			if (splitArr[i] != string.Empty && splitArr[i].Length > 1) {
-				Array.Resize(ref fileNameArr, fileNameArr.Length + 1);
-				fileNameArr[fileNameArr.Length - 1] = splitArr[i];
+				Array.Resize(ref blockInfoLineArr, blockInfoLineArr.Length + 1);
+				blockInfoLineArr[blockInfoLineArr.Length - 1] = splitArr[i];
 			}
 		}
 
-		_blockPartsJudegeInfoArr = new int[fileNameArr.Length][];
-		_blockPartsGOArr = new GameObject[fileNameArr.Length];
+		_blockPartsJudegeInfoArr = new int[blockInfoLineArr.Length][];
+		_blockPartsGOArr = new GameObject[blockInfoLineArr.Length];
 
-		char[] splitChar1 = { ':' };
-		char[] splitChar2 = { '/' };
-		for (var i = 0; i < fileNameArr.Length; i++) {
-			string[] blockSplitArr = fileNameArr[i].Split(splitChar1);
-			string[] contactArr = blockSplitArr[1].Split(splitChar2);
+		char[] blockSplitChar = { ':' };
+		char[] contactSplitChar = { '/' };
+		for (var i = 0; i < blockInfoLineArr.Length; i++) {
+			string[] blockSplitArr = blockInfoLineArr[i].Split(blockSplitChar);
+			string[] contactArr = blockSplitArr[1].Split(contactSplitChar);
 
 			_blockPartsJudegeInfoArr[i] = new int[]{};
 			for (var j = 0; j < contactArr.Length; j++) {
