@@ -170,8 +170,8 @@ public class NurieSetParts : MonoBehaviour
         Debug.Log("textData : " + textData);
 
         char[] splitStr = new char[1] { '/' };
-        char[] splitStr2 = new char[1] { ',' };
-        char[] splitStr3 = new char[1] { ':' };
+        char[] splitPosXYStr = new char[1] { ',' };
+        char[] splitNameStr = new char[1] { ':' };
 
         _posStrArr = textData.Split(splitStr);
 
@@ -182,8 +182,8 @@ public class NurieSetParts : MonoBehaviour
 
         for (int i = 0; i < _posStrArr.Length; i++)
         {
-            string[] posXYStr = _posStrArr[i].Split(splitStr2);
-            string[] nameStr = posXYStr[0].Split(splitStr3);
+            string[] posXYStr = _posStrArr[i].Split(splitPosXYStr);
+            string[] nameStr = posXYStr[0].Split(splitNameStr);
             float posX = float.Parse(nameStr[1], System.Globalization.CultureInfo.InvariantCulture);
             float posY = float.Parse(posXYStr[1], System.Globalization.CultureInfo.InvariantCulture);
             _posVec2Arr[i] = new Vector2(posX, posY);
