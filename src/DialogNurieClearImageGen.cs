@@ -19,8 +19,8 @@ public class DialogNurieClearImageGen : MonoBehaviour
 		_btnYes.onClick.AddListener(() => {
 			Debug.Log("_btnYes");
 
-			GameClearManager b = GameObject.Find ("NurieManager").GetComponent<GameClearManager> ();
-			b.RecoveryCompleteAndSavePngFunc ();
+			GameClearManager gameClearManager = GameObject.Find ("NurieManager").GetComponent<GameClearManager> ();
+			gameClearManager.RecoveryCompleteAndSavePngFunc ();
 
 			this.gameObject.SetActive (false);
 		});

@@ -1046,10 +1046,10 @@ public class NurieManager : MonoBehaviour
 
 	public void ContactBlockBlinkFunc (GameObject go)
 	{
-		GameBlockPartsInfo blockPartsInfoGO = go.GetComponent<GameBlockPartsInfo> ();
+		GameBlockPartsInfo blockPartsInfo = go.GetComponent<GameBlockPartsInfo> ();
 		GameObject[] objArr = new GameObject[0];
-		if (blockPartsInfoGO) {
-			objArr = blockPartsInfoGO.GetContactBlockPartsGOArrFunc ();
+		if (blockPartsInfo) {
+			objArr = blockPartsInfo.GetContactBlockPartsGOArrFunc ();
 		}
 
 		StopAllCoroutines ();

@@ -131,12 +131,12 @@ public class NuriePutColorManager : MonoBehaviour {
 			target = 0;
 		}
 		// 全てのパーツに色を戻す
-		int[] vsArr = _putColorNumHistoryArr[target];
+		int[] historyColorNumArr = _putColorNumHistoryArr[target];
 		Color[] colorArr = _gamePuzzleColorList.GetColorArrFunc();
 
 		for (int i=0; i<_childBlockPartsGameBlockPartsInfoArr.Length; i++) {
 			Color tmpColor = _defaultColorArr[_selectBgColorNum];
-			int num = vsArr[i];
+			int num = historyColorNumArr[i];
 			if (num != -1) {
 				tmpColor = colorArr[num];
 			}
@@ -147,7 +147,7 @@ public class NuriePutColorManager : MonoBehaviour {
 			int putNum = _childBlockPartsGameBlockPartsInfoArr[i].GetPutColorNumFunc();
 			int nameChangeNum = System.Convert.ToInt32(go.name.Replace("blockParts",string.Empty));
 		}
-		_dataManager.SaveColorNumArr(vsArr, _nurieManager.NurieNum);
+		_dataManager.SaveColorNumArr(historyColorNumArr, _nurieManager.NurieNum);
 
 		if (_putColorNumHistoryArr.Length > 1) {
 			System.Array.Resize(ref _putColorNumHistoryArr, _putColorNumHistoryArr.Length - 1);
