@@ -9,12 +9,12 @@ public class BtnSaveToDotPng : MonoBehaviour
     [SerializeField]
     private GameObject _btnRoot;
 
-    private SaveDotToPng _genNurie;
+    private SaveDotToPng _saveDotToPng;
 
     // Use this for initialization
     void Start()
     {
-        _genNurie = GameObject.Find("GenNurieManager").GetComponent<SaveDotToPng>();
+        _saveDotToPng = GameObject.Find("GenNurieManager").GetComponent<SaveDotToPng>();
     }
 
     // Update is called once per frame
@@ -29,7 +29,7 @@ public class BtnSaveToDotPng : MonoBehaviour
         _btnRoot.SetActive(false);
         _wakuGO.SetActive(false);
 
-        _genNurie.StartCoroutine("SaveDotToPngFunc");
+        _saveDotToPng.StartCoroutine("SaveDotToPngFunc");
 
     }
 
