@@ -22,12 +22,12 @@ public class DebugBtnRecoveryData : MonoBehaviour
     /// </summary>
     void RecoveryDataForServer()
     {
-        GameObject dataManagerGO = GameObject.Find("NiftyNCMBManager");
-        if (dataManagerGO) {
-            _niftyNcmbManager = dataManagerGO.GetComponent<NiftyNCMBManager>();
+        GameObject niftyNcmbManagerGO = GameObject.Find("NiftyNCMBManager");
+        if (niftyNcmbManagerGO) {
+            _niftyNcmbManager = niftyNcmbManagerGO.GetComponent<NiftyNCMBManager>();
         }
 
-        if (dataManagerGO) {
+        if (niftyNcmbManagerGO) {
             _niftyNcmbManager.StartCoroutine(_niftyNcmbManager.RecoveryDataFromServerFunc(null));
         }
     }
