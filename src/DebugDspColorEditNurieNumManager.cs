@@ -82,8 +82,8 @@ public class DebugDspColorEditNurieNumManager : MonoBehaviour
 
 	private void UpdateToggleFunc ()
 	{
-		bool	isClear	= _dataManager.GetIsDspColorEditModeFunc (_dspColorEditNurieNum);
-		_toggle.isOn	= isClear;
+		bool	isDspColor	= _dataManager.GetIsDspColorEditModeFunc (_dspColorEditNurieNum);
+		_toggle.isOn	= isDspColor;
 		_dspColorEditNurieNumText.text	= _dspColorEditNurieNum.ToString ();
 
 		_bonusStatusSheetManager.UpdateLogTextFunc ();

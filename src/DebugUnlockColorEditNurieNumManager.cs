@@ -82,8 +82,8 @@ public class DebugUnlockColorEditNurieNumManager : MonoBehaviour
 
 	private void UpdateToggleFunc ()
 	{
-		bool	isClear	= _dataManager.GetUnLockColorEditNurieNum (_unlockColorEditNurieNum);
-		_toggle.isOn	= isClear;
+		bool	isColorEdit	= _dataManager.GetUnLockColorEditNurieNum (_unlockColorEditNurieNum);
+		_toggle.isOn	= isColorEdit;
 		_unlockColorEditNurieNumText.text	= _unlockColorEditNurieNum.ToString ();
 
 		_bonusStatusSheetManager.UpdateLogTextFunc ();

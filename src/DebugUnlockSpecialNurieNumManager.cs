@@ -78,8 +78,8 @@ public class DebugUnlockSpecialNurieNumManager : MonoBehaviour
 
 	private void UpdateToggleFunc ()
 	{
-		bool	isClear	= _dataManager.GetUnLockSpecialNurieNum (_unlockSpecialNurieNum);
-		_toggle.isOn	= isClear;
+		bool	isUnlockSpecial	= _dataManager.GetUnLockSpecialNurieNum (_unlockSpecialNurieNum);
+		_toggle.isOn	= isUnlockSpecial;
 		_unLockSpecialNurieNumText.text	= _unlockSpecialNurieNum.ToString ();
 
 		_bonusStatusSheetManager.UpdateLogTextFunc ();
