@@ -29,8 +29,7 @@ public class DebugBtnPushNotification : MonoBehaviour
             
             _niftyNcmbManager.SetPushNotificationFunc(usePush);
 
-            string content = "DEBUG\npush notifi\n";
-            _text.text = content + (usePush ? "true" : "false");
+            _text.text = "DEBUG\npush notifi\n" + (usePush ? "true" : "false");
             
             Debug.Log("DebugBtnPushNotification usePush : " + usePush);
         });
