@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
-using static UnityEngine.ImageConversion;
 
 //buttonではない。orstageSelectでもない。保存するクラスなのでシンプルにしておく。
 public class SaveNurieData : MonoBehaviour
